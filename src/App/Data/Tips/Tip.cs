@@ -1,0 +1,22 @@
+namespace Modules.App.Data.Tips
+{
+	#region using directives
+
+	#endregion
+
+	/// <summary>
+	/// A tip, identified by its key.
+	/// </summary>
+	public class Tip
+	{
+		#region fields ****************************************
+
+		public string Key;
+
+		#endregion
+
+		#region propertyes ************************************
+
+		#endregion
+	}
+}

@@ -1,0 +1,7 @@
+namespace Modules.App.Services.Network.Response
+{
+    public class PingResponse 
+    {
+        public long timestamp;
+    }
+}
