@@ -1,9 +1,7 @@
 using System;
 using Common.Extensions;
-using Modules.App.Controller.Boosters;
 using UnityEngine;
 using System.Collections.Generic;
-using Common.Interfaces;
 using DG.Tweening;
 using Modules.App.Controller.Emotional;
 using Modules.App.Data.Levels;

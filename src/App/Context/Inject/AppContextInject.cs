@@ -2,7 +2,6 @@ using Common.Managers.Display;
 using Common.Managers.Input;
 using Common.Managers.Pool.Impl;
 using Common.Tools.Signal.Impl;
-using Common.View.UI;
 using Modules.App.Context.Scope;
 using Modules.App.Controller.Commands;
 using Modules.App.Data.Powerups;

@@ -1,4 +1,3 @@
-using Common.Tools.Command.Impl;
 using Modules.App.Context.Scope.Base;
 using Modules.App.Controller.Commands;
 

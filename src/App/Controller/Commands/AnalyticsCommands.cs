@@ -7,7 +7,6 @@ using Modules.App.Data.Settings.Configuration.Tracking.Adjust;
 using Modules.App.Data.Settings.Configuration.Tracking.Delta;
 using Modules.App.Data.Settings.Environment;
 
-using Modules.App.Data.Shop;
 using Modules.App.Data.Users;
 using UnityEngine;
 using Common.Tools.Singleton;

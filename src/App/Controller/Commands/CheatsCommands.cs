@@ -11,7 +11,6 @@ using Modules.App.Data.Settings.Environment;
 using Modules.App.Data.Tutorial;
 using Modules.App.Data.Users;
 using Modules.App.Services.Network.Data;
-using Services.Network.Api.Methods.Account;
 
 namespace Modules.App.Controller.Commands
 {

@@ -1,6 +1,5 @@
 using Common.Tools;
 using Modules.App.Controller.Commands.Base;
-using Modules.App.Data.Shop;
 using Modules.App.Data.Users;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using Common.Utils;
 using Modules.App.Controller.Commands.Base;
-using Modules.App.Data.Popups;
 using Modules.App.Data.Users;
 using Modules.App.Services.Const;
 using Modules.App.Services.Network;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Common.Utils;
-using Modules.App.Config;
 using Modules.App.Controller.Commands.Base;
 using Modules.App.Data.Journeys;
 using Modules.App.Data.Levels;

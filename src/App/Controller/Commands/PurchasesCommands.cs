@@ -1,5 +1,4 @@
 using UnityEngine;
-using Modules.App.Controller.State;
 using Modules.App.Controller.Commands.Base;
 using Modules.App.Data.Purchases;
 using Modules.App.View;

@@ -2,15 +2,9 @@ using UnityEngine;
 using Modules.App.Controller.Commands.Base;
 using Modules.App.Data.Rewards;
 using Modules.App.Services.Network;
-using Modules.App.Data.Player;
 using System.Collections.Generic;
-using Modules.App.Controller.Models;
-using Modules.App.Controller.Signal;
-using Modules.App.Data.PowerUps;
-using Modules.App.Controller.State;
 using Modules.App.Data.Tutorial;
 using Modules.App.Controller.Commands;
-using Modules.App.Controller.Models.Base;
 
 namespace Modules.App.Controller.Commands
 {

@@ -1,4 +1,3 @@
-using Common.Interfaces;
 using Modules.App.Controller.Commands.Base;
 using Modules.App.Data.Settings;
 using Modules.App.Services.SQLite.Wrap;

@@ -1,6 +1,4 @@
 using Modules.App.Controller.Commands.Base;
-using Modules.App.Data.Common;
-using Modules.App.Data.Popups;
 using Modules.App.Data.Powerups;
 using Modules.App.Data.Rewards;
 using Modules.App.Data.Tutorial;

@@ -4,7 +4,6 @@ using m3core.v3.api;
 using m3core.v3.game;
 using m3core.v3.impl;
 using Modules.App.Controller.States.Base;
-using Modules.App.Services.Levels.Commands;
 using Modules.App.Services.State.Types;
 using Modules.Game.Core.Context.Scope.Signals;
 using UnityEngine;

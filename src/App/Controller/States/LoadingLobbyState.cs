@@ -3,7 +3,6 @@ using System.Collections;
 using Modules.App.Controller.Lobby;
 using Modules.App.Controller.States.Base;
 using Modules.App.Services.Audio.Const;
-using Modules.App.Services.Rewards.Commands;
 using Modules.App.Services.State.Types;
 using UnityEngine;
 

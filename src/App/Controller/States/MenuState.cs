@@ -2,12 +2,7 @@ using System.Collections;
 using Modules.App.Data.Settings.Environment;
 using Modules.App.Services.Analytics;
 using Modules.App.Services.Audio.Const;
-using Modules.App.Services.Commands.Store;
-using Modules.App.Services.Crashlytics;
-using Modules.App.Services.Data;
-using Modules.App.Services.Http.RequestNames;
 using Modules.App.Services.Network;
-using Modules.App.Services.Parse;
 using Modules.App.View.UI.Popups;
 using Modules.App.View.UI.Windows;
 using Modules.App.Controller.States.Base;
@@ -19,7 +14,6 @@ using System;
 using Modules.App.Services.Lanmeza.Type;
 using Modules.App.Data.Users;
 using Modules.App.Controller;
-using Modules.App.Services.Http.Protocol;
 
 namespace Modules.App.Controller.States
 {

@@ -1,7 +1,6 @@
 using Modules.App.Data.Rewards;
 using Modules.App.Data.Journeys;
 using Modules.App.Services.Lanmeza.Type;
-using Modules.App.Data.BonusRewards;
 
 namespace Modules.App.Data.Users
 {

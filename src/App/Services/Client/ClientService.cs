@@ -12,7 +12,6 @@ using Modules.App.Data.Users;
 using Modules.App.Models;
 using Modules.App.Services.Base;
 using Modules.App.Services.Network.Data;
-using Modules.App.Services.Network.EventArgs;
 using Newtonsoft.Json;
 using UnityEngine;
 using LoaderLevelDataFromResource = m3core.v3.game.LoaderLevelDataFromResource;

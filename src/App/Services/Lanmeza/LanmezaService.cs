@@ -43,7 +43,7 @@ namespace Modules.App.Services.Lanmeza
         /// </summary>
         private static string _accessToken = string.Empty;
         
-        private AppContextInject _appInject { get { return MonoSingleton<AppContext>.Instance.AppContextInject; } }
+        private AppContextInject _appInject { get { return MonoSingleton<Modules.App.Context.AppContext>.Instance.AppContextInject; } }
         
         public string AccessToken
         {

@@ -5,7 +5,6 @@ using System.Text;
 using Modules.App.Data.Resources;
 using Modules.App.Extensions;
 using Modules.App.Services.Base;
-using Modules.App.Services.Context;
 using Modules.App.Services.Network.Data;
 using Modules.App.Services.Network.Response;
 using Modules.App.Services.SQLite.Wrap;

@@ -4,7 +4,6 @@ using System.Text;
 using System.Linq;
 using Application = UnityEngine.Application;
 using Modules.App.Data.Levels;
-using Modules.App.Data.Player;
 using Modules.App.Services.Base;
 using Modules.App.Services.SQLite.Wrap;
 using m3core.v3.data;

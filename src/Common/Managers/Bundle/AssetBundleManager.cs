@@ -57,7 +57,7 @@ namespace Common.Managers.Bundle
         /// </summary>
         public void LoadAssetBundle(ConfigAsset configAsset, Action OnSuccess = null, Action OnFail = null)
         {
-            MonoSingleton<AppContext>.Instance.StartCoroutine(this.LoaderAssetBundle(configAsset, OnSuccess, OnFail));
+            MonoSingleton<Modules.App.Context.AppContext>.Instance.StartCoroutine(this.LoaderAssetBundle(configAsset, OnSuccess, OnFail));
         }
 
         /// <summary>
@@ -80,7 +80,7 @@ namespace Common.Managers.Bundle
         /// </summary>
         public void LoadAssetBundleConfig(string url, Action<string> OnSuccess, Action OnFail)
         {
-            MonoSingleton<AppContext>.Instance.StartCoroutine(this.LoaderAssetBundleConfig(url, OnSuccess, OnFail));
+            MonoSingleton<Modules.App.Context.AppContext>.Instance.StartCoroutine(this.LoaderAssetBundleConfig(url, OnSuccess, OnFail));
         }
 
         /// <summary>
@@ -120,7 +120,7 @@ namespace Common.Managers.Bundle
 
                 return;
             }
-            MonoSingleton<AppContext>.Instance.StartCoroutine(this.LoaderAssetBundle(configAssets[index], () =>
+            MonoSingleton<Modules.App.Context.AppContext>.Instance.StartCoroutine(this.LoaderAssetBundle(configAssets[index], () =>
             {
                 // Only success moves on. No OnFail is passed, so a failed bundle silently halts
                 // the sequence.

@@ -1,4 +1,3 @@
-using Modules.Meta.Services;
 
 
 namespace Modules.App.Services.Network.Data

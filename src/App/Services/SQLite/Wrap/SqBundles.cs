@@ -1,5 +1,4 @@
 using System;
-using Modules.App.Services.Network.Data.Wrap;
 using Newtonsoft.Json;
 using SQLite4Unity3d;
 

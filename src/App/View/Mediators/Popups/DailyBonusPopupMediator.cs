@@ -1,5 +1,4 @@
 using Modules.App.Data.Rewards;
-using Modules.App.Data.Victorines;
 using Modules.App.Models;
 using Modules.App.View.Mediators.Base;
 using Modules.App.View.UI.Popups;

@@ -16,7 +16,6 @@ namespace Modules.App.View.Mediators.Windows
 	using Modules.Game.Core.Context.Scope.Signals;
 	using Modules.App.Services.Const;
 	using GoalElementType = App.View.UI.Panels.GoalElementType;
-	using Modules.App.Data.Shop;
 	using Modules.App.Helpers;
 
 	/// <summary>

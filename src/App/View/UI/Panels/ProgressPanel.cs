@@ -3,9 +3,6 @@ namespace Modules.App.View.UI.Panels
     using DG.Tweening;
     using Modules.App.Data.Levels;
     using Modules.App.View.UI.Base;
-    using Modules.App.View.UI.Panels.PopupsPanels.AreYouSure;
-    using Modules.CommonModules.Localize;
-    using Modules.GameModules.Ingame;
     using System.Linq;
     using UnityEngine;
     using UnityEngine.Analytics;

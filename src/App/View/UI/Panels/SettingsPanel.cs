@@ -1,6 +1,5 @@
 namespace Modules.App.View.UI.Panels
 {
-    using Modules.App.Services.UserServices;
     using Modules.App.View.UI.Base;
     using System;
     using System.Collections;

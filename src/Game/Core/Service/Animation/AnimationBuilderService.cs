@@ -11,7 +11,6 @@ using Modules.Game.Core.Controller.Visual.Impl.Effects.Scores;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.Data.Types.Enum.Package;
-using Modules.Game.Core.Model.Game;
 using Modules.Game.Core.Service.Base;
 using Modules.Game.Core.View.Actor.Views;
 using System;

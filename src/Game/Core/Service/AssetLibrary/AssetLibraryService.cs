@@ -1,6 +1,4 @@
 using Common.Tools.Asset.Library;
-using Common.Tools.Model;
-using Common.Tools.Service;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Service.Base;
 using UnityEngine;

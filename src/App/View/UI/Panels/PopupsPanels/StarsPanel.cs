@@ -3,7 +3,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels
     using UnityEngine;
     using UnityEngine.UI;
 
-    using Base;
+    using Modules.App.View.UI.Base;
 
     /// <summary>
     /// Plays the star-reveal sequence. Update waits for any running clip to finish, then plays the

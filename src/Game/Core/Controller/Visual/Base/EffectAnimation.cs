@@ -5,13 +5,10 @@ using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Base.Types;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Data.Types.Const.Assets;
-using Modules.Game.Core.Data.Types.Const.Config;
 using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.Data.Types.Const.Tweening;
-using Modules.Game.Core.Service.Asset;
 using Modules.Game.Core.Service.Heartbeat;
 using Modules.Game.Core.View.Actor.Base;
-using Modules.Game.Core.View.Actor.Base.ParticleFX;
 using Modules.Game.Core.View.Actor.Extensions;
 using DG.Tweening;
 using Modules.Game.Core.View.Actor.Base.Sprites;
@@ -20,9 +17,6 @@ using Modules.Utils.Supports.Services;
 using UnityEngine;
 using Modules.Game.Core.Controller.Task.Base;
 using Common.Extensions;
-using Modules.Game.Core.Transition.Element.Data.Helper;
-using Modules.Game.Core.Data.Logic.Impl.Models.Board.Gameplay.OnBoardElement.Utils;
-using Modules.Game.Core.Data.Types.Enum.Booster;
 
 // ReSharper disable once CheckNamespace
 namespace Modules.Game.Core.Controller.Visual.Base

@@ -7,7 +7,7 @@ namespace Modules.Game.Core.View.Actor.Views
     /// <summary>
     /// A tile's visual layers, each stored under its ViewProperties key in the base map.
     /// </summary>
-    public class ElementView : Base.Views.ViewBase
+    public class ElementView : Base.ViewBase
     {
         #region Initialization
 

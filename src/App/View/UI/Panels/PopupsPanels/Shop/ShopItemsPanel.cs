@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Modules.App.Data.Products.Base;
 using Modules.App.View.UI.Base;
 using UnityEngine;
 using UnityEngine.UI;

@@ -1,4 +1,3 @@
-using Modules.App.Data.SocialActivity.Base;
 using Modules.App.View.UI.Base;
 using UnityEngine;
 using UnityEngine.UI;

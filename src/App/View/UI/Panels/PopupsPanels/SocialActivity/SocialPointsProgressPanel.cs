@@ -3,7 +3,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.SocialActivity
     using System.Collections.Generic;
     using UnityEngine;
     using UnityEngine.UI;
-    using Base;
+    using Modules.App.View.UI.Base;
 
     /// <summary>
     /// Maps a social-points total onto the slider: each gift owns a slider span from LeftBoundary

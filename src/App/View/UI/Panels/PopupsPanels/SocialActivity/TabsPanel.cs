@@ -8,7 +8,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.SocialActivity
     
     using Data.Users;
     using View.UI.Popups;
-    using Base;
+    using Modules.App.View.UI.Base;
 
 
     /// <summary>

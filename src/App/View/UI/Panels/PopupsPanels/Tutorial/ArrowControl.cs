@@ -3,7 +3,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.Tutorial
     using System.Collections;
     using UnityEngine;
     using UnityEngine.UI;
-    using Base;
+    using Modules.App.View.UI.Base;
 
     /// <summary>
     /// Points a tutorial arrow. Each side maps to a rotation about Z, and the left side also flips

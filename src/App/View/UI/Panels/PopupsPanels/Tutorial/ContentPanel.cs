@@ -3,7 +3,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.Tutorial
     using System;
     using UnityEngine;
     using UnityEngine.UI;
-    using Base;
+    using Modules.App.View.UI.Base;
 
     /// <summary>
     /// Tutorial message box with an optional Next button whose RectTransform is exposed so an arrow

@@ -7,11 +7,11 @@ namespace Modules.Game.Core.View.Actor.Views.Base
     /// Holds child actors by integer key. The map is created on first use with
     /// ViewInitialPropsCount capacity.
     /// </summary>
-    public abstract class ViewBase : Base.GameActor
+    public abstract class ViewBase : Modules.Game.Core.View.Actor.Base.GameActor
     {
         #region Initialization
 
-        protected Dictionary<int, Base.GameActor> _properties;
+        protected Dictionary<int, Modules.Game.Core.View.Actor.Base.GameActor> _properties;
 
         protected ViewBase()
         {
@@ -22,13 +22,13 @@ namespace Modules.Game.Core.View.Actor.Views.Base
 
         #region Accessor Functions
 
-        protected Dictionary<int, Base.GameActor> GetProperties()
+        protected Dictionary<int, Modules.Game.Core.View.Actor.Base.GameActor> GetProperties()
         {
             // Built lazily. Until first access, _properties is null.
-            return _properties ?? ( _properties = new Dictionary<int, Base.GameActor>(ViewProperties.ViewInitialPropsCount) );
+            return _properties ?? ( _properties = new Dictionary<int, Modules.Game.Core.View.Actor.Base.GameActor>(ViewProperties.ViewInitialPropsCount) );
         }
 
-        protected Base.GameActor GetProperty(int key)
+        protected Modules.Game.Core.View.Actor.Base.GameActor GetProperty(int key)
         {
             var properties = GetProperties();
             // A missing key returns null, never an exception.
@@ -40,7 +40,7 @@ namespace Modules.Game.Core.View.Actor.Views.Base
         /// Adds a new key or replaces the existing actor, never throwing on a duplicate. Null may
         /// be stored.
         /// </summary>
-        protected Base.GameActor SetProperty(int key, Base.GameActor propertyActor)
+        protected Modules.Game.Core.View.Actor.Base.GameActor SetProperty(int key, Modules.Game.Core.View.Actor.Base.GameActor propertyActor)
         {
             var properties = GetProperties();
             if (properties.ContainsKey(key))

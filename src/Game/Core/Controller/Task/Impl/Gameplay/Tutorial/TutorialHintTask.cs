@@ -4,13 +4,10 @@ using m3core.v3.game.cmp;
 using Modules.Game.Core.Controller.Task.Base;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Visual.Base;
-using Modules.Game.Core.Controller.Visual.Impl.Animations.Select;
-using Modules.Game.Core.Controller.Visual.Impl.Particle;
 using Modules.Game.Core.Data.Types.Const.Assets;
 using Modules.Game.Core.Data.Types.Const.Layer;
 using Modules.Game.Core.Data.Types.Const.Tweening;
 using Modules.Game.Core.View.Actor.Base;
-using Modules.Game.Core.View.Actor.Base.ParticleFX;
 using Modules.Game.Core.View.Actor.Views.Base;
 using UnityEngine;
 

@@ -1,7 +1,6 @@
 using Modules.Game.Core.Controller.Visual.Base;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Data.Types.Const.Assets;
-using Modules.Game.Core.Data.Types.Const.Path;
 using Modules.Game.Core.View.Actor.Base;
 using Modules.Game.Core.View.Actor.Base.Sprites;
 using Modules.Game.Core.View.Actor.Effects.Booster;

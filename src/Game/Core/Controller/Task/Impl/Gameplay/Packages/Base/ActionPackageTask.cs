@@ -7,14 +7,7 @@ using Modules.Game.Core.Controller.Task.Base;
 using Modules.Game.Core.Controller.Visual.Base;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Controller.Visual.Base.Types;
-using Modules.Game.Core.Controller.Visual.Impl.Animations.Action;
-using Modules.Game.Core.Controller.Visual.Impl.Animations.Chain;
-using Modules.Game.Core.Controller.Visual.Impl.Animations.Element;
-using Modules.Game.Core.Controller.Visual.Impl.Animations.Layer;
-using Modules.Game.Core.Controller.Visual.Impl.Animations.Substrate;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.Scores;
-using Modules.Game.Core.Controller.Visual.Impl.Services;
-using Modules.Game.Core.Data.Configs;
 using Modules.Game.Core.Data.Types.Enum.Package;
 
 namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base

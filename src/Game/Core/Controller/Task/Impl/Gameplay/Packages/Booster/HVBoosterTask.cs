@@ -3,7 +3,6 @@ using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.Booster;
-using Modules.Game.Core.Data.Configs;
 using Modules.Game.Core.Data.Types.Const;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Data.Types.Enum.Package;

@@ -9,7 +9,6 @@ using Modules.Game.Core.Controller.Visual.Impl.Animations.Move;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.PowerUp;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Data.Types.Const.Layer;
-using Modules.Game.Core.Service.Assets;
 using Modules.Game.Core.View.Actor.Base;
 using Modules.Game.Core.View.Actor.Extensions;
 using Modules.Game.Core.View.Actor.Views;

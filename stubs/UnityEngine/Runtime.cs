@@ -1,0 +1,247 @@
+// Stand-in for the Unity engine: the player loop. The host steps frames with Runtime.Frame(); it calls the Unity
+// messages (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy, OnApplicationPause)
+// as Unity does, runs coroutines and timed calls, and gives unset serialized references a blank placeholder.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public static class Runtime
+    {
+        static readonly List<GameObject> _objects = new List<GameObject>();
+        static readonly List<KeyValuePair<float, Action>> _timed = new List<KeyValuePair<float, Action>>();
+        static readonly Dictionary<(Type, string), MethodInfo> _messages = new Dictionary<(Type, string), MethodInfo>();
+        internal static bool InEndOfFrame;
+
+        /// <summary>Scene that objects created now belong to (set while a scene builder runs).</summary>
+        internal static string CurrentScene;
+
+        /// <summary>Fixed step of one frame, in seconds.</summary>
+        public static float FrameStep = 1f / 30f;
+
+        /// <summary>Destroys every object and resets time (a fresh player).</summary>
+        public static void Reset()
+        {
+            foreach (var go in _objects.ToArray()) go._destroyed = true;
+            _objects.Clear();
+            _timed.Clear();
+            Time.Reset();
+            Application.Quitting = false;
+            SceneManagement.SceneManager.ResetLoaded();
+        }
+
+        internal static void Register(GameObject go)
+        {
+            go._scene = CurrentScene;
+            _objects.Add(go);
+        }
+
+        internal static IEnumerable<GameObject> AllObjects()
+        {
+            foreach (var go in _objects.ToArray()) if (!go._destroyed) yield return go;
+        }
+
+        public static GameObject[] RootObjects(string scene)
+        {
+            var list = new List<GameObject>();
+            foreach (var go in AllObjects()) if (go._scene == scene && go.transform._parent == null) list.Add(go);
+            return list.ToArray();
+        }
+
+        public static string PathOf(GameObject go)
+        {
+            var path = go.name;
+            for (var t = go.transform._parent; t != null; t = t._parent) path = t.gameObject.name + "/" + path;
+            return path;
+        }
+
+        /// <summary>Finds a GameObject by its path from a root ("Root/Child/Leaf"), active or not.</summary>
+        public static GameObject FindByPath(string path)
+        {
+            foreach (var go in AllObjects())
+                if (PathOf(go) == path) return go;
+            return null;
+        }
+
+        internal static void Schedule(float time, Action action) { _timed.Add(new KeyValuePair<float, Action>(time, action)); }
+
+        internal static void Send(Component c, string message, params object[] args)
+        {
+            var type = c.GetType();
+            if (!_messages.TryGetValue((type, message), out var m))
+            {
+                for (var t = type; t != null && m == null && t != typeof(MonoBehaviour); t = t.BaseType)
+                    foreach (var candidate in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (candidate.Name == message && candidate.GetParameters().Length == args.Length) { m = candidate; break; }
+                _messages[(type, message)] = m;
+            }
+            if (m == null) return;
+            object result;
+            try { result = m.Invoke(c, args); }
+            catch (TargetInvocationException e) { Debug.LogException(e.InnerException); return; }
+            if (result is IEnumerator routine && c is MonoBehaviour mb) mb.StartCoroutine(routine);
+        }
+
+        internal static void AwakeComponent(Component c)
+        {
+            if (c._awakened || c._destroyed) return;
+            c._awakened = true;
+            Send(c, "Awake");
+            if (c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy) Send(c, "OnEnable");
+        }
+
+        internal static void HierarchyActivationChanged(GameObject root, bool active)
+        {
+            foreach (var go in root.Walk(true))
+            {
+                if (go != root && !go._activeSelf) continue;
+                foreach (var c in go._components.ToArray())
+                {
+                    if (active)
+                    {
+                        if (!c._awakened) AwakeComponent(c);
+                        else if (c is Behaviour b && b.enabled) Send(c, "OnEnable");
+                    }
+                    else if (c._awakened && c is Behaviour b && b.enabled)
+                    {
+                        Send(c, "OnDisable");
+                        if (c is MonoBehaviour mb) mb.StopAllCoroutines();
+                    }
+                }
+            }
+        }
+
+        internal static void DestroyNow(Object obj)
+        {
+            if (obj._destroyed) return;
+            if (obj is GameObject go)
+            {
+                foreach (var child in go.transform._children.ToArray()) DestroyNow(child.gameObject);
+                foreach (var c in go._components.ToArray()) DestroyComponent(c);
+                if (go.transform._parent != null) go.transform._parent._children.Remove(go.transform);
+                go._destroyed = true;
+                _objects.Remove(go);
+            }
+            else if (obj is Transform t) DestroyNow(t.gameObject);
+            else if (obj is Component c) { DestroyComponent(c); c.gameObject._components.Remove(c); }
+            else obj._destroyed = true;
+        }
+
+        static void DestroyComponent(Component c)
+        {
+            if (c._awakened)
+            {
+                if (c is Behaviour b && b.enabled && c.gameObject.activeInHierarchy) Send(c, "OnDisable");
+                Send(c, "OnDestroy");
+            }
+            if (c is MonoBehaviour mb) mb.StopAllCoroutines();
+            c._destroyed = true;
+        }
+
+        static IEnumerable<Behaviour> LiveBehaviours()
+        {
+            foreach (var go in AllObjects())
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (var c in go._components.ToArray())
+                    if (c is Behaviour b && !b._destroyed && b._awakened && b.enabled && go.activeInHierarchy) yield return b;
+            }
+        }
+
+        /// <summary>Runs one frame of the player loop.</summary>
+        public static void Frame()
+        {
+            Time.Advance(FrameStep);
+            foreach (var b in LiveBehaviours())
+                if (!b._started) { b._started = true; Send(b, "Start"); }
+            foreach (var b in LiveBehaviours()) Send(b, "FixedUpdate");
+            foreach (var b in LiveBehaviours()) Send(b, "Update");
+            RunTimed();
+            RunCoroutines();
+            foreach (var b in LiveBehaviours()) Send(b, "LateUpdate");
+            InEndOfFrame = true;
+            RunCoroutines();
+            InEndOfFrame = false;
+        }
+
+        /// <summary>Runs frames until the condition holds or maxFrames have passed; true when it holds.</summary>
+        public static bool RunUntil(Func<bool> condition, int maxFrames)
+        {
+            for (int i = 0; i < maxFrames; i++)
+            {
+                if (condition()) return true;
+                Frame();
+            }
+            return condition();
+        }
+
+        /// <summary>Sends OnApplicationPause(paused) to every live behaviour, as the device does.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (var b in LiveBehaviours()) Send(b, "OnApplicationPause", paused);
+        }
+
+        static void RunTimed()
+        {
+            var due = _timed.FindAll(p => p.Key <= Time.time);
+            _timed.RemoveAll(p => p.Key <= Time.time);
+            foreach (var p in due) p.Value();
+        }
+
+        static void RunCoroutines()
+        {
+            foreach (var go in AllObjects())
+                foreach (var c in go._components.ToArray())
+                    if (c is MonoBehaviour mb && !mb._destroyed)
+                        foreach (var co in mb._coroutines.ToArray()) co.MoveNext();
+        }
+
+        /// <summary>Gives each unset serialized reference (public or [SerializeField] field of a Component,
+        /// GameObject or asset type) a blank placeholder, the way an authored scene would have filled it.</summary>
+        internal static void FillSerializedReferences(Component c)
+        {
+            for (var type = c.GetType(); type != null && type.Assembly != typeof(Runtime).Assembly; type = type.BaseType)
+            {
+                foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    if (f.IsInitOnly || f.IsNotSerialized || f.GetCustomAttribute<HideInInspector>() != null && !f.IsPublic) continue;
+                    if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.GetValue(c) != null) continue;
+                    var placeholder = Placeholder(f.FieldType, c.gameObject.name + "." + f.Name);
+                    if (placeholder != null) f.SetValue(c, placeholder);
+                }
+            }
+        }
+
+        static Object Placeholder(Type type, string name)
+        {
+            if (type.IsAbstract) return null;
+            if (type == typeof(GameObject)) return Child(name);
+            if (typeof(Transform).IsAssignableFrom(type)) return Child(name).AddComponent(type);
+            if (typeof(MonoBehaviour).IsAssignableFrom(type) && type.Assembly != typeof(Runtime).Assembly && !IsEngineUi(type)) return null;
+            if (typeof(Component).IsAssignableFrom(type))
+            {
+                var go = Child(name);
+                go.SetActive(false);
+                var comp = go.AddComponent(type);
+                go._activeSelf = true;
+                return comp;
+            }
+            if (type.GetConstructor(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) == null) return null;
+            var asset = (Object)Activator.CreateInstance(type, true);
+            asset.name = name;
+            return asset;
+        }
+
+        static bool IsEngineUi(Type type) { return type.Namespace != null && type.Namespace.StartsWith("UnityEngine"); }
+
+        static GameObject Child(string name)
+        {
+            var go = new GameObject(name, false) { _activeSelf = true };
+            go._transform = (Transform)go.AddComponentInternal(typeof(Transform));
+            return go;
+        }
+    }
+}

@@ -1,0 +1,70 @@
+// Stand-in for the Unity engine: UnityEngine.UI. Nothing is drawn: graphics keep their values; Button, Toggle,
+// Slider and InputField raise their events when the host acts on them.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public class UIBehaviour : MonoBehaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    public abstract class Graphic : EventSystems.UIBehaviour
+    {
+        public Color color { get; set; } = Color.white;
+        public virtual Material material { get; set; }
+        public RectTransform rectTransform { get { return transform as RectTransform; } }
+        public void SetNativeSize() { }
+    }
+
+    public abstract class MaskableGraphic : Graphic { }
+
+    public class Image : MaskableGraphic
+    {
+        public Sprite sprite { get; set; }
+        public float fillAmount { get; set; } = 1f;
+    }
+
+    public class Text : MaskableGraphic
+    {
+        public string text { get; set; } = "";
+        public Font font { get; set; }
+    }
+
+    public class Selectable : EventSystems.UIBehaviour
+    {
+        public bool interactable { get; set; } = true;
+    }
+
+    public class Button : Selectable
+    {
+        public class ButtonClickedEvent
+        {
+            readonly List<Action> _listeners = new List<Action>();
+            public void AddListener(Action call) { _listeners.Add(call); }
+            public void RemoveListener(Action call) { _listeners.Remove(call); }
+            public void RemoveAllListeners() { _listeners.Clear(); }
+            public void Invoke() { foreach (var l in _listeners.ToArray()) l(); }
+        }
+
+        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+
+        /// <summary>Host side: a tap on the button (only an interactable, active one answers).</summary>
+        public void Click() { if (interactable && isActiveAndEnabled) onClick.Invoke(); }
+    }
+
+    public class Slider : Selectable
+    {
+        public float value { get; set; }
+        public float minValue { get; set; }
+        public float maxValue { get; set; } = 1f;
+    }
+
+    public class InputField : Selectable
+    {
+        public string text { get; set; } = "";
+    }
+
+    public class GraphicRaycaster : Behaviour { }
+}
