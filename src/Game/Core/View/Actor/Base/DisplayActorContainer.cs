@@ -1,4 +1,5 @@
 using Common.Tools.Collections.List;
+using UnityEngine;
 
 namespace Modules.Game.Core.View.Actor.Base
 {
@@ -17,6 +18,14 @@ namespace Modules.Game.Core.View.Actor.Base
         
 
         #region Methods
+
+        /// <summary>
+        /// Transform that children are attached under; the container's own by default.
+        /// </summary>
+        public virtual Transform GetRootTransform()
+        {
+            return GetCachedTransform();
+        }
 
         public int GetChildrenCount()
         {

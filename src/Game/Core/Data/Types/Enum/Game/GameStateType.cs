@@ -1,0 +1,7 @@
+namespace Modules.Game.Core.Data.Types.Enum.Game
+{
+    public enum GameStateType
+    {
+        None
+    }
+}

@@ -1,0 +1,8 @@
+namespace Modules.Game.Core.Data.Types.Enum.Highlight
+{
+    public enum HighlightType
+    {
+        None,
+        Basic
+    }
+}
