@@ -107,7 +107,7 @@ namespace UnityEngine
             cloneRoot.name = root.name + "(Clone)";
             foreach (var pair in map) if (pair.Value is Component c) RemapFields(c, map);
             if (parent != null) cloneRoot.transform.SetParent(parent, false);
-            Runtime.Register(cloneRoot);
+            foreach (var go in cloneRoot.Walk(true)) Runtime.Register(go);
             cloneRoot.Awaken();
             return original is GameObject ? cloneRoot : map[original];
         }
