@@ -41,7 +41,8 @@ public enum TypeTarget{
 	RECIPE = 2,
 	RECIPE_SPECIAL = 3,
 	CLEAR_FLOOR = 4,
-	STANDOFF = 5
+	STANDOFF = 5,
+	CLOSE_THE_MOUTH = 6
 }
 
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using m3core.v3.api;
 using m3core.v3.cmp;
 using m3core.v3.game;
-using m3core.v3.impl.action;
 using m3core.v3.impl.tile;
 using m3core.v3.service;
 using m3core.v3.type;

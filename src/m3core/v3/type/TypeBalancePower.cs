@@ -1,0 +1,4 @@
+namespace m3core.v3.type {
+public enum TypeBalancePower {
+}
+}
