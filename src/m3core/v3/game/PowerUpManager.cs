@@ -4,10 +4,11 @@ using m3core.v3.type;
 
 namespace m3core.v3.game {
 /// <summary>
-/// The power-ups of a level, registered by their constructors.
+/// The power-ups of a level, registered by their constructors (before they set their power,
+/// so they are looked up by power only when asked for).
 /// </summary>
 public class PowerUpManager {
-    private readonly Dictionary<TypePower, IPowerUp> powerUps = new Dictionary<TypePower, IPowerUp>();
+    private readonly List<IPowerUp> powerUps = new List<IPowerUp>();
 
     public PowerUpManager(CoreLogic core) {
         this.core = core;
@@ -16,16 +17,14 @@ public class PowerUpManager {
     public CoreLogic core { get; private set; }
 
     public void addPowerUp(IPowerUp powerUp) {
-        powerUps[powerUp.typePower] = powerUp;
+        powerUps.Add(powerUp);
     }
 
     /// <summary>
     /// Null for a power that is no registered power-up.
     /// </summary>
     public IPowerUp findPowerUp(TypePower power) {
-        IPowerUp powerUp;
-        powerUps.TryGetValue(power, out powerUp);
-        return powerUp;
+        return powerUps.Find(p => p.typePower == power);
     }
 }
 }
