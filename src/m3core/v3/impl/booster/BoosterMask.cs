@@ -48,7 +48,8 @@ namespace m3core.v3.impl.booster {
 
         /// <summary>
         /// Boxes hit around positions[0], each holding a piece or a floor, with the mask cell's
-        /// number written on the piece (or floor) as its wave.
+        /// number written on the piece (or floor) as its wave. Busy pieces other than the booster
+        /// itself (bombs waiting for their own blast, boosters already caught) are passed over.
         /// </summary>
         public override List<IBox> activation(ITarget target, IField field, params PVector2[] positions) {
             var result = new List<IBox>();
@@ -67,7 +68,9 @@ namespace m3core.v3.impl.booster {
                 }
                 bool spread = true;
                 if (field.getTile(pos).typeTile != TypeTile.HIDE) {
-                    if (box.element != null) {
+                    if (box.element != null && box.element.busy && bTile != start) {
+                        spread = !box.element.property.stopsBooster;
+                    } else if (box.element != null) {
                         box.element.number = bTile.number;
                         result.Add(box);
                         spread = bTile == start || !box.element.property.stopsBooster;

@@ -59,7 +59,7 @@ namespace m3core.v3.impl.booster {
                 for (int j = 0; j < field.size.j; j++) {
                     IBox box = field.boxes[i, j];
                     IElement element = box.element;
-                    if (box == superBox || element == null || element.remove || element.properties.First.Value.typeElement != TypeElement.JEWEL) {
+                    if (box == superBox || element == null || element.remove || element.busy || element.properties.First.Value.typeElement != TypeElement.JEWEL) {
                         continue;
                     }
                     if (all || element.color == color) {
