@@ -45,9 +45,5 @@ public class PVector2 {
     public static PVector2 operator -(PVector2 a, PVector2 b) {
         return new PVector2(a.i - b.i, a.j - b.j);
     }
-
-    public override string ToString() {
-        return "(" + i + "," + j + ")";
-    }
 }
 }

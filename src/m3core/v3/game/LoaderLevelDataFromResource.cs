@@ -21,7 +21,6 @@ public static class LoaderLevelDataFromResource {
     /// </summary>
     public static LevelConfig LoadLevel(int level, int seed) {
         LevelConfig config = JsonConvert.DeserializeObject<LevelConfig>(LoadFromResource(LEVEL_PATH + level));
-        config.number = level;
         if (seed != 0) {
             config.seed = seed;
         }

@@ -11,7 +11,6 @@ namespace m3core.v3.impl {
 	/// colors lists the view colours the level uses; jewel colours in map index into it from 1.
 	/// </summary>
 	public class LevelConfig {
-		public int number { get; set; }
 		public int seed { get; set; }
 		public int[] colors { get; set; }
 		public List<string> map { get; set; }
