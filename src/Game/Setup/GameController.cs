@@ -2,7 +2,6 @@ using UnityEngine;
 
 using m3core.v3.cmp;
 using m3core.v3.game;
-using m3core.v3.artefact;
 using m3core.v3.type;
 
 using Modules.Game.Core.Setup;

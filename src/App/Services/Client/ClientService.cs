@@ -5,7 +5,6 @@ using System.IO;
 using Common.Tools.Singleton;
 using m3core.v3.api;
 using m3core.v3.impl;
-using m3core.v3.utils;
 using Modules.App.Context;
 using Modules.App.Data.Levels;
 using Modules.App.Data.Users;

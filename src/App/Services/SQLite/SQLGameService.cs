@@ -6,7 +6,6 @@ using Application = UnityEngine.Application;
 using Modules.App.Data.Levels;
 using Modules.App.Services.Base;
 using Modules.App.Services.SQLite.Wrap;
-using m3core.v3.data;
 using m3core.v3.game;
 using m3core.v3.impl;
 using Newtonsoft.Json;

@@ -1,4 +1,3 @@
-using m3core.v3.defs;
 using m3core.v3.game.cmp;
 using m3core.v3.type;
 using Modules.App.Data.Powerups;

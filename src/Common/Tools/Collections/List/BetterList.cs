@@ -45,15 +45,17 @@ public class BetterList<T>
         return true;
     }
 
-    public void RemoveAt(int index)
+    public T RemoveAt(int index)
     {
         if (buffer == null || index < 0 || index >= size)
         {
-            return;
+            return default(T);
         }
+        T item = buffer[index];
         --size;
         System.Array.Copy(buffer, index + 1, buffer, index, size - index);
         buffer[size] = default(T);
+        return item;
     }
 
     public T Pop()

@@ -116,6 +116,43 @@ public class Signal<T1, T2>
 }
 
 /// <summary>
+/// Event with three arguments.
+/// </summary>
+public class Signal<T1, T2, T3>
+{
+    private readonly List<Action<T1, T2, T3>> _listeners = new List<Action<T1, T2, T3>>();
+
+    public void AddListener(Action<T1, T2, T3> listener)
+    {
+        if (!_listeners.Contains(listener))
+        {
+            _listeners.Add(listener);
+        }
+    }
+
+    public void RemoveListener(Action<T1, T2, T3> listener)
+    {
+        _listeners.Remove(listener);
+    }
+
+    public void RemoveAllListeners()
+    {
+        _listeners.Clear();
+    }
+
+    public void Dispatch(T1 arg1, T2 arg2, T3 arg3)
+    {
+        foreach (Action<T1, T2, T3> listener in _listeners.ToArray())
+        {
+            if (_listeners.Contains(listener))
+            {
+                listener(arg1, arg2, arg3);
+            }
+        }
+    }
+}
+
+/// <summary>
 /// Event with four arguments; the last one may be left out and then has its default value.
 /// </summary>
 public class Signal<T1, T2, T3, T4>

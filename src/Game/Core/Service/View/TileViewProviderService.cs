@@ -248,7 +248,7 @@ namespace Modules.Game.Core.Service.View
 
         #region Base
 
-        public void RemoveViewBase(TileView view, bool immediate)
+        public void RemoveViewBase(TileView view, bool immediate = false)
         {
             SpriteActor @base = view.Base;
             if (@base == null)

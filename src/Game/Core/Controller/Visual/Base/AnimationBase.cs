@@ -1,5 +1,4 @@
 using Modules.Game.Core.Context;
-using Common.Extensions.Service;
 using Common.Tools.Collections.List;
 using Modules.Game.Core.Controller.Task.Base;
 using Modules.Game.Core.Controller.Task.Base.Types;
@@ -10,7 +9,6 @@ using Modules.Game.Core.Service.Heartbeat;
 using Modules.Game.Core.View.Actor.Base;
 using Modules.Game.Core.View.Actor.Base.Sprites;
 using Modules.Game.Core.View.Actor.Effects.Booster;
-using Modules.Utils.Supports.Services;
 using Modules.Game.Core.View.Actor.Views.Base;
 using UnityEngine;
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Common.Extensions.Service;
 using Common.Tools.Collections.List;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Base.Types;
@@ -13,7 +12,6 @@ using Modules.Game.Core.View.Actor.Extensions;
 using DG.Tweening;
 using Modules.Game.Core.View.Actor.Base.Sprites;
 using Modules.Game.Core.View.Actor.Effects.Booster;
-using Modules.Utils.Supports.Services;
 using UnityEngine;
 using Modules.Game.Core.Controller.Task.Base;
 using Common.Extensions;

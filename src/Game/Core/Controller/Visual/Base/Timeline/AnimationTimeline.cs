@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Common.Tools.Collections.List;
-using Constraints;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Base.Types;
 using Modules.Game.Core.Controller.Visual.Base.Types;

@@ -233,5 +233,23 @@ namespace Modules.Game.Core.Data.Objects.Grid.Rect
             }
             return CalculatePosition(row, col);
         }
+
+        /// <summary>
+        /// The inverse of CalculatePosition: the cell whose pitch holds the position, or
+        /// GridCoord.None off the board.
+        /// </summary>
+        private GridCoord CalculateCoords(Vector2 position)
+        {
+            position -= new Vector2(-_totalHalfSize.x, _totalHalfSize.y);
+            position -= new Vector2(_tileHalfSize.x, -_tileHalfSize.y);
+            position.y = position.y * -1f;
+            int col = Mathf.RoundToInt((position.x - _tileSpacing.x) / (_tileSize.x + _tileSpacing.x));
+            int row = Mathf.RoundToInt((position.y - _tileSpacing.y) / (_tileSize.y + _tileSpacing.y));
+            if (row < 0 || col < 0 || row >= RowsCount || col >= ColsCount)
+            {
+                return GridCoord.None;
+            }
+            return new GridCoord(row, col);
+        }
     }
 }

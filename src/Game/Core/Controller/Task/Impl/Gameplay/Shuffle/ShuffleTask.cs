@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Constraints;
 using m3core.v3.cmp;
 using m3core.v3.game.api;
 using Modules.Game.Core.Controller.Task.Base;

@@ -36,7 +36,7 @@ namespace Modules.Game.Core.Controller.Visual.Impl.Animations.Move
         // Setup method
         //
 
-        public void Setup(GameActor actor, Vector3 movePosition, float moveTime, Ease moveEase, AnimationCurve moveCurve, bool useCurve)
+        public void Setup(GameActor actor, Vector3 movePosition, float moveTime, Ease moveEase, AnimationCurve moveCurve = null, bool useCurve = false)
         {
             // Setup only stores values. The tween is built later in Initialize, so the actor's
             // transform is read when the animation starts, not when it is configured.

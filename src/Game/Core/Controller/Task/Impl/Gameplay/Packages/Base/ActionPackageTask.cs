@@ -205,7 +205,7 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base
 		/// The three flags let callers split a unit into an action pass and a chain pass on
 		/// separate timelines; scores should go with one pass only so they are not counted twice.
 		/// </summary>
-		protected virtual AnimationTimeline HandleAction(ActionUnit packageUnit, bool needAction, bool needChain, bool needScores)
+		protected virtual AnimationTimeline HandleAction(ActionUnit packageUnit, bool needAction = true, bool needChain = true, bool needScores = true)
 		{
 			// Handlers return null when a unit has no such action; the null is inserted into the
 			// timeline as is.
