@@ -53,6 +53,11 @@ namespace Modules.Game.Core.Controller.Task.Base
             _label = label;
         }
 
+        public void SetDelay(float delay)
+        {
+            _delay = delay;
+        }
+
         public virtual void SetTickOnStart(bool tickOnStart)
         {
             _tickOnStart = tickOnStart;
