@@ -4,7 +4,10 @@ using Host.Scenes;
 using m3core.v3.api;
 using m3core.v3.cmp;
 using m3core.v3.game;
+using m3core.v3.impl;
 using m3core.v3.type;
+using Modules.Game.Core.Controller.Task.Base;
+using Modules.Game.Core.View.Actor.Effects.Booster;
 using Modules.Game.Setup;
 using UnityEngine;
 using Xunit;
@@ -22,12 +25,14 @@ namespace Game.Tests.Game
             public bool Finished;
         }
 
-        static Session Start(int level)
+        static Session Start(int level, params string[] map)
         {
             Runtime.Reset();
             var s = new Session { Controller = GameFieldBuilder.Build(), Core = new CoreConfigurator() };
             s.Core.loadPointerToConfig("GameData/configPath");
-            s.Core.loadLevel(level);
+            LevelConfig config = LoaderLevelDataFromResource.LoadLevel(level, 0);
+            if (map.Length > 0) config.map = new List<string>(map);
+            s.Core.loadLevelConfig(config, false);
             s.Controller.Setup(s.Core);
             var events = s.Controller.GameEventScope;
             bool initialized = false;
@@ -52,7 +57,11 @@ namespace Game.Tests.Game
         {
             StepMatch step = s.Core.loop.possibleSteps()[0];
             PVector2 a = step.actionElements.parent.position.Clone();
-            PVector2 b = s.Core.core.field.getPositionByDirectionRect(step.actionDirection, a);
+            Swipe(s, a, s.Core.core.field.getPositionByDirectionRect(step.actionDirection, a));
+        }
+
+        static void Swipe(Session s, PVector2 a, PVector2 b)
+        {
             Camera camera = Object.FindObjectOfType<Camera>();
             EasyTouch.Raise("SwipeStart", new Gesture { position = camera.WorldToScreenPoint(s.Controller.GetCoordWorldPosition(a)) });
             EasyTouch.Raise("SwipeEnd", new Gesture { position = camera.WorldToScreenPoint(s.Controller.GetCoordWorldPosition(b)) });
@@ -70,6 +79,21 @@ namespace Game.Tests.Game
             Assert.Equal(movesBefore - 1, s.Moves);
             Assert.True(s.Score > 0);
             Assert.Equal(s.Score, s.ScoreGoalProgress);
+        }
+
+        [Fact]
+        public void TwoSwappedBombsPlayTheirComboToItsEndAndItsActorsGoBackToTheirPool()
+        {
+            Session s = Start(1, "1b 2 3 4 5", "2b 3 4 5 1", "3 4 5 1 2", "4 5 1 2 3", "5 1 2 3 4");
+            var effects = new List<int>();
+            s.Controller.GameEventScope.TaskCompletingSignal.AddListener(task => effects.Add(task.Label));
+
+            Swipe(s, new PVector2(0, 0), new PVector2(1, 0));
+
+            Assert.True(Runtime.RunUntil(() => s.Turns == 2, 3000));
+            Assert.Contains(LabelType.LABEL_ACTION_PACKAGE_ACTIVE_GROUP_BB, effects);
+            Assert.Contains(LabelType.LABEL_ACTIVATION_BB_TIME_BOMB, effects);
+            Assert.True(Runtime.RunUntil(() => Object.FindObjectsOfType<BBoosterActivationActor>().Length == 0, 300));
         }
 
         [Fact]

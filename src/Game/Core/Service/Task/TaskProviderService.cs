@@ -95,6 +95,14 @@ namespace Modules.Game.Core.Service.Task
             return task;
         }
 
+        public GameTask GetBCComboTask(Package package)
+        {
+            var task = new BCComboTask(_gameContext);
+            task.Setup(package);
+            task.SetLabel(LabelType.LABEL_ACTION_PACKAGE_ACTIVE_GROUP_BB);
+            return task;
+        }
+
         public GameTask GetHVSComboTask(Package package)
         {
             var task = new HVSComboTask(_gameContext);

@@ -175,6 +175,9 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages
                         case TypePower.COMBO_LINE_3_VER:
                             packageTask = _taskProviderService.GetHVBComboTask(p);
                             break;
+                        case TypePower.COMBO_BIG_BOMB:
+                            packageTask = _taskProviderService.GetBCComboTask(p);
+                            break;
                         case TypePower.COMBO_BOMB_6x5:
                         case TypePower.COMBO_BOMB_5x6:
                             packageTask = _taskProviderService.GetBBComboTask(p);
