@@ -29,8 +29,6 @@ namespace DG.Tweening
         internal TweenCallback onComplete;
         internal object target;
 
-        public bool IsActive() { return !killed; }
-
         internal abstract void Apply(float t);
 
         internal void Advance(float dt)

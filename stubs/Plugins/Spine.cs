@@ -61,9 +61,6 @@ namespace Spine
             return entry;
         }
 
-        /// <summary>Host or test side: the skeleton's animation raises a named event.</summary>
-        public void RaiseEvent(int trackIndex, string name) { Event?.Invoke(this, trackIndex, new Event(new EventData(name))); }
-
         internal void Update(float delta)
         {
             for (int i = 0; i < Tracks.Count; i++)

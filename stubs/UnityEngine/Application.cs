@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Application (paths the host sets, Quit, OpenURL recorded), Debug (prints to
+// Stand-in for the Unity engine: Application (paths the host sets, Quit, OpenURL logged), Debug (prints to
 // the console), SystemInfo, Screen.
 using System;
 using System.Collections.Generic;
@@ -29,20 +29,13 @@ namespace UnityEngine
         }
 
         public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string streamingAssetsPath { get { return Path.Combine(AppContext.BaseDirectory, "StreamingAssets"); } }
-        public static RuntimePlatform platform { get; set; } = RuntimePlatform.Android;
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static bool isPlaying { get { return true; } }
-        public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; }
-        public static string version { get; set; } = "1.0";
 
-        /// <summary>URLs the game asked the device to open, oldest first.</summary>
-        public static readonly List<string> OpenedUrls = new List<string>();
-        public static event Action<string> UrlOpened;
         public static bool Quitting { get; internal set; }
 
-        public static void OpenURL(string url) { OpenedUrls.Add(url); Debug.Log("OpenURL " + url); UrlOpened?.Invoke(url); }
+        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
         public static void Quit() { Quitting = true; }
     }

@@ -29,9 +29,7 @@ namespace UnityEngine
         public bool HasProperty(string name) { return _properties.ContainsKey(name); }
         public void SetColor(string name, Color value) { _properties[name] = value; }
         public void SetColor(int nameId, Color value) { _properties[nameId.ToString()] = value; }
-        public Color GetColor(string name) { return _properties.TryGetValue(name, out var c) ? (Color)c : Color.clear; }
         public void SetFloat(string name, float value) { _properties[name] = value; }
-        public float GetFloat(string name) { return _properties.TryGetValue(name, out var f) ? (float)f : 0f; }
         public void SetVector(string name, Vector4 value) { _properties[name] = value; }
         public void SetTextureOffset(string name, Vector2 value) { _properties[name + "_ST_offset"] = value; }
         public void SetTextureScale(string name, Vector2 value) { _properties[name + "_ST_scale"] = value; }
@@ -69,7 +67,6 @@ namespace UnityEngine
         public Color GetPixel(int x, int y) { return _pixels[y * width + x]; }
         public void SetPixel(int x, int y, Color color) { _pixels[y * width + x] = color; }
         public void Apply() { }
-        public bool LoadImage(byte[] data) { return data != null && data.Length > 0; }
 
         // Writes an uncompressed PNG of the pixels.
         public byte[] EncodeToPNG()

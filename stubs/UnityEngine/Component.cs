@@ -22,8 +22,6 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
 
-        public T[] GetComponents<T>() { return _gameObject.GetComponents<T>(); }
-
         public T GetComponentInChildren<T>() { return _gameObject.GetComponentInChildren<T>(false); }
 
         public T GetComponentInChildren<T>(bool includeInactive) { return _gameObject.GetComponentInChildren<T>(includeInactive); }
@@ -32,7 +30,6 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 
-        public T GetComponentInParent<T>() { return _gameObject.GetComponentInParent<T>(); }
     }
 
     public class Behaviour : Component
@@ -67,12 +64,6 @@ namespace UnityEngine
             return co;
         }
 
-        public Coroutine StartCoroutine(string methodName)
-        {
-            var m = GetType().GetMethod(methodName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic);
-            return StartCoroutine((IEnumerator)m.Invoke(this, null));
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine == null) return;
@@ -96,8 +87,5 @@ namespace UnityEngine
             Runtime.Schedule(Time.time + time, () => { if (this) Runtime.Send(this, methodName); });
         }
 
-        public void CancelInvoke() { }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 }

@@ -41,7 +41,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize { get; set; } = 5f;
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -84,7 +83,6 @@ namespace UnityEngine
         public void Play(string stateName) { CurrentState = StringToHash(stateName); }
         public void Play(int stateNameHash) { CurrentState = stateNameHash; }
         public void SetFloat(string name, float value) { _floats[name] = value; }
-        public float GetFloat(string name) { return _floats.TryGetValue(name, out var v) ? v : 0f; }
         public void Rebind() { CurrentState = 0; }
         public void Stop() { CurrentState = 0; }
     }
@@ -134,11 +132,9 @@ namespace UnityEngine
         public bool mute { get; set; }
         public float volume { get; set; } = 1f;
         public bool isPlaying { get { return clip != null && (loop ? _endTime >= 0f : Time.time < _endTime); } }
-        /// <summary>Every clip started on this source, oldest first.</summary>
-        public readonly List<AudioClip> Played = new List<AudioClip>();
-        public void Play() { Played.Add(clip); _endTime = Time.time + (clip != null ? clip.length : 0f); }
+        public void Play() { _endTime = Time.time + (clip != null ? clip.length : 0f); }
         public void Stop() { _endTime = -1f; }
-        public void PlayOneShot(AudioClip oneShot) { Played.Add(oneShot); }
+        public void PlayOneShot(AudioClip oneShot) { }
     }
 
     public class ParticleSystem : Component

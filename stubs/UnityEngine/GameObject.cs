@@ -121,16 +121,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public T GetComponentInParent<T>()
-        {
-            for (var t = _transform; t != null; t = t._parent)
-            {
-                var c = t.gameObject.GetComponent(typeof(T));
-                if (c != null) return (T)(object)c;
-            }
-            return default(T);
-        }
-
         internal IEnumerable<GameObject> Walk(bool includeInactive)
         {
             if (!includeInactive && !activeInHierarchy) yield break;
@@ -145,13 +135,6 @@ namespace UnityEngine
             if (!activeInHierarchy) return;
             foreach (var go in Walk(false))
                 foreach (var c in go._components.ToArray()) Runtime.AwakeComponent(c);
-        }
-
-        public static GameObject Find(string name)
-        {
-            foreach (var go in Runtime.AllObjects())
-                if (go.activeInHierarchy && (go.name == name || Runtime.PathOf(go) == name.TrimStart('/'))) return go;
-            return null;
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: Resources (reads the output's Resources/ folder: a TextAsset from .json/.txt/.bytes),
-// PlayerPrefs (a file under Application.persistentDataPath), JsonUtility.
+// PlayerPrefs (a file under Application.persistentDataPath).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
-
         public static Object Load(string path, Type type)
         {
             foreach (var ext in new[] { ".json", ".txt", ".bytes" })
@@ -24,8 +22,6 @@ namespace UnityEngine
             }
             return null;
         }
-
-        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
     }
 
     public class TextAsset : Object
@@ -57,21 +53,8 @@ namespace UnityEngine
             }
         }
 
-        internal static void Forget() { _values = null; }
-
-        public static int GetInt(string key) { return GetInt(key, 0); }
-        public static int GetInt(string key, int defaultValue) { return Values.TryGetValue(key, out var v) ? int.Parse(v) : defaultValue; }
+        public static int GetInt(string key) { return Values.TryGetValue(key, out var v) ? int.Parse(v) : 0; }
         public static void SetInt(string key, int value) { Values[key] = value.ToString(); Save(); }
-        public static string GetString(string key, string defaultValue = "") { return Values.TryGetValue(key, out var v) ? v : defaultValue; }
-        public static void SetString(string key, string value) { Values[key] = value; Save(); }
-        public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void Save() { File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values)); }
-    }
-
-    public static class JsonUtility
-    {
-        public static string ToJson(object obj) { return JsonConvert.SerializeObject(obj); }
-        public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json); }
     }
 }

@@ -50,21 +50,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public static string PathOf(GameObject go)
-        {
-            var path = go.name;
-            for (var t = go.transform._parent; t != null; t = t._parent) path = t.gameObject.name + "/" + path;
-            return path;
-        }
-
-        /// <summary>Finds a GameObject by its path from a root ("Root/Child/Leaf"), active or not.</summary>
-        public static GameObject FindByPath(string path)
-        {
-            foreach (var go in AllObjects())
-                if (PathOf(go) == path) return go;
-            return null;
-        }
-
         internal static void Schedule(float time, Action action) { _timed.Add(new KeyValuePair<float, Action>(time, action)); }
 
         internal static void Send(Component c, string message, params object[] args)

@@ -7,12 +7,6 @@ namespace UnityEngine.SceneManagement
 {
     public enum LoadSceneMode { Single, Additive }
 
-    public struct Scene
-    {
-        public string name { get; internal set; }
-        public bool isLoaded { get; internal set; }
-    }
-
     public static class SceneManager
     {
         static readonly Dictionary<string, Action> _builders = new Dictionary<string, Action>();
@@ -23,18 +17,12 @@ namespace UnityEngine.SceneManagement
 
         internal static void ResetLoaded() { _loaded.Clear(); }
 
-        public static IList<string> LoadedScenes { get { return _loaded.AsReadOnly(); } }
-
-        public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             if (mode == LoadSceneMode.Single)
                 foreach (var loaded in _loaded.ToArray()) UnloadScene(loaded);
             Build(sceneName);
         }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return LoadSceneAsync(sceneName, LoadSceneMode.Single); }
 
         // The scene is built at the end of the next frame's coroutine pass, as Unity activates a scene a frame later.
         public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
@@ -69,13 +57,5 @@ namespace UnityEngine.SceneManagement
             foreach (var root in Runtime.RootObjects(sceneName)) Object.Destroy(root);
             return true;
         }
-
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            UnloadScene(sceneName);
-            return new AsyncOperation { isDone = true, progress = 1f };
-        }
-
-        public static Scene GetSceneByName(string name) { return new Scene { name = name, isLoaded = _loaded.Contains(name) }; }
     }
 }

@@ -23,7 +23,6 @@ namespace UnityEngine.UI
     public class Image : MaskableGraphic
     {
         public Sprite sprite { get; set; }
-        public float fillAmount { get; set; } = 1f;
     }
 
     public class Text : MaskableGraphic
@@ -57,8 +56,6 @@ namespace UnityEngine.UI
     public class Slider : Selectable
     {
         public float value { get; set; }
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
     }
 
     public class InputField : Selectable
