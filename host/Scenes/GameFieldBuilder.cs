@@ -91,8 +91,8 @@ namespace Host.Scenes
                 PoolSettings = new PoolSettings { PoolManager = pools },
                 InputSettings = new InputSettings { InputCamera = camera, InputManager = input },
                 AssetLibrarySettings = Libraries(root),
-                HintsSettings = new HintsSettings(),
-                TutorialHintsSettings = new HintsSettings(),
+                HintsSettings = new HintsSettings { IsEnabled = true, LastActivityDelay = 5f, IntervalTime = 5f },
+                TutorialHintsSettings = new HintsSettings { IsEnabled = true, LastActivityDelay = 2f, IntervalTime = 3f },
             };
             typeof(GameController).GetField("_gameConfiguration", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(controller, configuration);

@@ -82,6 +82,21 @@ namespace Game.Tests.Game
         }
 
         [Fact]
+        public void APlayerWhoIdlesIsShownAHintAfterTheDelay()
+        {
+            Session s = Start(1);
+            float inactivity = 0f;
+            int hints = 0;
+            s.Controller.GameEventScope.PlayerInactivityOccurredSignal.AddListener(delay => inactivity = delay);
+            s.Controller.GameEventScope.MatchHintHandlingStartedSignal.AddListener(count => hints = count);
+
+            Runtime.RunUntil(() => false, 100);
+            Assert.Equal(0, hints);
+            Assert.True(Runtime.RunUntil(() => hints == 1, 100));
+            Assert.Equal(5f, inactivity);
+        }
+
+        [Fact]
         public void TwoSwappedBombsPlayTheirComboToItsEndAndItsActorsGoBackToTheirPool()
         {
             Session s = Start(1, "1b 2 3 4 5", "2b 3 4 5 1", "3 4 5 1 2", "4 5 1 2 3", "5 1 2 3 4");

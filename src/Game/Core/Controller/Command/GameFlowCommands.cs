@@ -6,6 +6,8 @@ using m3core.v3.game.cmp;
 using m3core.v3.type;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Context.Scope.Signals;
+using Modules.Game.Core.Controller.Task.Base.Types;
+using Modules.Game.Core.Controller.Task.Impl.Gameplay.Player.Activity;
 using Modules.Game.Core.Controller.Task.Impl.Setup;
 using Modules.Game.Core.Data.Objects.VO.Initialize;
 using Modules.Game.Core.Data.Types.Enum.Game;
@@ -22,6 +24,8 @@ namespace Modules.Game.Core.Controller.Command
     /// </summary>
     public class GameFlowCommands : CommandBase
     {
+        private WatchPlayerActivityTask _activityWatcher;
+
         public GameFlowCommands(GameContext gameContext) : base(gameContext)
         {
         }
@@ -134,6 +138,12 @@ namespace Modules.Game.Core.Controller.Command
             task.SetDelay(delay);
             _taskManagerService.Start(task);
 
+            if (_activityWatcher == null || _activityWatcher.State == TaskState.Stopped || _activityWatcher.State == TaskState.Completed)
+            {
+                _activityWatcher = new WatchPlayerActivityTask(_gameContext);
+                _taskManagerService.Start(_activityWatcher);
+            }
+
             Events.GameStartedSignal.Dispatch(Target, isContinue);
         }
 
@@ -192,6 +202,8 @@ namespace Modules.Game.Core.Controller.Command
         {
             _playerActivityModel.LastActivityTime = HeartbeatService.Time;
             _playerActivityModel.IsInactivityOccurred = false;
+            _hintModel.MatchHintsCount = 0;
+            _hintModel.TutorialHintsCount = 0;
         }
 
         #endregion

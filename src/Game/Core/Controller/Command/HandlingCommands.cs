@@ -2,14 +2,17 @@ using System.Collections.Generic;
 using m3core.v3.api;
 using m3core.v3.cmp;
 using m3core.v3.game.api;
+using m3core.v3.game.cmp;
 using m3core.v3.type;
 using Modules.Game.Core.Context;
 using Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages;
 using Modules.Game.Core.Controller.Task.Impl.Gameplay.Shuffle;
+using Modules.Game.Core.Controller.Task.Impl.Gameplay.Tutorial;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Swap.Types;
 using Modules.Game.Core.Data.Types.Const.Animation;
 using Modules.Game.Core.Data.Types.Enum.Input;
+using Modules.Game.Core.Service.Heartbeat;
 using Modules.Game.Core.View.Actor.Views;
 using UnityEngine;
 
@@ -18,7 +21,7 @@ namespace Modules.Game.Core.Controller.Command
     /// <summary>
     /// Shows what the core did: pieces falling and appearing along their fill paths, the swap of
     /// the player's input (and its swap back when it matched nothing), the packages through their
-    /// tasks, and the shuffle; each reports its handling done when its animation ends.
+    /// tasks, the shuffle, and the hints; each reports its handling done when its animation ends.
     /// </summary>
     public class HandlingCommands : CommandBase
     {
@@ -32,6 +35,8 @@ namespace Modules.Game.Core.Controller.Command
             _handleInputSignal.AddListener(HandleInput);
             _handlePackagesSignal.AddListener(HandlePackages);
             _handleShuffleSignal.AddListener(HandleShuffle);
+            _handleMatchHintSignal.AddListener(HandleMatchHint);
+            _handleTutorialHintSignal.AddListener(HandleTutorialHint);
         }
 
         public override void Release()
@@ -40,6 +45,8 @@ namespace Modules.Game.Core.Controller.Command
             _handleInputSignal.RemoveListener(HandleInput);
             _handlePackagesSignal.RemoveListener(HandlePackages);
             _handleShuffleSignal.RemoveListener(HandleShuffle);
+            _handleMatchHintSignal.RemoveListener(HandleMatchHint);
+            _handleTutorialHintSignal.RemoveListener(HandleTutorialHint);
         }
 
         /// <summary>
@@ -136,6 +143,41 @@ namespace Modules.Game.Core.Controller.Command
         {
             var task = new ShuffleTask(_gameContext);
             task.Setup(elements);
+            _taskManagerService.Start(task);
+        }
+
+        /// <summary>
+        /// Shakes the piece that the first possible step moves; the hint counts as shown until
+        /// its shake ends, so the next one waits the interval from then.
+        /// </summary>
+        private void HandleMatchHint(List<StepMatch> matches)
+        {
+            if (matches == null || matches.Count == 0)
+            {
+                return;
+            }
+            _hintModel.MatchHintsCount += 1;
+            _hintModel.LastMatchHintsStartTime = HeartbeatService.Time;
+            _hintModel.LastMatchHintsEndTime = HeartbeatService.Time + AnimationConfigs.MatchHintShakeDuration;
+
+            ElementView view = _elementViewProviderService.GetView(GElement.convertToGObject(matches[0].actionElements));
+            if (view != null)
+            {
+                _animationManagerService.Start(view.Bomb != null
+                    ? _animationProviderService.GetMatchHintShakeAnimationBomb(view.Bomb)
+                    : _animationProviderService.GetMatchHintShakeAnimation(view));
+            }
+            _gameContext.EventSignalScope.MatchHintHandlingStartedSignal.Dispatch(_hintModel.MatchHintsCount);
+        }
+
+        private void HandleTutorialHint(SGTutorial tutorialStep)
+        {
+            _hintModel.TutorialHintsCount += 1;
+            _hintModel.LastTutorialHintsStartTime = HeartbeatService.Time;
+            _hintModel.LastTutorialHintsEndTime = HeartbeatService.Time;
+
+            var task = new TutorialHintTask(_gameContext);
+            task.Setup(tutorialStep);
             _taskManagerService.Start(task);
         }
     }
