@@ -1,5 +1,5 @@
 // Stand-in for the Unity engine: the player loop. The host steps frames with Runtime.Frame(); it calls the Unity
-// messages (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy, OnApplicationPause)
+// messages (Awake, OnEnable, Start, Update, LateUpdate, FixedUpdate, OnDisable, OnDestroy)
 // as Unity does, runs coroutines and timed calls, and gives unset serialized references a blank placeholder.
 using System;
 using System.Collections;
@@ -160,12 +160,6 @@ namespace UnityEngine
                 Frame();
             }
             return condition();
-        }
-
-        /// <summary>Sends OnApplicationPause(paused) to every live behaviour, as the device does.</summary>
-        public static void Pause(bool paused)
-        {
-            foreach (var b in LiveBehaviours()) Send(b, "OnApplicationPause", paused);
         }
 
         static void RunTimed()
