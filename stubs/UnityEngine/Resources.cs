@@ -22,6 +22,9 @@ namespace UnityEngine
             }
             return null;
         }
+
+        // Nothing is held in memory by the stand-in's assets, so there is nothing to free.
+        public static AsyncOperation UnloadUnusedAssets() { return new AsyncOperation { isDone = true, progress = 1f }; }
     }
 
     public class TextAsset : Object

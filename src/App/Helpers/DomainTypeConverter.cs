@@ -17,7 +17,7 @@ namespace Modules.App.Helpers
         /// A new PowerUpType member has to be added here, in GetPowerupPurchaseType and in the
         /// reverse overload, or it silently maps to NO_POWER.
         /// </summary>
-        public static TypePower GetPowerupType(PowerUpType powerupType)
+        public static TypePower GetPowerupType(this PowerUpType powerupType)
         {
             TypePower typePower = TypePower.NO_POWER;
             switch (powerupType)
@@ -47,7 +47,7 @@ namespace Modules.App.Helpers
         /// <summary>
         /// Gives the virtual resource bought for a power-up, or None when it has no purchase type.
         /// </summary>
-        public static VirtualResourceType GetPowerupPurchaseType(PowerUpType powerupType)
+        public static VirtualResourceType GetPowerupPurchaseType(this PowerUpType powerupType)
         {
             VirtualResourceType vType = VirtualResourceType.None;
             switch (powerupType)
@@ -78,7 +78,7 @@ namespace Modules.App.Helpers
         /// Inverse of the PowerUpType overload above; the two switches must stay symmetric for a
         /// round trip to keep its value.
         /// </summary>
-        public static PowerUpType GetPowerupType(TypePower typePower)
+        public static PowerUpType GetPowerupType(this TypePower typePower)
         {
             PowerUpType powerUpType = PowerUpType.None;
             switch (typePower)
@@ -109,7 +109,7 @@ namespace Modules.App.Helpers
         /// All three element-collecting targets share one panel; any other target, including ones
         /// added later, gives None.
         /// </summary>
-        public static GoalPanelType GetGoalPanelType(TypeTarget typeTarget)
+        public static GoalPanelType GetGoalPanelType(this TypeTarget typeTarget)
         {
             GoalPanelType goalType = GoalPanelType.None;
             switch(typeTarget)
@@ -135,7 +135,7 @@ namespace Modules.App.Helpers
         /// For JEWEL the core colour index 1 to 6 picks the goal colour; 0 or any index above 6
         /// gives None. GRAB targets always map to the bottom-row element whatever their colour.
         /// </summary>
-        public static GoalElementType GetGoalElementType(TrComponent targetComponent)
+        public static GoalElementType GetGoalElementType(this TrComponent targetComponent)
         {
             GoalElementType goalElementType = GoalElementType.None;
             var element = targetComponent.typeElement;

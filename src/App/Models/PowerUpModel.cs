@@ -190,7 +190,7 @@ namespace Modules.App.Models
         /// Свободное количество бустов - выдаются бусты на 1 level game
         /// </summary>
         /// <param name="power">Power.</param>
-        public bool MinusFreePowerUp(PowerUpType power, int value)
+        public bool MinusFreePowerUp(PowerUpType power, int value = 1)
         {
             if (!_powerUps.ContainsKey(power))
             {

@@ -86,7 +86,7 @@ namespace Modules.Game.Setup
         /// </summary>
         public void StartGame() {_gameProxy.Start(0.5f);}
 		public void AddPlayerExtraMoves() {_gameProxy.AddPlayerExtraMoves();}
-		public void RestartGame(float delay) {_gameProxy.Start(delay);}
+		public void RestartGame(float delay = 0) {_gameProxy.Start(delay);}
 
 		/// <summary>
 		/// Releases the proxy and then unloads every pool, so InitializeGame has to preload all
@@ -105,7 +105,7 @@ namespace Modules.Game.Setup
 		/// Extra moves are granted before the round resumes, so the continued round starts with
 		/// them already added.
 		/// </summary>
-		public void ContinueGame(float delay) 
+		public void ContinueGame(float delay = 0) 
 		{
 			_gameProxy.AddPlayerExtraMoves();
 			_gameProxy.Continue(delay);

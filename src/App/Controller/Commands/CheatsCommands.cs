@@ -67,7 +67,7 @@ namespace Modules.App.Controller.Commands
         /// Lives are capped at 5. At exactly 5 nothing is sent. For example, 3 lives plus 4 sends
         /// 5.
         /// </summary>
-        public void AddLifes(int numberLifes)
+        public void AddLifes(int numberLifes = 1)
         {
             if (_currentPlayer.Lifes == 5)
             {
@@ -91,7 +91,7 @@ namespace Modules.App.Controller.Commands
             _appInject.PlayerCommands.SaveLocalPlayer(true);
         }
         
-        public void RemoveLifes(int numberLifes)
+        public void RemoveLifes(int numberLifes = 1)
         {
             if (_currentPlayer.Lifes == 0)
             {

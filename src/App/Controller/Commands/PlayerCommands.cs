@@ -118,7 +118,7 @@ namespace Modules.App.Controller.Commands {
 		/// When no row exists, it only refreshes power-up caps and saves, which creates the row
 		/// with a fresh UserId.
 		/// </summary>
-		public void LoadLocalPlayer(long timeFromServer)
+		public void LoadLocalPlayer(long timeFromServer = 0)
 		{
 			var player = _appInject.SQLGameService.GetPlayer();
 			Player currentPlayer = _appInject.PlayerModel.CurrentPlayer;

@@ -138,7 +138,7 @@ namespace Modules.App.Services.Client
             return _currentPlayer.Lifes == 5;
         }
 
-        public bool HasLifes(long timeFromServer)
+        public bool HasLifes(long timeFromServer = 0)
         {
             // Refreshes lives from elapsed time before checking, and also saves the player.
             UpdateTimerAndLife(timeFromServer);
@@ -160,7 +160,7 @@ namespace Modules.App.Services.Client
             AddLifes(1, timeFromServer);
         }
 
-        public void RemoveLife(long timeFromServer)
+        public void RemoveLife(long timeFromServer = 0)
         {
             RemoveLifes(1, timeFromServer);
         }
@@ -223,7 +223,7 @@ namespace Modules.App.Services.Client
             return timer;
         }
 
-        public DateTime UpdateTimerProgress(long timeFromServer)
+        public DateTime UpdateTimerProgress(long timeFromServer = 0)
         {
             return _appInject.TimeLifeController.UpdateTimeProgress(timeFromServer);
         }
@@ -377,7 +377,7 @@ namespace Modules.App.Services.Client
             return friends;
         }
 
-        public void GetFriendLeaderboard(int numberLevel, Action<List<LevelScore>> onCompleted, Action onFail)
+        public void GetFriendLeaderboard(int numberLevel, Action<List<LevelScore>> onCompleted, Action onFail = null)
         {
             if (!_appInject.LanmezaCommands.IsLanmezaConnected())
             {

@@ -106,7 +106,7 @@ namespace Modules.App.View.Mediators.Windows
 			_appInject.PlayerPowerupsChangedSignal.AddListener(Player_PowerupsChanged);
 			_appInject.PlayerPowerupsAllowedSignal.AddListener(Player_PowerupsAllowed);
 
-			_appInject.UIService.ResourcesPanel.SetupPanels(showLife: false, showCoin: true, showGem: false);
+			_appInject.UIService.ResourcesPanel.SetupPanels(false, true, false);
 		}
 
 		private void InGameWindow_Hided()

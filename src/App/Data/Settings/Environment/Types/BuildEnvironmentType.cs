@@ -1,0 +1,10 @@
+namespace Modules.App.Data.Settings.Environment.Types
+{
+	/// <summary>
+	/// The build environment that AppPreloader picks.
+	/// </summary>
+	public enum BuildEnvironmentType
+	{
+		None
+	}
+}

@@ -1,0 +1,11 @@
+namespace Modules.App.View.UI.Popups
+{
+	/// <summary>
+	/// Whether the shop still loads its products.
+	/// </summary>
+	public enum ShopPopupType
+	{
+		Loading,
+		Ready
+	}
+}

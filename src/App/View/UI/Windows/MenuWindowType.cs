@@ -1,0 +1,11 @@
+namespace Modules.App.View.UI.Windows
+{
+	/// <summary>
+	/// Content of the menu window.
+	/// </summary>
+	public enum MenuWindowType
+	{
+		LoadingMenu,
+		ConnectionMenu
+	}
+}

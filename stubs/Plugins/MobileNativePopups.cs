@@ -1,0 +1,60 @@
+// Stand-in for the Mobile Native Pop-ups plug-in: the device's native dialogs. A dialog stays open until the device
+// (the host's input) answers it with Answer; Dismiss closes it unanswered.
+using System;
+using System.Collections.Generic;
+
+public enum MNDialogResult
+{
+    CLOSED,
+    YES,
+    NO
+}
+
+public class MobileNativeDialog
+{
+    public Action<MNDialogResult> OnComplete;
+
+    public MobileNativeDialog(string title, string message, string yes, string no)
+    {
+        MNP.Open(title, message, result => { if (OnComplete != null) OnComplete(result); });
+    }
+}
+
+public class MobileNativeMessage
+{
+    public Action OnComplete;
+
+    public MobileNativeMessage(string title, string message, string ok)
+    {
+        MNP.Open(title, message, result => { if (OnComplete != null) OnComplete(); });
+    }
+}
+
+public static class MNP
+{
+    static readonly List<Action<MNDialogResult>> Open_ = new List<Action<MNDialogResult>>();
+
+    public static event Action<string, string> Shown;
+
+    public static int OpenDialogs { get { return Open_.Count; } }
+
+    internal static void Open(string title, string message, Action<MNDialogResult> answer)
+    {
+        Open_.Add(answer);
+        if (Shown != null) Shown(title, message);
+    }
+
+    /// <summary>The device's answer to the dialog on top.</summary>
+    public static void Answer(MNDialogResult result)
+    {
+        if (Open_.Count == 0) return;
+        var answer = Open_[Open_.Count - 1];
+        Open_.RemoveAt(Open_.Count - 1);
+        answer(result);
+    }
+
+    public static void DismissDialog()
+    {
+        Open_.Clear();
+    }
+}
