@@ -68,10 +68,10 @@ namespace Host.Scenes
             PrefabLibrary.FreezeDestruction3, PrefabLibrary.PlagueAppearance, PrefabLibrary.PlagueDestruction,
         };
 
-        /// <summary>Builds the game field under a new root and returns its controller.</summary>
-        public static GameController Build()
+        /// <summary>Builds the game field under a new root (or under parent) and returns its controller.</summary>
+        public static GameController Build(GameObject parent = null)
         {
-            var root = new GameObject("Game");
+            var root = parent == null ? new GameObject("Game") : Child(parent, "Game");
             var camera = Child(root, "Camera").AddComponent<Camera>();
             var stage = Child(root, "Stage").transform;
             var pools = Child(root, "Pools").AddComponent<PoolManager>();
@@ -107,7 +107,7 @@ namespace Host.Scenes
             return go;
         }
 
-        static AssetLibrarySettings Libraries(GameObject root)
+        internal static AssetLibrarySettings Libraries(GameObject root)
         {
             var prefabs = ScriptableObject.CreateInstance<PrefabAssetLibrary>();
             var assets = Child(root, "Prefabs");
@@ -138,7 +138,7 @@ namespace Host.Scenes
             };
         }
 
-        static IEnumerable<string> Keys(Type constants)
+        internal static IEnumerable<string> Keys(Type constants)
         {
             foreach (var f in constants.GetFields(BindingFlags.Public | BindingFlags.Static))
                 if (f.FieldType == typeof(string)) yield return (string)f.GetValue(null);

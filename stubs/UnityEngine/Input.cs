@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine: Input. No device is read, so it reports no keys, touches or clicks.
+// Stand-in for the Unity engine: Input. No device is read: it reports no touches or clicks, and a key only when the
+// host presses it (PressKey), down for the next frame.
 namespace UnityEngine
 {
     public enum KeyCode { None = 0, Escape = 27, C = 99 }
@@ -16,7 +17,17 @@ namespace UnityEngine
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static int touchCount { get { return 0; } }
 
-        public static bool GetKeyDown(KeyCode key) { return false; }
+        static KeyCode _pressed;
+        static int _pressedFrame = -1;
+
+        /// <summary>Host side: the device's key goes down in the next frame.</summary>
+        public static void PressKey(KeyCode key)
+        {
+            _pressed = key;
+            _pressedFrame = Time.frameCount + 1;
+        }
+
+        public static bool GetKeyDown(KeyCode key) { return key == _pressed && Time.frameCount == _pressedFrame; }
         public static bool GetMouseButtonDown(int button) { return false; }
         public static Touch GetTouch(int index) { throw new System.ArgumentException("Index out of bounds."); }
     }

@@ -187,11 +187,30 @@ namespace UnityEngine
                 {
                     if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
                     if (f.IsInitOnly || f.IsNotSerialized || f.GetCustomAttribute<HideInInspector>() != null && !f.IsPublic) continue;
-                    if (!typeof(Object).IsAssignableFrom(f.FieldType) || f.GetValue(c) != null) continue;
-                    var placeholder = Placeholder(f.FieldType, c.gameObject.name + "." + f.Name);
-                    if (placeholder != null) f.SetValue(c, placeholder);
+                    if (f.GetValue(c) != null) continue;
+                    if (typeof(Object).IsAssignableFrom(f.FieldType))
+                    {
+                        var placeholder = Placeholder(f.FieldType, c.gameObject.name + "." + f.Name);
+                        if (placeholder != null) f.SetValue(c, placeholder);
+                    }
+                    else f.SetValue(c, EmptyValue(f.FieldType, 0));
                 }
             }
+        }
+
+        // Unity's serializer never leaves a serialized array, list or [Serializable] class null: it gives an empty one.
+        static object EmptyValue(Type type, int depth)
+        {
+            if (type.IsArray) return Array.CreateInstance(type.GetElementType(), 0);
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return Activator.CreateInstance(type);
+            if (depth > 7 || type.IsAbstract || type.IsValueType || type.Assembly == typeof(object).Assembly || !type.IsSerializable || typeof(Delegate).IsAssignableFrom(type)
+                || type.GetConstructor(Type.EmptyTypes) == null) return null;
+            var value = Activator.CreateInstance(type);
+            foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                if ((f.IsPublic || f.GetCustomAttribute<SerializeField>() != null) && !f.IsInitOnly && !f.IsNotSerialized
+                    && !typeof(Object).IsAssignableFrom(f.FieldType) && f.GetValue(value) == null)
+                    f.SetValue(value, EmptyValue(f.FieldType, depth + 1));
+            return value;
         }
 
         static Object Placeholder(Type type, string name)

@@ -1,0 +1,16 @@
+// Host: registers the builder of each scene of the game with the engine stand-in, as the player's build holds them.
+using UnityEngine.SceneManagement;
+using AppScenes = Modules.App.Models.Types.Const.AppScenes;
+
+namespace Host.Scenes
+{
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            SceneManager.Register(AppScenes.Preloader, PreloaderSceneBuilder.Build);
+            SceneManager.Register(AppScenes.App, AppSceneBuilder.Build);
+            SceneManager.Register(AppScenes.UI, UISceneBuilder.Build);
+        }
+    }
+}
