@@ -28,6 +28,12 @@ namespace UnityEngine
             set { SetParent(value, true); }
         }
 
+        public Transform Find(string name)
+        {
+            foreach (var child in _children) if (child.name == name) return child;
+            return null;
+        }
+
         public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
 
         public void SetParent(Transform newParent) { SetParent(newParent, true); }

@@ -1,0 +1,40 @@
+// Host: logs what the game shows — the app state, the windows, panels and popups that open and close, and the
+// native dialogs.
+using System.Collections.Generic;
+using System.IO;
+using Modules.App.Context;
+using Modules.App.View.UI.Base;
+using UnityEngine;
+
+namespace Host
+{
+    public sealed class Monitor
+    {
+        readonly TextWriter _log;
+        readonly Dictionary<UIViewBase, bool> _shown = new Dictionary<UIViewBase, bool>();
+        string _state;
+
+        public Monitor(TextWriter log)
+        {
+            _log = log;
+            MNP.Shown += (title, message) => _log.WriteLine("dialog: " + title + " / " + message);
+        }
+
+        public void Check()
+        {
+            var context = Object.FindObjectOfType<AppContext>();
+            var states = context != null && context.AppServiceScope != null ? context.AppServiceScope.StateManager : null;
+            var state = states != null && states.CurrentState != null ? states.CurrentState.StateType.ToString() : null;
+            if (state != _state && state != null) _log.WriteLine("state: " + state);
+            _state = state;
+
+            foreach (var view in Object.FindObjectsOfType<UIViewBase>())
+            {
+                bool visible = view.gameObject.activeInHierarchy;
+                _shown.TryGetValue(view, out bool was);
+                if (visible != was) _log.WriteLine((visible ? "shown: " : "hidden: ") + view.name);
+                _shown[view] = visible;
+            }
+        }
+    }
+}

@@ -1,0 +1,73 @@
+// Host: the start. Plays the Unity player's part: registers the scene builders, loads the Preloader scene (or the
+// scene named on the command line) and runs frames at a fixed step until Application.Quit or the end of its input.
+// Each line of standard input stands for the device (see Commands); what the game shows is logged.
+using System;
+using System.Globalization;
+using System.IO;
+using Host.Scenes;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using AppScenes = Modules.App.Models.Types.Const.AppScenes;
+
+namespace Host
+{
+    public static class Program
+    {
+        public static int Main(string[] args)
+        {
+            string scene = AppScenes.Preloader;
+            int port = 5080;
+            string data = Path.Combine(System.AppContext.BaseDirectory, "player");
+            for (int i = 0; i < args.Length; i++)
+            {
+                if (args[i] == "--port") port = int.Parse(args[++i]);
+                else if (args[i] == "--data") data = args[++i];
+                else scene = args[i];
+            }
+
+            Directory.CreateDirectory(data);
+            Application.persistentDataPath = data;
+            PreloaderSceneBuilder.ServerUrl = "http://127.0.0.1:" + port;
+            Scenes.Scenes.Register();
+            var monitor = new Monitor(Console.Out);
+            SceneManager.LoadSceneAsync(scene, LoadSceneMode.Single);
+            Run(monitor, 3f);
+
+            string line;
+            while (!Application.Quitting && (line = Console.ReadLine()) != null)
+            {
+                if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
+                Console.WriteLine("> " + line);
+                try { Run(monitor, Command(line.Trim().Split(' '))); }
+                catch (ArgumentException e) { Console.WriteLine("! " + e.Message); }
+            }
+            return 0;
+        }
+
+        /// <summary>Runs frames for the given seconds of game time, logging what changes.</summary>
+        public static void Run(Monitor monitor, float seconds)
+        {
+            for (float t = 0; t < seconds && !Application.Quitting; t += Runtime.FrameStep)
+            {
+                Runtime.Frame();
+                monitor.Check();
+            }
+        }
+
+        /// <summary>Does what an input line says and gives the seconds of game time to run after it.</summary>
+        static float Command(string[] words)
+        {
+            switch (words[0])
+            {
+                case "tap": Device.Tap(words[1]); return 1f;
+                case "swipe": Device.Swipe(int.Parse(words[1]), int.Parse(words[2]), words[3]); return 3f;
+                case "back": Device.Back(); return 1f;
+                case "dialog": Device.Answer((MNDialogResult)Enum.Parse(typeof(MNDialogResult), words[1], true)); return 1f;
+                case "link": Device.OpenLink(words[1]); return 2f;
+                case "network": Device.Network(words[1] == "on"); return 1f;
+                case "wait": return float.Parse(words[1], CultureInfo.InvariantCulture);
+                default: throw new ArgumentException("Unknown input: " + string.Join(" ", words));
+            }
+        }
+    }
+}
