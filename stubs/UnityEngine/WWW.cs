@@ -37,7 +37,8 @@ namespace UnityEngine
                 {
                     if (url.StartsWith("file://") || url.StartsWith("jar:file://"))
                     {
-                        var path = url.Substring(url.IndexOf("file://", StringComparison.Ordinal) + 7);
+                        // In a jar: URL, "!/" parts the archive from its entry; the stand-in's archive is a folder.
+                        var path = url.Substring(url.IndexOf("file://", StringComparison.Ordinal) + 7).Replace("!/", "/");
                         _bytes = File.ReadAllBytes(path);
                         return;
                     }

@@ -1,0 +1,57 @@
+using System.IO;
+using Host.Scenes;
+using Modules.App.Context.Inject;
+using Modules.App.Services.State.Types;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+using AppScenes = Modules.App.Models.Types.Const.AppScenes;
+
+namespace Game.Tests.App
+{
+    /// <summary>The game started as the host starts it: the scenes registered, Preloader loaded, frames run.</summary>
+    sealed class AppSession
+    {
+        public AppContextInject Inject;
+
+        public static AppSession Start()
+        {
+            Runtime.Reset();
+            Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+            Scenes.Register();
+            SceneManager.LoadSceneAsync(AppScenes.Preloader, LoadSceneMode.Single);
+            var session = new AppSession();
+            Assert.True(Runtime.RunUntil(() => session.State == StateType.Menu, 300));
+            return session;
+        }
+
+        Modules.App.Context.AppContext Context
+        {
+            get { return Object.FindObjectOfType<Modules.App.Context.AppContext>(); }
+        }
+
+        public StateType State
+        {
+            get
+            {
+                var context = Context;
+                if (context == null || context.AppContextInject == null || context.AppServiceScope.StateManager == null) return StateType.None;
+                Inject = context.AppContextInject;
+                var current = Inject.StateManager.CurrentState;
+                return current == null ? StateType.None : current.StateType;
+            }
+        }
+
+        public void Frames(int count)
+        {
+            for (int i = 0; i < count; i++) Runtime.Frame();
+        }
+
+        /// <summary>The device's back key.</summary>
+        public void Back()
+        {
+            Input.PressKey(KeyCode.Escape);
+            Frames(2);
+        }
+    }
+}
