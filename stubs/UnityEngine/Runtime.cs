@@ -24,7 +24,11 @@ namespace UnityEngine
         /// <summary>Destroys every object and resets time (a fresh player).</summary>
         public static void Reset()
         {
-            foreach (var go in _objects.ToArray()) go._destroyed = true;
+            foreach (var go in _objects.ToArray())
+            {
+                go._destroyed = true;
+                foreach (var c in go._components) c._destroyed = true;
+            }
             _objects.Clear();
             _timed.Clear();
             Time.Reset();

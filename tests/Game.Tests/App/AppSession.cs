@@ -17,6 +17,7 @@ namespace Game.Tests.App
         public static AppSession Start()
         {
             Runtime.Reset();
+            Host.Device.Network(true);
             Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
             Scenes.Register();
             SceneManager.LoadSceneAsync(AppScenes.Preloader, LoadSceneMode.Single);
