@@ -33,7 +33,7 @@ namespace Host.Scenes
             root.AddComponent<AppRoot>();
 
             SceneObjects.Add<ScreenManager>(root, "ScreenManager");
-            GameFieldBuilder.Build(root);
+            var game = GameFieldBuilder.Build(root);
             Providers(root);
             SceneObjects.Add<NetworkService>(root, "NetworkService");
             SceneObjects.Add<ConnectionService>(root, "ConnectionService");
@@ -47,6 +47,7 @@ namespace Host.Scenes
             var states = SceneObjects.Add<StateManager>(root, "States");
             var inGame = SceneObjects.Add<InGameState>(states.gameObject, "InGame");
             SceneObjects.Set(inGame, "_characterController", cat);
+            SceneObjects.Set(inGame, "_gameFieldCamera", game.transform.parent.Find("Camera").GetComponent<Camera>());
             SceneObjects.Set(states, "_states", new StateBase[]
             {
                 SceneObjects.Add<MenuState>(states.gameObject, "Menu"),

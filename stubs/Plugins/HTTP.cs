@@ -40,6 +40,7 @@ namespace HTTP
                     exception = e;
                 }
             });
+            Runtime.Awaits(task);
             return new Sending(task);
         }
 

@@ -76,7 +76,9 @@ namespace UnityEngine
                     _wait = null; _frame = -1;
                 }
                 var top = _stack.Peek();
-                if (!top.MoveNext()) { _stack.Pop(); continue; }
+                bool more = top.MoveNext();
+                if (Done) break;  // stopped from inside its own step
+                if (!more) { _stack.Pop(); continue; }
                 var y = top.Current;
                 if (y is IEnumerator nested && !(y is CustomYieldInstruction)) { _stack.Push(nested); continue; }
                 _wait = y;

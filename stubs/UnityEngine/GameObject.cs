@@ -77,6 +77,9 @@ namespace UnityEngine
                 _transform = rt;
                 return rt;
             }
+            // The UI's components and the Canvas require a RectTransform, as Unity's [RequireComponent] gives them.
+            if ((typeof(EventSystems.UIBehaviour).IsAssignableFrom(type) || type == typeof(Canvas)) && _transform != null && !(_transform is RectTransform))
+                AddComponentInternal(typeof(RectTransform));
             var c = (Component)Activator.CreateInstance(type, true);
             c._gameObject = this;
             c.name = name;

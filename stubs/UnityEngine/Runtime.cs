@@ -140,8 +140,19 @@ namespace UnityEngine
         }
 
         /// <summary>Runs one frame of the player loop.</summary>
+        static readonly List<System.Threading.Tasks.Task> _io = new List<System.Threading.Tasks.Task>();
+
+        /// <summary>Outside work (a network request) the game waits for: while it runs, frames keep to real time.</summary>
+        public static void Awaits(System.Threading.Tasks.Task io)
+        {
+            lock (_io) _io.Add(io);
+        }
+
         public static void Frame()
         {
+            bool waiting;
+            lock (_io) { _io.RemoveAll(t => t.IsCompleted); waiting = _io.Count > 0; }
+            if (waiting) System.Threading.Thread.Sleep((int)(FrameStep * 1000));
             Time.Advance(FrameStep);
             foreach (var b in LiveBehaviours())
                 if (!b._started) { b._started = true; Send(b, "Start"); }

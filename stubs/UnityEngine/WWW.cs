@@ -52,6 +52,7 @@ namespace UnityEngine
                     _bytes = new byte[0];
                 }
             });
+            Runtime.Awaits(_task);
         }
 
         public static WWW LoadFromCacheOrDownload(string url, int version)
