@@ -14,6 +14,22 @@ namespace Game.Tests.App
     {
         public AppContextInject Inject;
 
+        /// <summary>The servers' stand-in on a free loopback port, for the session started next.</summary>
+        public static System.Diagnostics.Process StartServers()
+        {
+            var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var servers = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("dotnet", "Servers.dll " + port)
+            {
+                WorkingDirectory = System.AppContext.BaseDirectory, RedirectStandardOutput = true, UseShellExecute = false,
+            });
+            servers.StandardOutput.ReadLine();
+            PreloaderSceneBuilder.ServerUrl = "http://127.0.0.1:" + port;
+            return servers;
+        }
+
         public static AppSession Start()
         {
             Runtime.Reset();
