@@ -8,13 +8,10 @@ public class GoogleSkuInfo
     public string priceCurrencyCode { get; set; }
 }
 
-// The billing service itself: nothing is bought here, so there is nothing to consume; the call is recorded.
+// The billing service itself: nothing is bought here, so there is nothing to consume.
 public static class GoogleIAB
 {
-    public static readonly System.Collections.Generic.List<string> Consumed = new System.Collections.Generic.List<string>();
-
     public static void consumeProduct(string productId)
     {
-        Consumed.Add(productId);
     }
 }
