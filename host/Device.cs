@@ -1,5 +1,6 @@
 // Host: the device's side of the game — what its input lines stand for: a tap on an object by its path, a swipe on the
-// board, the back key, the answer to a native dialog, a deep link opened, the network switched off or on.
+// board, the back key, the answer to a native dialog, a deep link opened, the network switched off or on. Its messaging
+// app (a stand-in) signs in with the account MessagingAccount and hands the game back its deep link.
 using System;
 using HedgehogTeam.EasyTouch;
 using Modules.App.Services.Lanmeza;
@@ -67,6 +68,17 @@ namespace Host
         public static void OpenLink(string uri)
         {
             UnityEngine.Object.FindObjectOfType<LanmezaService>().EventScheme(uri);
+        }
+
+        /// <summary>The messaging app's signed-in user (u1..u4 of the servers' stand-in); null: it refuses the sign-in.</summary>
+        public static string MessagingAccount = "u1";
+
+        /// <summary>A URL the game opens: the messaging app's sign-in hands back the deep link with its token.</summary>
+        public static void OpenedURL(string url)
+        {
+            if (!url.StartsWith("lanmeza://auth")) return;
+            string token = MessagingAccount == null ? string.Empty : "token-" + MessagingAccount + "-" + new string('0', 30);
+            OpenLink("game://auth-result?token=" + token);
         }
 
         public static void Network(bool on)

@@ -8,6 +8,7 @@ namespace Host.Scenes
     {
         public static void Register()
         {
+            UnityEngine.Application.URLOpened = Device.OpenedURL;
             SceneManager.Register(AppScenes.Preloader, PreloaderSceneBuilder.Build);
             SceneManager.Register(AppScenes.App, AppSceneBuilder.Build);
             SceneManager.Register(AppScenes.UI, UISceneBuilder.Build);

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine: Application (paths the host sets, Quit, OpenURL logged), Debug (prints to
-// the console), SystemInfo, Screen.
+// Stand-in for the Unity engine: Application (paths the host sets, Quit, OpenURL logged and handed to the device the
+// host plays, URLOpened), Debug (prints to the console), SystemInfo, Screen.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -35,7 +35,14 @@ namespace UnityEngine
 
         public static bool Quitting { get; internal set; }
 
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
+        /// <summary>The device that opens a URL (the host's); null when no device answers.</summary>
+        public static Action<string> URLOpened;
+
+        public static void OpenURL(string url)
+        {
+            Debug.Log("OpenURL " + url);
+            if (URLOpened != null) URLOpened(url);
+        }
 
         public static void Quit() { Quitting = true; }
     }
