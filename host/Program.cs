@@ -1,9 +1,12 @@
-// Host: the start. Plays the Unity player's part: registers the scene builders, loads the Preloader scene (or the
-// scene named on the command line) and runs frames at a fixed step until Application.Quit or the end of its input.
+// Host: the start. Starts the servers' stand-in when nothing answers on its port, then plays the Unity player's part:
+// registers the scene builders, loads the Preloader scene (or the scene named on the command line) and runs frames at a
+// fixed step until Application.Quit or the end of its input.
 // Each line of standard input stands for the device (see Commands); what the game shows is logged.
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Net.Sockets;
 using Host.Scenes;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -25,6 +28,7 @@ namespace Host
                 else scene = args[i];
             }
 
+            using var servers = StartServers(port);
             Directory.CreateDirectory(data);
             Application.persistentDataPath = data;
             PreloaderSceneBuilder.ServerUrl = "http://127.0.0.1:" + port;
@@ -41,7 +45,29 @@ namespace Host
                 try { Run(monitor, Command(line.Trim().Split(' '))); }
                 catch (ArgumentException e) { Console.WriteLine("! " + e.Message); }
             }
+            if (servers != null) servers.Kill();
             return 0;
+        }
+
+        /// <summary>The servers' stand-in on the port, started when nothing answers there (null: one runs already).</summary>
+        static Process StartServers(int port)
+        {
+            if (Answers(port)) return null;
+            var servers = Process.Start(new ProcessStartInfo("dotnet", "Servers.dll " + port) { WorkingDirectory = System.AppContext.BaseDirectory });
+            for (int i = 0; i < 100 && !Answers(port); i++) System.Threading.Thread.Sleep(100);
+            return servers;
+        }
+
+        static bool Answers(int port)
+        {
+            try
+            {
+                using (new TcpClient("127.0.0.1", port)) return true;
+            }
+            catch (SocketException)
+            {
+                return false;
+            }
         }
 
         /// <summary>Runs frames for the given seconds of game time, logging what changes.</summary>

@@ -73,7 +73,13 @@ namespace Host.Scenes
             holder.transform.SetParent(root.transform, false);
             holder.SetActive(false);
             foreach (var key in GameFieldBuilder.Keys(typeof(AppPrefabs)))
-                prefabs.Entries.Add(new AssetLibraryEntry<Transform> { Key = key, Value = SceneObjects.Add<BoosterVFXControl>(holder, key).transform });
+            {
+                var effect = SceneObjects.Add<BoosterVFXControl>(holder, key);
+                // The effects show no score of their own; the fireworks play their animation.
+                effect.scorePrefab = null;
+                if (key == AppPrefabs.InGameFireworks) effect.animationState = global::AnimationState.Fireworks;
+                prefabs.Entries.Add(new AssetLibraryEntry<Transform> { Key = key, Value = effect.transform });
+            }
 
             SceneObjects.Set(SceneObjects.Add<SpriteProvider>(root, "SpriteProvider"), "_spriteLibrary", sprites);
             SceneObjects.Set(SceneObjects.Add<ColorProvider>(root, "ColorProvider"), "_colorLibrary", colors);

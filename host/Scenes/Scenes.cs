@@ -12,6 +12,7 @@ namespace Host.Scenes
             SceneManager.Register(AppScenes.Preloader, PreloaderSceneBuilder.Build);
             SceneManager.Register(AppScenes.App, AppSceneBuilder.Build);
             SceneManager.Register(AppScenes.UI, UISceneBuilder.Build);
+            SceneManager.Register(AppScenes.Lobby, LobbySceneBuilder.Build);
         }
     }
 }

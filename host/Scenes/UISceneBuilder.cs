@@ -1,12 +1,13 @@
 // Host: builds the UI scene's objects as the scene would hold them: the UIManager and its windows, panels, strips
 // and popups, each with the parts its fields name, and what the scene sets on them (each power-up item's type, the
-// three gifts of a social level and a level's three stars on their bars). The in-game window's canvas draws through the UI camera. Every view
+// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type). The in-game window's canvas draws through the UI camera. Every view
 // starts hidden.
 using System.Collections.Generic;
 using System.Linq;
 using Common.Managers.UI;
 using Modules.App.Data.Powerups;
 using Modules.App.View.UI.Panels;
+using Modules.App.View.UI.Panels.PopupsPanels;
 using Modules.App.View.UI.Panels.PopupsPanels.SocialActivity;
 using Modules.App.View.UI.Windows;
 using Modules.App.View.UI.Base;
@@ -29,12 +30,42 @@ namespace Host.Scenes
                 SceneObjects.Set(bar, "_progressGifts", Thirds(bar.GetComponentsInChildren<ProgressGift>(true)));
             foreach (var bar in manager.GetComponentsInChildren<StarProgressBarPanel>(true))
                 SceneObjects.Set(bar, "_activeStars", Thirds(bar.GetComponentsInChildren<ProgressStar>(true)));
+            // An elements goal panel holds a goal element for each goal type.
+            var goalTypes = System.Enum.GetValues<GoalElementType>().Skip(1).ToArray();
+            foreach (var panel in manager.GetComponentsInChildren<ElementsGoalPanel>(true))
+            {
+                var elements = panel.GetComponentsInChildren<GoalElement>(true).ToList();
+                while (elements.Count < goalTypes.Length) elements.Add(SceneObjects.Add<GoalElement>(panel.gameObject, "goalElements" + elements.Count));
+                for (int i = 0; i < goalTypes.Length; i++) SceneObjects.Set(elements[i], "_goalElementType", goalTypes[i]);
+                SceneObjects.Set(panel, "_goalElements", elements);
+            }
+            // A stars panel holds three star images and its clips for one, two and three stars and idle.
+            foreach (var panel in manager.GetComponentsInChildren<StarsPanel>(true))
+            {
+                SceneObjects.Set(panel, "_stars", Enumerable.Range(1, 3).Select(i => Image(panel, "Star" + i)).ToArray());
+                SceneObjects.Set(panel, "vfxAnimations", new[] { "Stars1", "Stars2", "Stars3", "StarsIdle" }.Select(n => new AnimationClip { name = n, length = 1f }).ToArray());
+            }
             var camera = new GameObject("UICamera").AddComponent<Camera>();
-            foreach (var window in manager.GetComponentsInChildren<InGameWindow>(true)) window.Canvas.worldCamera = camera;
+            foreach (var window in manager.GetComponentsInChildren<InGameWindow>(true))
+            {
+                window.Canvas.worldCamera = camera;
+                var masker = new GameObject("TutorialMasker");
+                masker.AddComponent<MeshRenderer>();
+                masker.transform.SetParent(window.transform, false);
+                masker.SetActive(false);
+                SceneObjects.Set(window, "_tutorialMasker", masker);
+            }
             foreach (var part in manager.GetComponentsInChildren<Transform>(true))
                 if (!(part is RectTransform)) part.gameObject.AddComponent<RectTransform>();
             foreach (Transform view in manager.transform)
                 if (view.GetComponent<UIViewBase>() != null) view.gameObject.SetActive(false);
+        }
+
+        static UnityEngine.UI.Image Image(Component parent, string name)
+        {
+            var image = new GameObject(name);
+            image.transform.SetParent(parent.transform, false);
+            return image.AddComponent<UnityEngine.UI.Image>();
         }
 
         static List<T> Thirds<T>(T[] marks) where T : Component

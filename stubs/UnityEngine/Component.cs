@@ -12,6 +12,13 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return _gameObject; } }
 
+        /// <summary>A component's name is its GameObject's.</summary>
+        public override string name
+        {
+            get { return _gameObject != null ? _gameObject.name : base.name; }
+            set { if (_gameObject != null) _gameObject.name = value; else base.name = value; }
+        }
+
         public Transform transform { get { return _gameObject._transform; } }
 
         public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }

@@ -13,7 +13,7 @@ namespace UnityEngine
         readonly int _id = ++_nextId;
         internal bool _destroyed;
 
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public int GetInstanceID() { return _id; }
 

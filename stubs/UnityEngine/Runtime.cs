@@ -239,6 +239,8 @@ namespace UnityEngine
                 var go = Child(name);
                 go.SetActive(false);
                 var comp = go.AddComponent(type);
+                // A canvas made in the editor comes with its raycaster.
+                if (type == typeof(Canvas)) go.AddComponent(typeof(UI.GraphicRaycaster));
                 go._activeSelf = true;
                 return comp;
             }

@@ -1,4 +1,5 @@
 using System.IO;
+using Host;
 using Host.Scenes;
 using Modules.App.Context.Inject;
 using Modules.App.Services.State.Types;
@@ -14,6 +15,14 @@ namespace Game.Tests.App
     {
         public AppContextInject Inject;
 
+        /// <summary>What the servers' stand-in logs: a line for each request it answered, e.g. "POST level_record -> 200 {...}".</summary>
+        public static readonly System.Collections.Generic.List<string> Requests = new System.Collections.Generic.List<string>();
+
+        public static bool Received(string command)
+        {
+            lock (Requests) return Requests.Exists(line => line.StartsWith("POST " + command + " -> 200"));
+        }
+
         /// <summary>The servers' stand-in on a free loopback port, for the session started next.</summary>
         public static System.Diagnostics.Process StartServers()
         {
@@ -25,21 +34,69 @@ namespace Game.Tests.App
             {
                 WorkingDirectory = System.AppContext.BaseDirectory, RedirectStandardOutput = true, UseShellExecute = false,
             });
-            servers.StandardOutput.ReadLine();
+            var started = new System.Threading.ManualResetEventSlim();
+            Requests.Clear();
+            servers.OutputDataReceived += (sender, line) =>
+            {
+                lock (Requests) if (line.Data != null) Requests.Add(line.Data);
+                started.Set();
+            };
+            servers.BeginOutputReadLine();
+            started.Wait();
             PreloaderSceneBuilder.ServerUrl = "http://127.0.0.1:" + port;
             return servers;
         }
 
-        public static AppSession Start()
+        /// <summary>Starts the game; with keepData, on the device's data of the run before (a second start).</summary>
+        public static AppSession Start(bool keepData = false)
         {
             Runtime.Reset();
             Host.Device.Network(true);
-            Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
+            if (!keepData) Application.persistentDataPath = Directory.CreateTempSubdirectory("game").FullName;
             Scenes.Register();
             SceneManager.LoadSceneAsync(AppScenes.Preloader, LoadSceneMode.Single);
             var session = new AppSession();
             Assert.True(Runtime.RunUntil(() => session.State == StateType.Menu, 300));
             return session;
+        }
+
+        /// <summary>A first run that plays as guest: both guest dialogs answered yes, into level 1.</summary>
+        public static AppSession StartAsGuest()
+        {
+            var app = Start();
+            Runtime.RunUntil(() => false, 200);
+            Device.Tap("UI/menuWindow/PlayGuestButton");
+            Assert.True(Runtime.RunUntil(() => MNP.OpenDialogs == 1, 100));
+            Device.Answer(MNDialogResult.YES);
+            Assert.True(Runtime.RunUntil(() => MNP.OpenDialogs == 1, 100));
+            Device.Answer(MNDialogResult.YES);
+            Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
+            return app;
+        }
+
+        /// <summary>Plays the level to its end: the tutorial's Next taps, and a swipe on a possible step at each turn.</summary>
+        public void PlayToEnd()
+        {
+            var controller = Inject.GameController;
+            int turns = 0;
+            controller.GameEventScope.PlayerTurnStartedSignal.AddListener((turn, tutorial) => turns = turn);
+            bool finished = false;
+            controller.GameEventScope.GameFinishedSignal.AddListener(target => finished = true);
+            int played = 0;
+            for (int i = 0; i < 100 && !finished; i++)
+            {
+                var next = Host.Device.Find("UI/tutorialPopup/contentPanel/NextButton");
+                if (next != null && next.activeInHierarchy) { Host.Device.Tap("UI/tutorialPopup/contentPanel/NextButton"); Frames(30); continue; }
+                Runtime.RunUntil(() => turns > played || finished, 600);
+                if (finished) break;
+                played = turns;
+                m3core.v3.cmp.StepMatch step = controller.CoreConfigurator.loop.possibleSteps()[0];
+                var from = step.actionElements.parent.position;
+                var to = controller.CoreConfigurator.core.field.getPositionByDirectionRect(step.actionDirection, from);
+                Host.Device.Swipe(from.i, from.j, to.i < from.i ? "left" : to.i > from.i ? "right" : to.j < from.j ? "up" : "down");
+                Frames(10);
+            }
+            Assert.True(finished);
         }
 
         Modules.App.Context.AppContext Context

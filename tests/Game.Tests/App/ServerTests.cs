@@ -12,20 +12,6 @@ namespace Game.Tests.App
 {
     public class ServerTests
     {
-        /// <summary>A first run that plays as guest: both guest dialogs answered yes, into level 1.</summary>
-        static AppSession GuestInLevelOne()
-        {
-            var app = AppSession.Start();
-            Runtime.RunUntil(() => false, 200);
-            Device.Tap("UI/menuWindow/PlayGuestButton");
-            Assert.True(Runtime.RunUntil(() => MNP.OpenDialogs == 1, 100));
-            Device.Answer(MNDialogResult.YES);
-            Assert.True(Runtime.RunUntil(() => MNP.OpenDialogs == 1, 100));
-            Device.Answer(MNDialogResult.YES);
-            Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
-            return app;
-        }
-
         // A first run registers with the server, downloads and applies its static data; the player who chooses to play as
         // guest logs in and goes into level 1.
         [Fact]
@@ -34,7 +20,7 @@ namespace Game.Tests.App
             using var servers = AppSession.StartServers();
             try
             {
-                var app = GuestInLevelOne();
+                var app = AppSession.StartAsGuest();
                 Assert.True(app.Inject.ServerCommands.HasUserId());
                 Assert.Equal(1, app.Inject.SQLGameService.GetDescription().StaticVersion);
                 Assert.Equal(1, app.Inject.InGameModel.LevelNumber);
@@ -50,7 +36,7 @@ namespace Game.Tests.App
             using var servers = AppSession.StartServers();
             try
             {
-                var inject = GuestInLevelOne().Inject;
+                var inject = AppSession.StartAsGuest().Inject;
                 var player = inject.PlayerModel.CurrentPlayer;
                 int coins = player.Coins;
                 Purchase removeOne = inject.StoreModel.GetPurchaseByType(VirtualResourceType.PowerupRemoveOne);
@@ -81,7 +67,7 @@ namespace Game.Tests.App
             using var servers = AppSession.StartServers();
             try
             {
-                var inject = GuestInLevelOne().Inject;
+                var inject = AppSession.StartAsGuest().Inject;
                 var player = inject.PlayerModel.CurrentPlayer;
                 int coins = player.Coins;
                 Purchase pack = inject.StoreModel.GetPurchaseByID("com.cylavik.viberheroes.product.1");

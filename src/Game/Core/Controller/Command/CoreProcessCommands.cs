@@ -22,7 +22,7 @@ namespace Modules.Game.Core.Controller.Command
     public class CoreProcessCommands : CommandBase
     {
         private List<IPackage> _pendingPackages;
-        private bool _isTargetCompleted;
+        private LevelState _completedState;
 
         public CoreProcessCommands(GameContext gameContext) : base(gameContext)
         {
@@ -60,7 +60,7 @@ namespace Modules.Game.Core.Controller.Command
         private void InitializeGame(InitializeGameVO payload)
         {
             _pendingPackages = null;
-            _isTargetCompleted = false;
+            _completedState = LevelState.NO_STATE;
         }
 
         #region Process
@@ -132,7 +132,8 @@ namespace Modules.Game.Core.Controller.Command
 
         /// <summary>
         /// Playing on, the packages are handled or the player gets a turn; with the goals met the
-        /// packages, then the boosters left and the fireworks are played out; with the moves gone
+        /// packages, then the boosters left and the fireworks are played out (the completion is told
+        /// once per state: FIREWORK while moves are left, COMPLETE once they are spent); with the moves gone
         /// the packages are still handled (they may meet the goals) before the game fails, and a
         /// field that could not be shuffled fails at once.
         /// </summary>
@@ -150,9 +151,9 @@ namespace Modules.Game.Core.Controller.Command
                 case LevelState.COMPLETE:
                 case LevelState.FIREWORK:
                     _gameStateModel.NeedFireworks = state == LevelState.FIREWORK;
-                    if (!_isTargetCompleted)
+                    if (_completedState != state)
                     {
-                        _isTargetCompleted = true;
+                        _completedState = state;
                         _gameContext.EventSignalScope.GameTargetCompletedSignal.Dispatch(Target, state);
                     }
                     _gameSuccessCompletionSignal.Dispatch(packages);

@@ -7,7 +7,8 @@ namespace Modules.Game.Core.Controller.Command
 {
     /// <summary>
     /// The level's tutorial: it starts at a step of the core's tutorial steps, each change ends
-    /// the current step and moves to the next, and the tutorial ends after the last one.
+    /// the current step and moves to the next, and the tutorial ends after the last one. A MATCH_SET
+    /// step waits for the player's match: it ends with the player's turn.
     /// </summary>
     public class TutorialCommands : CommandBase
     {
@@ -25,6 +26,7 @@ namespace Modules.Game.Core.Controller.Command
             _startTutorialSingal.AddListener(StartTutorial);
             _changeTutorialStepSignal.AddListener(ChangeTutorialStep);
             _startTutorialStepSignal.AddListener(StartTutorialStep);
+            _endPlayerTurnSignal.AddListener(EndPlayerTurn);
         }
 
         public override void Release()
@@ -32,6 +34,7 @@ namespace Modules.Game.Core.Controller.Command
             _startTutorialSingal.RemoveListener(StartTutorial);
             _changeTutorialStepSignal.RemoveListener(ChangeTutorialStep);
             _startTutorialStepSignal.RemoveListener(StartTutorialStep);
+            _endPlayerTurnSignal.RemoveListener(EndPlayerTurn);
         }
 
         private void StartTutorial(int step)
@@ -66,6 +69,14 @@ namespace Modules.Game.Core.Controller.Command
             }
             _stepIndex++;
             SetStep(false);
+        }
+
+        private void EndPlayerTurn()
+        {
+            if (_tutorialModel.IsTutorialMode && _tutorialModel.TutorialStep.type == m3core.v3.type.TypeTutorial.MATCH_SET)
+            {
+                ChangeTutorialStep();
+            }
         }
 
         private void StartTutorialStep()

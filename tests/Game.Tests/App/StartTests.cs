@@ -1,0 +1,45 @@
+using Host;
+using Modules.App.Services.State.Types;
+using Modules.App.View.UI.Popups;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.App
+{
+    public class StartTests
+    {
+        // A new player goes into level 1 and plays it to a win through swipes; the result is stored and sent, Next goes to
+        // the map with level 2 open, whose pre-level popup's Play loads it. A second start finds the player: the map.
+        [Fact]
+        public void ANewPlayerWinsLevelOneGoesToTheMapAndPlaysLevelTwo()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                var app = AppSession.StartAsGuest();
+                app.PlayToEnd();
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 900));
+                Assert.Equal(1, app.Inject.SQLGameService.GetLevelResult(1).numberOfWins);
+                Assert.True(AppSession.Received("level_record"));
+
+                Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+                Assert.Equal(2, app.Inject.PlayerModel.CurrentPlayer.LastUnlockedLevel);
+                Runtime.RunUntil(() => false, 150);
+                Device.Tap("Lobby/Map/Location0/Level2");
+                var popup = Device.Find("UI/levelTargetPopup");
+                Assert.True(Runtime.RunUntil(() => popup.activeInHierarchy, 300));
+                Assert.Equal(LevelTargetPopupType.PreLevel, popup.GetComponent<LevelTargetPopup>().LevelTargetPopupType);
+                Device.Tap("UI/levelTargetPopup/buttonsPanel/PlayButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
+                Assert.Equal(2, app.Inject.InGameModel.LevelNumber);
+
+                app = AppSession.Start(keepData: true);
+                Runtime.RunUntil(() => Device.Find("UI/lanmezaConnectPopup").activeInHierarchy, 300);
+                Device.Tap("UI/lanmezaConnectPopup/CloseButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+            }
+            finally { servers.Kill(); }
+        }
+    }
+}
