@@ -54,6 +54,16 @@ namespace Host
             EasyTouch.Raise("SwipeEnd", new Gesture { position = camera.WorldToScreenPoint(controller.GetCoordWorldPosition(to)) });
         }
 
+        /// <summary>The swipe that the game's match hint shows (the first possible step): "column row direction".</summary>
+        public static string Hint()
+        {
+            var core = UnityEngine.Object.FindObjectOfType<GameController>().CoreConfigurator;
+            StepMatch step = core.loop.possibleSteps()[0];
+            var from = step.actionElements.parent.position;
+            var to = core.core.field.getPositionByDirectionRect(step.actionDirection, from);
+            return from.i + " " + from.j + " " + (to.i < from.i ? "left" : to.i > from.i ? "right" : to.j < from.j ? "up" : "down");
+        }
+
         public static void Back()
         {
             Input.PressKey(KeyCode.Escape);

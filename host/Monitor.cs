@@ -1,5 +1,5 @@
-// Host: logs what the game shows — the app state, the windows, panels and popups that open and close, and the
-// native dialogs.
+// Host: logs what the game shows — the app state, the windows, panels and popups that open and close, the native
+// dialogs, and the board's match hint and the tutorial's match (as the swipe they show).
 using System.Collections.Generic;
 using System.IO;
 using Modules.App.Context;
@@ -13,6 +13,7 @@ namespace Host
         readonly TextWriter _log;
         readonly Dictionary<UIViewBase, bool> _shown = new Dictionary<UIViewBase, bool>();
         string _state;
+        Modules.Game.Core.Context.Scope.Signals.EventSignalScope _game;
 
         public Monitor(TextWriter log)
         {
@@ -27,6 +28,18 @@ namespace Host
             var state = states != null && states.CurrentState != null ? states.CurrentState.StateType.ToString() : null;
             if (state != _state && state != null) _log.WriteLine("state: " + state);
             _state = state;
+
+            var controller = Object.FindObjectOfType<Modules.Game.Setup.GameController>();
+            var game = controller != null && controller.GameProxy != null ? controller.GameEventScope : null;
+            if (game != _game && game != null)
+            {
+                game.MatchHintHandlingStartedSignal.AddListener(count => _log.WriteLine("hint: " + Device.Hint()));
+                game.TutorialStepStartedSignal.AddListener((turn, step, first) =>
+                {
+                    if (step.type == m3core.v3.type.TypeTutorial.MATCH_SET) _log.WriteLine("hint: " + Device.Hint());
+                });
+            }
+            _game = game;
 
             foreach (var view in Object.FindObjectsOfType<UIViewBase>())
             {

@@ -43,7 +43,7 @@ namespace Host
                 if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
                 Console.WriteLine("> " + line);
                 try { Run(monitor, Command(line.Trim().Split(' '))); }
-                catch (ArgumentException e) { Console.WriteLine("! " + e.Message); }
+                catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException) { Console.WriteLine("! " + e.Message); }
             }
             if (servers != null) servers.Kill();
             return 0;

@@ -90,10 +90,8 @@ namespace Game.Tests.App
                 Runtime.RunUntil(() => turns > played || finished, 600);
                 if (finished) break;
                 played = turns;
-                m3core.v3.cmp.StepMatch step = controller.CoreConfigurator.loop.possibleSteps()[0];
-                var from = step.actionElements.parent.position;
-                var to = controller.CoreConfigurator.core.field.getPositionByDirectionRect(step.actionDirection, from);
-                Host.Device.Swipe(from.i, from.j, to.i < from.i ? "left" : to.i > from.i ? "right" : to.j < from.j ? "up" : "down");
+                var hint = Host.Device.Hint().Split(' ');
+                Host.Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
                 Frames(10);
             }
             Assert.True(finished);

@@ -1,14 +1,17 @@
+using System.Reflection;
 using Host;
 using Modules.App.Services.State.Types;
 using Modules.App.View.UI.Popups;
+using Modules.App.View.UI.Windows;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.App
 {
     public class StartTests
     {
-        // A new player goes into level 1 and plays it to a win through swipes; the result is stored and sent, Next goes to
+        // The loading bar fills; a new player goes into level 1 and plays it to a win through swipes; the result is stored and sent, Next goes to
         // the map with level 2 open, whose pre-level popup's Play loads it. A second start finds the player: the map.
         [Fact]
         public void ANewPlayerWinsLevelOneGoesToTheMapAndPlaysLevelTwo()
@@ -17,6 +20,8 @@ namespace Game.Tests.App
             try
             {
                 var app = AppSession.StartAsGuest();
+                var loadingBar = typeof(MenuWindow).GetField("_progressBarSlider", BindingFlags.Instance | BindingFlags.NonPublic);
+                Assert.Equal(1f, ((Slider)loadingBar.GetValue(Device.Find("UI/menuWindow").GetComponent<MenuWindow>())).value);
                 app.PlayToEnd();
                 Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 900));
                 Assert.Equal(1, app.Inject.SQLGameService.GetLevelResult(1).numberOfWins);
