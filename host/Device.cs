@@ -1,5 +1,5 @@
 // Host: the device's side of the game — what its input lines stand for: a tap on an object by its path, a swipe on the
-// board, the back key, the answer to a native dialog, a deep link opened, the network switched off or on. Its messaging
+// board, a pan, pinch or double tap on the map, the back key, the answer to a native dialog, a deep link opened, the network switched off or on. Its messaging
 // app (a stand-in) signs in with the account MessagingAccount and hands the game back its deep link.
 using System;
 using HedgehogTeam.EasyTouch;
@@ -62,6 +62,34 @@ namespace Host
             var from = step.actionElements.parent.position;
             var to = core.core.field.getPositionByDirectionRect(step.actionDirection, from);
             return from.i + " " + from.j + " " + (to.i < from.i ? "left" : to.i > from.i ? "right" : to.j < from.j ? "up" : "down");
+        }
+
+        /// <summary>A finger drawn across the screen by (dx, dy) pixels, in ten moves.</summary>
+        public static void Pan(float dx, float dy)
+        {
+            EasyTouch.Raise("SwipeStart", new Gesture());
+            for (int i = 0; i < 10; i++)
+            {
+                EasyTouch.Raise("Swipe", new Gesture { deltaPosition = new Vector2(dx / 10f, dy / 10f) });
+                Runtime.Frame();
+            }
+            EasyTouch.Raise("SwipeEnd", new Gesture());
+        }
+
+        /// <summary>Two fingers pinched in (apart: "out") by a distance in pixels, in ten moves.</summary>
+        public static void Pinch(string direction, float distance)
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                EasyTouch.Raise(direction == "in" ? "PinchIn" : "PinchOut", new Gesture { deltaPinch = distance / 10f });
+                Runtime.Frame();
+            }
+            EasyTouch.Raise("PinchEnd", new Gesture());
+        }
+
+        public static void DoubleTap()
+        {
+            EasyTouch.Raise("DoubleTap", new Gesture());
         }
 
         public static void Back()

@@ -87,6 +87,9 @@ namespace Host
             {
                 case "tap": Device.Tap(words[1]); return 1f;
                 case "swipe": Device.Swipe(int.Parse(words[1]), int.Parse(words[2]), words[3]); return 3f;
+                case "pan": Device.Pan(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)); return 1f;
+                case "pinch": Device.Pinch(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); return 1f;
+                case "doubletap": Device.DoubleTap(); return 1f;
                 case "back": Device.Back(); return 1f;
                 case "dialog": Device.Answer((MNDialogResult)Enum.Parse(typeof(MNDialogResult), words[1], true)); return 1f;
                 case "link": Device.OpenLink(words[1]); return 2f;

@@ -68,6 +68,14 @@ namespace Host.Scenes
             PrefabLibrary.FreezeDestruction3, PrefabLibrary.PlagueAppearance, PrefabLibrary.PlagueDestruction,
         };
 
+        /// <summary>The touch input: EasyTouch and the input manager over it.</summary>
+        internal static EasyTouchInputManager Input(GameObject parent)
+        {
+            var inputObject = Child(parent, "Input");
+            Child(inputObject, "EasyTouch").AddComponent<EasyTouch>();
+            return inputObject.AddComponent<EasyTouchInputManager>();
+        }
+
         /// <summary>Builds the game field under a new root (or under parent) and returns its controller.</summary>
         public static GameController Build(GameObject parent = null)
         {
@@ -75,9 +83,7 @@ namespace Host.Scenes
             var camera = Child(root, "Camera").AddComponent<Camera>();
             var stage = Child(root, "Stage").transform;
             var pools = Child(root, "Pools").AddComponent<PoolManager>();
-            var inputObject = Child(root, "Input");
-            Child(inputObject, "EasyTouch").AddComponent<EasyTouch>();
-            var input = inputObject.AddComponent<EasyTouchInputManager>();
+            var input = Input(root);
 
             var controllerObject = Child(root, "GameController");
             controllerObject.SetActive(false);

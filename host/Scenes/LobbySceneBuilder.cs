@@ -1,7 +1,9 @@
 // Host: builds the Lobby scene's objects as the scene would hold them: the LobbyController and its map — the map's
 // camera over its canvas, a panel of level nodes and a panel of props per location (ten nodes each, one node for each
 // level slot of LevelModel), the locations' backgrounds, each node's sprites, stars and path dots, the player's avatar
-// that every node moves, the map's stoppers, and a button on each node (e.g. Lobby/Map/Location0/Level2). Art is blank.
+// that every node moves, the map's stoppers, a button on each node (e.g. Lobby/Map/Location0/Level2), and each
+// location's props: a drifting cloud, a free cloud and a shining star. The Map scene is the map alone, as a map-only
+// scene holds it: MapInit wires it to an input manager of its own. Art is blank.
 using System.Linq;
 using Modules.App.Controller.Lobby;
 using Modules.App.Models;
@@ -19,8 +21,24 @@ namespace Host.Scenes
         public static void Build()
         {
             var lobby = SceneObjects.Add<LobbyController>(null, "Lobby");
-            var map = lobby.GetComponentInChildren<MapController>(true);
+            Map(lobby.GetComponentInChildren<MapController>(true));
+        }
+
+        public static void BuildMapOnly()
+        {
+            var scene = new GameObject("MapScene");
+            scene.SetActive(false);
+            var init = scene.AddComponent<MapInit>();
+            SceneObjects.Set(init, "_mapController", Map(SceneObjects.Add<MapController>(scene, "Map")));
+            SceneObjects.Set(init, "_inputManager", GameFieldBuilder.Input(scene));
+            scene.SetActive(true);
+        }
+
+        static MapController Map(MapController map)
+        {
             map.name = "Map";
+            // The map's canvas is the Map object itself: a pan moves it, with its panels, props and stoppers, under the camera.
+            SceneObjects.Set(map, "_map", map.gameObject.AddComponent<Canvas>());
             var blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
 
             var player = new GameObject("Player").AddComponent<PlayerController>();
@@ -35,6 +53,9 @@ namespace Host.Scenes
             {
                 panels[location] = Child(map.gameObject, "Location" + location);
                 props[location] = Child(map.gameObject, "Props" + location);
+                Child(props[location], "Cloud").AddComponent<CloudsMoving>();
+                SceneObjects.Set(Child(props[location], "FreeCloud").AddComponent<FreeClouds>(), "_clouds", new[] { blank, blank });
+                Child(props[location], "Star").AddComponent<StarShine>();
                 for (int i = 0; i < NodesPerLocation; i++)
                 {
                     int number = location * NodesPerLocation + i + 1;
@@ -63,6 +84,7 @@ namespace Host.Scenes
             SceneObjects.Set(map, "_leftStopper", Marker(map, "LeftStopper", new Vector3(-6f, -10.24f, 0f)));
             SceneObjects.Set(map, "_RightStopper", Marker(map, "RightStopper", new Vector3(6f, 10.24f, 0f)));
             SceneObjects.Set(map, "_SwitchPropsDetector", Marker(map, "SwitchPropsDetector", Vector3.zero));
+            return map;
         }
 
         static GameObject Child(GameObject parent, string name)

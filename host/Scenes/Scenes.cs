@@ -13,6 +13,7 @@ namespace Host.Scenes
             SceneManager.Register(AppScenes.App, AppSceneBuilder.Build);
             SceneManager.Register(AppScenes.UI, UISceneBuilder.Build);
             SceneManager.Register(AppScenes.Lobby, LobbySceneBuilder.Build);
+            SceneManager.Register("Map", LobbySceneBuilder.BuildMapOnly);
         }
     }
 }
