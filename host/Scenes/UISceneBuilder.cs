@@ -1,6 +1,6 @@
 // Host: builds the UI scene's objects as the scene would hold them: the UIManager and its windows, panels, strips
 // and popups, each with the parts its fields name, and what the scene sets on them (each power-up item's type, the
-// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type, the goal trail's image). The in-game window's canvas draws through the UI camera. Every view
+// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type, the goal trail's image, the panels of the gift timer and free-coins texts). The in-game window's canvas draws through the UI camera. Every view
 // starts hidden.
 using System.Collections.Generic;
 using System.Linq;
@@ -46,6 +46,11 @@ namespace Host.Scenes
                 trail.SetActive(false);
                 SceneObjects.Set(trails, "_goalTrailPrefub", trail);
             }
+            // A gift item's timer text and a shop item's free-coins text sit on a panel of their own, which shows them.
+            foreach (var item in manager.GetComponentsInChildren<GiftPanelItem>(true))
+                SceneObjects.Set(item, "_nextGiftTimerText", Text(item, "NextGiftTimer"));
+            foreach (var item in manager.GetComponentsInChildren<Modules.App.View.UI.Panels.PopupsPanels.Shop.ShopItem>(true))
+                SceneObjects.Set(item, "_freeCoinsAmountText", Text(item, "FreeCoins"));
             // A stars panel holds three star images and its clips for one, two and three stars and idle.
             foreach (var panel in manager.GetComponentsInChildren<StarsPanel>(true))
             {
@@ -73,6 +78,15 @@ namespace Host.Scenes
             var image = new GameObject(name);
             image.transform.SetParent(parent.transform, false);
             return image.AddComponent<UnityEngine.UI.Image>();
+        }
+
+        static UnityEngine.UI.Text Text(Component parent, string panel)
+        {
+            var holder = new GameObject(panel);
+            holder.transform.SetParent(parent.transform, false);
+            var text = new GameObject(panel + "Text");
+            text.transform.SetParent(holder.transform, false);
+            return text.AddComponent<UnityEngine.UI.Text>();
         }
 
         static List<T> Thirds<T>(T[] marks) where T : Component

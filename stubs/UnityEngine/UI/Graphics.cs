@@ -47,7 +47,14 @@ namespace UnityEngine.UI
             public void Invoke() { foreach (var l in _listeners.ToArray()) l(); }
         }
 
-        public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();
+        public ButtonClickedEvent onClick { get; private set; } = new ButtonClickedEvent();
+
+        /// <summary>A clone's button keeps none of the listeners added at run time (its scene's bindings add theirs).</summary>
+        internal override void ResetRuntimeState()
+        {
+            base.ResetRuntimeState();
+            onClick = new ButtonClickedEvent();
+        }
 
         /// <summary>Host side: a tap on the button (only an interactable, active one answers).</summary>
         public void Click() { if (interactable && isActiveAndEnabled) onClick.Invoke(); }

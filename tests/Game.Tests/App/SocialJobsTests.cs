@@ -1,5 +1,7 @@
 using Host;
 using Modules.App.Services.State.Types;
+using Modules.App.View.UI.Panels.PopupsPanels.Inbox;
+using Modules.App.View.UI.Panels.PopupsPanels.SocialActivity;
 using Modules.App.View.UI.Popups;
 using Modules.Map;
 using UnityEngine;
@@ -18,10 +20,72 @@ namespace Game.Tests.App
             Device.Tap("UI/menuWindow/ConnectButton");
             Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
             app.PlayToEnd();
-            Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 900));
+            var result = Device.Find("UI/levelTargetPopup");
+            var newRecord = Device.Find("UI/newRecordPopup");
+            Assert.True(Runtime.RunUntil(() => result.activeInHierarchy || newRecord.activeInHierarchy, 1800));
+            // A score above the friend's (a bomb's area falls at random) first shows the friends beaten.
+            if (newRecord.activeInHierarchy) Device.Tap("UI/newRecordPopup/CloseButton");
+            Assert.True(Runtime.RunUntil(() => result.activeInHierarchy, 300));
             Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
             Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
             return app;
+        }
+
+        /// <summary>The path of names from the root to the object, as the device's taps name it.</summary>
+        static string PathOf(Transform part)
+        {
+            return part.parent == null ? part.name : PathOf(part.parent) + "/" + part.name;
+        }
+
+        // From the map, the social popup sends a gift to a friend who plays and an invite to a contact who does not: both
+        // through the messaging app and the server, each earning social points. The friend accepts the gift from the inbox.
+        [Fact]
+        public void AGiftAndAnInviteAreSentAndTheGiftIsAcceptedFromTheInbox()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                ConnectedPlayerOnTheMap("u2");
+                var app = ConnectedPlayerOnTheMap("u1");
+                Runtime.RunUntil(() => false, 60);
+                var player = app.Inject.PlayerModel.CurrentPlayer;
+                int points = player.SocialPoints;
+                Device.Tap("UI/lobbyWindow/ButtonSocialPoints");
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/socialActivityPopup").activeInHierarchy, 100));
+                Runtime.RunUntil(() => false, 10);
+                var gift = System.Array.Find(Object.FindObjectsOfType<GiftPanelItem>(), item => item.name.EndsWith("(Clone)"));
+                Device.Tap(PathOf(gift.transform) + "/SendGiftButton");
+                Assert.True(Runtime.RunUntil(() => AppSession.Received("social_gift_send"), 300));
+                Assert.True(Runtime.RunUntil(() => player.SocialPoints > points, 100));
+                points = player.SocialPoints;
+
+                Device.Tap("UI/socialActivityPopup/tabsPanel/giftPanel/TurnOnInviteButton");
+                Runtime.RunUntil(() => false, 10);
+                var invite = System.Array.Find(Object.FindObjectsOfType<InvitePanelItem>(), item => item.name.EndsWith("(Clone)"));
+                Device.Tap(PathOf(invite.transform) + "/InviteButton");
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/inviteConfirmPopup").activeInHierarchy, 100));
+                Device.Tap("UI/inviteConfirmPopup/ConfirmInviteButton");
+                Assert.True(Runtime.RunUntil(() => AppSession.Received("social_invite"), 300));
+                Assert.True(Runtime.RunUntil(() => player.SocialPoints > points, 100));
+
+                Device.MessagingAccount = "u2";
+                app = AppSession.Start();
+                Runtime.RunUntil(() => false, 200);
+                Device.Tap("UI/menuWindow/ConnectButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 1800));
+                Runtime.RunUntil(() => false, 60);
+                Device.Tap("UI/lobbyWindow/ButtonMessage");
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/inboxMessagesPopup").activeInHierarchy, 100));
+                Runtime.RunUntil(() => false, 10);
+                var message = System.Array.Find(Object.FindObjectsOfType<MessagesPanelItem>(), item => item.name.EndsWith("(Clone)"));
+                Device.Tap(PathOf(message.transform) + "/AcceptButton");
+                Assert.True(Runtime.RunUntil(() => AppSession.Received("social_gift_accept"), 300));
+            }
+            finally
+            {
+                servers.Kill();
+                Device.MessagingAccount = "u1";
+            }
         }
 
         // A contact who plays the game and has won level 1 stands on the map at level 2, the level they reached.
