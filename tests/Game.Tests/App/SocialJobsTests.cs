@@ -109,6 +109,32 @@ namespace Game.Tests.App
             }
         }
 
+        // A guest on the map connects the messaging account (the resources panel's social points "+", then Connect): the
+        // profile and contacts are read, the player logs in under the account and the contacts are registered as friends.
+        [Fact]
+        public void AGuestOnTheMapConnectsTheMessagingAccount()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                var app = AppSession.StartAsGuest();
+                app.PlayToEnd();
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 1800));
+                Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+                Runtime.RunUntil(() => false, 60);
+                Device.Tap("UI/resourcesPanel/AddSocialPointsButton");
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/lanmezaConnectPopup").activeInHierarchy, 100));
+                Device.Tap("UI/lanmezaConnectPopup/ConnectButton");
+                Assert.True(Runtime.RunUntil(() => AppSession.Received("social_friends_register"), 600));
+                var player = app.Inject.PlayerModel.CurrentPlayer;
+                Assert.Equal("u1", player.UserId);
+                Assert.Equal("Ada", player.Name);
+                Assert.True(AppSession.Received("login_lanmeza") || AppSession.Received("register_lanmeza"));
+            }
+            finally { servers.Kill(); }
+        }
+
         // A sign-in whose token the messaging app's server refuses falls back to a guest: the connection-failed popup, no
         // token kept.
         [Fact]

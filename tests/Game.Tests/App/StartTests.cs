@@ -12,9 +12,9 @@ namespace Game.Tests.App
 {
     public class StartTests
     {
-        // The loading bar fills; a new player goes into level 1 and plays it to a win through swipes; the result is stored and sent, Next goes to
-        // the map with level 2 open and the avatar on it, whose pre-level popup's Play loads it; the map's zoom is kept. A second start finds
-        // the player: the map, at that zoom.
+        // The loading bar fills; a new player goes into level 1, plays its tutorial (recorded) and the level to a win through
+        // swipes; the result is stored and sent, Next goes to the map with level 2 open and the avatar on it, whose pre-level
+        // popup's Play loads it; the map's zoom is kept. A second start finds the player: the map, at that zoom.
         [Fact]
         public void ANewPlayerWinsLevelOneGoesToTheMapAndPlaysLevelTwo()
         {
@@ -24,10 +24,13 @@ namespace Game.Tests.App
                 var app = AppSession.StartAsGuest();
                 var loadingBar = typeof(MenuWindow).GetField("_progressBarSlider", BindingFlags.Instance | BindingFlags.NonPublic);
                 Assert.Equal(1f, ((Slider)loadingBar.GetValue(Device.Find("UI/menuWindow").GetComponent<MenuWindow>())).value);
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/tutorialPopup").activeInHierarchy, 300));
                 app.PlayToEnd();
                 Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 900));
                 Assert.Equal(1, app.Inject.SQLGameService.GetLevelResult(1).numberOfWins);
                 Assert.True(AppSession.Received("level_record"));
+                Assert.True(AppSession.Received("tutorial_record"));
+                Assert.True(app.Inject.SQLGameService.HasTutorialLevel(1));
 
                 Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
                 Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
