@@ -41,8 +41,12 @@ namespace Host
             }
             _game = game;
 
-            foreach (var view in Object.FindObjectsOfType<UIViewBase>())
+            // The views shown before are looked at too: a hidden view is no longer among the live ones.
+            var views = new HashSet<UIViewBase>(Object.FindObjectsOfType<UIViewBase>());
+            views.UnionWith(_shown.Keys);
+            foreach (var view in views)
             {
+                if (view == null) continue;
                 bool visible = view.gameObject.activeInHierarchy;
                 _shown.TryGetValue(view, out bool was);
                 if (visible != was) _log.WriteLine((visible ? "shown: " : "hidden: ") + view.name);
