@@ -56,6 +56,7 @@ namespace Common.Managers.UI
         [SerializeField] private ContentLockerPopup _contentLockerPopup;
         [SerializeField] private AskFriendsPopup _askFriendsPopup;
         private readonly List<UIPopupView> _popupStack = new List<UIPopupView>();
+        private UIWindowView _currentWindow;
 
         public MenuWindow MenuWindow { get { return _menuWindow; } }
         public LoadingWindow LoadingWindow { get { return _loadingWindow; } }
@@ -102,7 +103,8 @@ namespace Common.Managers.UI
         }
 
         /// <summary>
-        /// A popup that is shown goes on top of the stack.
+        /// A popup that is shown goes on top of the stack. A window that is shown takes the place
+        /// of the window shown before it, whose popups close.
         /// </summary>
         public void Show(UIViewBase view)
         {
@@ -110,6 +112,17 @@ namespace Common.Managers.UI
             if (popup != null)
             {
                 PushToPopupStack(popup);
+            }
+
+            var window = view as UIWindowView;
+            if (window != null && window != _currentWindow)
+            {
+                HideCurrentPopups();
+                if (_currentWindow != null)
+                {
+                    Hide(_currentWindow);
+                }
+                _currentWindow = window;
             }
 
             view.Show();
