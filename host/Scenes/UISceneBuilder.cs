@@ -1,6 +1,8 @@
 // Host: builds the UI scene's objects as the scene would hold them: the UIManager and its windows, panels, strips
 // and popups, each with the parts its fields name, and what the scene sets on them (each power-up item's type, the
-// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type, the goal trail's image). The in-game window's canvas draws through the UI camera. Every view
+// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type, the goal trail's image,
+// the settings panels closed, the shop's container of coin packs and each pack's free-coins badge, the add-lives and
+// refill buttons bound to their handlers). The in-game window's canvas draws through the UI camera. Every view
 // starts hidden.
 using System.Collections.Generic;
 using System.Linq;
@@ -8,7 +10,9 @@ using Common.Managers.UI;
 using Modules.App.Data.Powerups;
 using Modules.App.View.UI.Panels;
 using Modules.App.View.UI.Panels.PopupsPanels;
+using Modules.App.View.UI.Panels.PopupsPanels.Shop;
 using Modules.App.View.UI.Panels.PopupsPanels.SocialActivity;
+using Modules.App.View.UI.Popups;
 using Modules.App.View.UI.Windows;
 using Modules.App.View.UI.Base;
 using UnityEngine;
@@ -52,6 +56,32 @@ namespace Host.Scenes
                 SceneObjects.Set(panel, "_stars", Enumerable.Range(1, 3).Select(i => Image(panel, "Star" + i)).ToArray());
                 SceneObjects.Set(panel, "vfxAnimations", new[] { "Stars1", "Stars2", "Stars3", "StarsIdle" }.Select(n => new AnimationClip { name = n, length = 1f }).ToArray());
             }
+            // The settings panels are authored closed (their background off); the shop's coin packs go in a container of its list,
+            // each pack's free-coins text on its badge.
+            foreach (var panel in manager.GetComponentsInChildren<SettingsPanel>(true))
+            {
+                var background = Image(panel, "BackgroundPanelImage");
+                background.enabled = false;
+                SceneObjects.Set(panel, "_backgroundPanelImage", background);
+            }
+            foreach (var panel in manager.GetComponentsInChildren<ShopItemsPanel>(true))
+            {
+                var container = new GameObject("shopItemConteiner");
+                container.transform.SetParent(panel.transform, false);
+                SceneObjects.Set(panel, "_shopItemConteiner", container.AddComponent<RectTransform>());
+            }
+            foreach (var item in manager.GetComponentsInChildren<ShopItem>(true))
+            {
+                var badge = Image(item, "FreeCoinsBadge");
+                var text = new GameObject("FreeCoinsAmountText");
+                text.transform.SetParent(badge.transform, false);
+                SceneObjects.Set(item, "_freeCoinsAmountText", text.AddComponent<UnityEngine.UI.Text>());
+            }
+            // The add-lives and refill buttons that the panel and popup enable are the ones bound to their handlers.
+            foreach (var panel in manager.GetComponentsInChildren<ResourcesPanel>(true))
+                SceneObjects.Set(panel, "_addLifesButton", panel.transform.Find("AddLifesButton").GetComponent<UnityEngine.UI.Button>());
+            foreach (var popup in manager.GetComponentsInChildren<GetLivesPopup>(true))
+                SceneObjects.Set(popup, "_refillLifesButton", popup.transform.Find("RefillOnButton").GetComponent<UnityEngine.UI.Button>());
             var camera = new GameObject("UICamera").AddComponent<Camera>();
             foreach (var window in manager.GetComponentsInChildren<InGameWindow>(true))
             {

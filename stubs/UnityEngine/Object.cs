@@ -153,6 +153,7 @@ namespace UnityEngine
                     {
                         if (map.TryGetValue(o, out var mapped)) f.SetValue(c, mapped);
                     }
+                    else if (value is UI.Button.ButtonClickedEvent clicked) f.SetValue(c, clicked.Cloned(map));
                     else if (value is Array arr)
                     {
                         var copy = (Array)arr.Clone();

@@ -41,10 +41,26 @@ namespace UnityEngine.UI
         public class ButtonClickedEvent
         {
             readonly List<Action> _listeners = new List<Action>();
+            // The calls the scene binds (a component's method); a clone of the button calls the clone's component.
+            readonly List<KeyValuePair<Object, System.Reflection.MethodInfo>> _persistent = new List<KeyValuePair<Object, System.Reflection.MethodInfo>>();
             public void AddListener(Action call) { _listeners.Add(call); }
+            public void AddPersistentListener(Object target, System.Reflection.MethodInfo method) { _persistent.Add(new KeyValuePair<Object, System.Reflection.MethodInfo>(target, method)); }
             public void RemoveListener(Action call) { _listeners.Remove(call); }
             public void RemoveAllListeners() { _listeners.Clear(); }
-            public void Invoke() { foreach (var l in _listeners.ToArray()) l(); }
+            public void Invoke()
+            {
+                foreach (var l in _listeners.ToArray()) l();
+                foreach (var p in _persistent.ToArray()) p.Value.Invoke(p.Key, null);
+            }
+
+            /// <summary>The event of a cloned button: the bound calls re-pointed into the clone, the listeners added at run time left out.</summary>
+            internal ButtonClickedEvent Cloned(IDictionary<Object, Object> map)
+            {
+                var copy = new ButtonClickedEvent();
+                foreach (var p in _persistent)
+                    copy._persistent.Add(new KeyValuePair<Object, System.Reflection.MethodInfo>(map.TryGetValue(p.Key, out var mapped) ? mapped : p.Key, p.Value));
+                return copy;
+            }
         }
 
         public ButtonClickedEvent onClick { get; } = new ButtonClickedEvent();

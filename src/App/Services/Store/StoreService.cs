@@ -52,10 +52,10 @@ namespace Modules.App.Services.Store
             IAPBaseSettings.ProductsId = _appInject.StoreModel.GetStoreIDsList();
             _iapManager.OnPurchaseVerification = OnExternalPurchaseVerification;
             _iapManager.InitializePurchasesManager(_iapConfiguration.UseServerVerification);
-            _iapManager.CreateListOfProducts();
             _iapManager.OnProductLoaded += StoreService_ProductLoaded;
             _iapManager.OnPurchaseFailed += PurchaseFailed;
             _iapManager.OnPurchaseCancelled += PurchaseCancelled;
+            _iapManager.CreateListOfProducts();
         }
 
         private void DebugLog(string log)
