@@ -427,7 +427,7 @@ namespace Modules.App.Controller.States
 
 			    // Запись новго последнего пройденного уровня
 			    var isLastLevel = levelNumber == _currentPlayer.LastUnlockedLevel;
-			    var isCompletedLevel = _appInject.LevelModel.GetLevel(levelNumber).IsCompleted;
+			    var isCompletedLevel = level != null && level.IsCompleted;
 			    // True only below the last level, so LastUnlockedLevel never passes NumberLevels.
 			    var isMore120Level = levelNumber < _appInject.LevelModel.NumberLevels;
 			    
