@@ -1,5 +1,6 @@
 // Host: logs what the game shows — the app state, the windows, panels and popups that open and close, the native
-// dialogs, and the board's match hint and the tutorial's match (as the swipe they show).
+// dialogs, and the board's match hint and the tutorial's match (as the swipe they show) — and what it hands the device:
+// the analytics events recorded and the notifications scheduled.
 using System.Collections.Generic;
 using System.IO;
 using Modules.App.Context;
@@ -14,6 +15,7 @@ namespace Host
         readonly Dictionary<UIViewBase, bool> _shown = new Dictionary<UIViewBase, bool>();
         string _state;
         Modules.Game.Core.Context.Scope.Signals.EventSignalScope _game;
+        int _events, _adjustEvents, _deviceCalls;
 
         public Monitor(TextWriter log)
         {
@@ -41,12 +43,24 @@ namespace Host
             }
             _game = game;
 
-            foreach (var view in Object.FindObjectsOfType<UIViewBase>())
+            // The views shown before are looked at too: the engine finds only active ones.
+            var views = new HashSet<UIViewBase>(Object.FindObjectsOfType<UIViewBase>());
+            views.UnionWith(_shown.Keys);
+            foreach (var view in views)
             {
-                bool visible = view.gameObject.activeInHierarchy;
+                bool visible = view != null && view.gameObject.activeInHierarchy;
                 _shown.TryGetValue(view, out bool was);
                 if (visible != was) _log.WriteLine((visible ? "shown: " : "hidden: ") + view.name);
                 _shown[view] = visible;
+            }
+
+            var events = DeltaDNA.Singleton<DeltaDNA.DDNA>.Instance.Events;
+            for (; _events < events.Count; _events++) _log.WriteLine("analytics: " + events[_events].Key);
+            for (; _adjustEvents < com.adjust.sdk.Adjust.Events.Count; _adjustEvents++) _log.WriteLine("analytics: adjust " + com.adjust.sdk.Adjust.Events[_adjustEvents].EventToken);
+            for (; _deviceCalls < AndroidJavaObject.Calls.Count; _deviceCalls++)
+            {
+                var call = AndroidJavaObject.Calls[_deviceCalls];
+                if (call.Key.EndsWith(".SetNotification")) _log.WriteLine("notification: " + call.Value[0] + " in " + (long)call.Value[1] / 1000 + " s: " + call.Value[3]);
             }
         }
     }

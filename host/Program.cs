@@ -25,6 +25,7 @@ namespace Host
             {
                 if (args[i] == "--port") port = int.Parse(args[++i]);
                 else if (args[i] == "--data") data = args[++i];
+                else if (args[i] == "--device") SystemInfo.deviceUniqueIdentifier = args[++i];
                 else scene = args[i];
             }
 

@@ -43,15 +43,20 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static Dictionary<string, string> _values;
+        static string _valuesPath;
 
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
 
+        // Read again when the device's data folder changes.
         static Dictionary<string, string> Values
         {
             get
             {
-                if (_values == null)
+                if (_values == null || _valuesPath != FilePath)
+                {
+                    _valuesPath = FilePath;
                     _values = File.Exists(FilePath) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
+                }
                 return _values;
             }
         }
