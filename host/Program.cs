@@ -95,6 +95,7 @@ namespace Host
                 case "dialog": Device.Answer((MNDialogResult)Enum.Parse(typeof(MNDialogResult), words[1], true)); return 1f;
                 case "link": Device.OpenLink(words[1]); return 2f;
                 case "network": Device.Network(words[1] == "on"); return 1f;
+                case "account": Device.MessagingAccount = words[1] == "none" ? null : words[1]; return 0f;
                 case "wait": return float.Parse(words[1], CultureInfo.InvariantCulture);
                 default: throw new ArgumentException("Unknown input: " + string.Join(" ", words));
             }
