@@ -2,9 +2,11 @@
 // board, the back key, the answer to a native dialog, a deep link opened, the network switched off or on. Its messaging
 // app (a stand-in) signs in with the account MessagingAccount and hands the game back its deep link.
 using System;
+using System.Reflection;
 using HedgehogTeam.EasyTouch;
 using Modules.App.Services.Lanmeza;
-using Modules.Game.Setup;
+using Modules.Game.Core.Context;
+using Modules.Game.Core.Setup;
 using m3core.v3.cmp;
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,8 +41,9 @@ namespace Host
         /// <summary>A swipe on the board from the cell (column, row) to its neighbour in the direction (left, right, up, down).</summary>
         public static void Swipe(int column, int row, string direction)
         {
-            var controller = UnityEngine.Object.FindObjectOfType<GameController>();
-            var camera = controller.transform.parent.Find("Camera").GetComponent<Camera>();
+            var bootstrap = UnityEngine.Object.FindObjectOfType<GameBootstrap>();
+            var settings = Game(bootstrap).ModelScope.GameSettingsModel;
+            Vector2 ScreenPoint(PVector2 cell) => settings.InputSettings.InputCamera.WorldToScreenPoint((Vector2)settings.FieldSettings.Stage.TransformPoint(bootstrap.GameProxy.GetPosition(cell)));
             var to = new PVector2(column, row);
             switch (direction)
             {
@@ -50,18 +53,24 @@ namespace Host
                 case "down": to = new PVector2(column, row + 1); break;
                 default: throw new ArgumentException("No direction " + direction);
             }
-            EasyTouch.Raise("SwipeStart", new Gesture { position = camera.WorldToScreenPoint(controller.GetCoordWorldPosition(new PVector2(column, row))) });
-            EasyTouch.Raise("SwipeEnd", new Gesture { position = camera.WorldToScreenPoint(controller.GetCoordWorldPosition(to)) });
+            EasyTouch.Raise("SwipeStart", new Gesture { position = ScreenPoint(new PVector2(column, row)) });
+            EasyTouch.Raise("SwipeEnd", new Gesture { position = ScreenPoint(to) });
         }
 
         /// <summary>The swipe that the game's match hint shows (the first possible step): "column row direction".</summary>
         public static string Hint()
         {
-            var core = UnityEngine.Object.FindObjectOfType<GameController>().CoreConfigurator;
+            var core = Game(UnityEngine.Object.FindObjectOfType<GameBootstrap>()).ModelScope.CoreModel.CoreConfigurator;
             StepMatch step = core.loop.possibleSteps()[0];
             var from = step.actionElements.parent.position;
             var to = core.core.field.getPositionByDirectionRect(step.actionDirection, from);
             return from.i + " " + from.j + " " + (to.i < from.i ? "left" : to.i > from.i ? "right" : to.j < from.j ? "up" : "down");
+        }
+
+        // The game that the board's bootstrap holds (the App scene's game field or the GameTest scene's).
+        static GameContext Game(GameBootstrap bootstrap)
+        {
+            return (GameContext)typeof(GameBootstrap).GetField("_gameContext", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(bootstrap);
         }
 
         public static void Back()

@@ -29,8 +29,8 @@ namespace Host
             if (state != _state && state != null) _log.WriteLine("state: " + state);
             _state = state;
 
-            var controller = Object.FindObjectOfType<Modules.Game.Setup.GameController>();
-            var game = controller != null && controller.GameProxy != null ? controller.GameEventScope : null;
+            var bootstrap = Object.FindObjectOfType<Modules.Game.Core.Setup.GameBootstrap>();
+            var game = bootstrap != null && bootstrap.GameProxy != null ? bootstrap.GameProxy.EventSignalScope : null;
             if (game != _game && game != null)
             {
                 game.MatchHintHandlingStartedSignal.AddListener(count => _log.WriteLine("hint: " + Device.Hint()));

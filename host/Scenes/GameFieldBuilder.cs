@@ -72,19 +72,27 @@ namespace Host.Scenes
         public static GameController Build(GameObject parent = null)
         {
             var root = parent == null ? new GameObject("Game") : Child(parent, "Game");
+            var configuration = Configuration(root);
+            var controllerObject = Child(root, "GameController");
+            controllerObject.SetActive(false);
+            var controller = controllerObject.AddComponent<GameController>();
+            Child(controllerObject, "GameBootstrap").AddComponent<GameBootstrap>();
+            typeof(GameController).GetField("_gameConfiguration", BindingFlags.Instance | BindingFlags.NonPublic)
+                .SetValue(controller, configuration);
+            controllerObject.SetActive(true);
+            return controller;
+        }
+
+        /// <summary>The field's camera, stage, pools, input and asset libraries under root, and the settings that name them.</summary>
+        internal static GameConfiguration Configuration(GameObject root)
+        {
             var camera = Child(root, "Camera").AddComponent<Camera>();
             var stage = Child(root, "Stage").transform;
             var pools = Child(root, "Pools").AddComponent<PoolManager>();
             var inputObject = Child(root, "Input");
             Child(inputObject, "EasyTouch").AddComponent<EasyTouch>();
             var input = inputObject.AddComponent<EasyTouchInputManager>();
-
-            var controllerObject = Child(root, "GameController");
-            controllerObject.SetActive(false);
-            var controller = controllerObject.AddComponent<GameController>();
-            Child(controllerObject, "GameBootstrap").AddComponent<GameBootstrap>();
-
-            var configuration = new GameConfiguration
+            return new GameConfiguration
             {
                 DebugSettings = new DebugSettings(),
                 FieldSettings = new FieldSettings { Stage = stage, TileSize = new Vector2(1f, 1f), TileSpacing = new Vector2(0.05f, 0.05f) },
@@ -94,10 +102,6 @@ namespace Host.Scenes
                 HintsSettings = new HintsSettings { IsEnabled = true, LastActivityDelay = 5f, IntervalTime = 5f },
                 TutorialHintsSettings = new HintsSettings { IsEnabled = true, LastActivityDelay = 2f, IntervalTime = 3f },
             };
-            typeof(GameController).GetField("_gameConfiguration", BindingFlags.Instance | BindingFlags.NonPublic)
-                .SetValue(controller, configuration);
-            controllerObject.SetActive(true);
-            return controller;
         }
 
         static GameObject Child(GameObject parent, string name)

@@ -1,4 +1,5 @@
-// Host: registers the builder of each scene of the game with the engine stand-in, as the player's build holds them.
+// Host: registers the builder of each scene of the game with the engine stand-in, as the player's build holds them,
+// and the developer's scenes (GameTest).
 using UnityEngine.SceneManagement;
 using AppScenes = Modules.App.Models.Types.Const.AppScenes;
 
@@ -13,6 +14,7 @@ namespace Host.Scenes
             SceneManager.Register(AppScenes.App, AppSceneBuilder.Build);
             SceneManager.Register(AppScenes.UI, UISceneBuilder.Build);
             SceneManager.Register(AppScenes.Lobby, LobbySceneBuilder.Build);
+            SceneManager.Register("GameTest", GameTestSceneBuilder.Build);
         }
     }
 }
