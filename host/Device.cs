@@ -1,6 +1,7 @@
-// Host: the device's side of the game — what its input lines stand for: a tap on an object by its path, a swipe on the
-// board, the back key, the answer to a native dialog, a deep link opened, the network switched off or on. Its messaging
-// app (a stand-in) signs in with the account MessagingAccount and hands the game back its deep link.
+// Host: the device's side of the game — what its input lines stand for: a tap on an object by its path (its button or
+// its collider), a swipe on the board, the back key, the answer to a native dialog, a deep link opened, the network
+// switched off or on. Its messaging app (a stand-in) signs in with the account MessagingAccount and hands the game back
+// its deep link.
 using System;
 using System.Reflection;
 using HedgehogTeam.EasyTouch;
@@ -34,8 +35,9 @@ namespace Host
             var target = Find(path);
             if (target == null) throw new ArgumentException("Nothing at " + path);
             var button = target.GetComponent<Button>();
-            if (button == null) throw new ArgumentException("Nothing to tap at " + path);
-            button.Click();
+            if (button != null) button.Click();
+            else if (target.GetComponent<Collider>() != null) Input.TapCollider(target);
+            else throw new ArgumentException("Nothing to tap at " + path);
         }
 
         /// <summary>A swipe on the board from the cell (column, row) to its neighbour in the direction (left, right, up, down).</summary>

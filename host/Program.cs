@@ -1,6 +1,7 @@
 // Host: the start. Starts the servers' stand-in when nothing answers on its port, then plays the Unity player's part:
-// registers the scene builders, loads the Preloader scene (or the scene named on the command line) and runs frames at a
-// fixed step until Application.Quit or the end of its input.
+// registers the scene builders, loads the Preloader scene (or the scene named on the command line; scenes named after it,
+// such as the developer's DevTests, are loaded beside it once it has run its first seconds) and runs frames at a fixed
+// step until Application.Quit or the end of its input.
 // Each line of standard input stands for the device (see Commands); what the game shows is logged.
 using System;
 using System.Diagnostics;
@@ -18,14 +19,14 @@ namespace Host
     {
         public static int Main(string[] args)
         {
-            string scene = AppScenes.Preloader;
+            var scenes = new System.Collections.Generic.List<string>();
             int port = 5080;
             string data = Path.Combine(System.AppContext.BaseDirectory, "player");
             for (int i = 0; i < args.Length; i++)
             {
                 if (args[i] == "--port") port = int.Parse(args[++i]);
                 else if (args[i] == "--data") data = args[++i];
-                else scene = args[i];
+                else scenes.Add(args[i]);
             }
 
             using var servers = StartServers(port);
@@ -34,8 +35,13 @@ namespace Host
             PreloaderSceneBuilder.ServerUrl = "http://127.0.0.1:" + port;
             Scenes.Scenes.Register();
             var monitor = new Monitor(Console.Out);
-            SceneManager.LoadSceneAsync(scene, LoadSceneMode.Single);
+            SceneManager.LoadSceneAsync(scenes.Count > 0 ? scenes[0] : AppScenes.Preloader, LoadSceneMode.Single);
             Run(monitor, 3f);
+            for (int i = 1; i < scenes.Count; i++)
+            {
+                SceneManager.LoadSceneAsync(scenes[i], LoadSceneMode.Additive);
+                Run(monitor, 1f);
+            }
 
             string line;
             while (!Application.Quitting && (line = Console.ReadLine()) != null)

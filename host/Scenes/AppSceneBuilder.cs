@@ -1,12 +1,14 @@
 // Host: builds the App scene's objects as the scene would hold them: AppRoot and AppContext, and under them the
 // components that AppServiceScope looks up (screen, input, pools, game field, resource providers, network,
-// connection, messaging app, states, cat character, sound). Art is blank.
+// connection, messaging app, states, cat character, sound), the in-game praise texts' items, the FPS counter and the
+// shader warm-up. Art is blank.
 using Common.Managers.Audio;
 using Common.Managers.Audio.Player;
 using Common.Managers.Display;
 using Common.Tools.Asset.Library;
 using Modules.App.Context;
 using Modules.App.Controller.Characters;
+using Modules.App.Controller.Emotional;
 using Modules.App.Controller.States;
 using Modules.App.Controller.States.Base;
 using Modules.App.Services.Audio.Const;
@@ -43,11 +45,24 @@ namespace Host.Scenes
                 sounds.Add(new Sound { Name = key, Clip = new AudioClip { name = key } });
             SceneObjects.Set(SceneObjects.Add<SoundManager>(root, "SoundManager"), "_defaultSounds", sounds.ToArray());
             var cat = SceneObjects.Add<CatCharacterController>(root, "CatCharacter");
+            // The cat takes taps on its collider (App/CatCharacter/spineClick).
+            cat.transform.Find("spineClick").gameObject.AddComponent<BoxCollider>();
+            SceneObjects.Add<fps_counter>(root, "FpsCounter");
+            SceneObjects.Add<ShadersWarmup>(root, "ShadersWarmup");
 
             var states = SceneObjects.Add<StateManager>(root, "States");
             var inGame = SceneObjects.Add<InGameState>(states.gameObject, "InGame");
             SceneObjects.Set(inGame, "_characterController", cat);
             SceneObjects.Set(inGame, "_gameFieldCamera", game.transform.parent.Find("Camera").GetComponent<Camera>());
+            // The in-game praise texts show on three items, each with its text.
+            var emoText = inGame.GetComponentInChildren<EmoTextController>(true);
+            var emoTextItems = new EmoTextItem[3];
+            for (int i = 0; i < emoTextItems.Length; i++)
+            {
+                emoTextItems[i] = SceneObjects.Add<EmoTextItem>(emoText.gameObject, "EmoText" + i);
+                emoTextItems[i].TextFields = new[] { SceneObjects.Add<TMPro.TextMeshPro>(emoTextItems[i].gameObject, "Text") };
+            }
+            SceneObjects.Set(emoText, "_emoTextItems", emoTextItems);
             SceneObjects.Set(states, "_states", new StateBase[]
             {
                 SceneObjects.Add<MenuState>(states.gameObject, "Menu"),

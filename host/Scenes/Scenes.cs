@@ -1,5 +1,5 @@
 // Host: registers the builder of each scene of the game with the engine stand-in, as the player's build holds them,
-// and the developer's scenes (GameTest).
+// and the developer's scenes (GameTest, DevTests).
 using UnityEngine.SceneManagement;
 using AppScenes = Modules.App.Models.Types.Const.AppScenes;
 
@@ -15,6 +15,7 @@ namespace Host.Scenes
             SceneManager.Register(AppScenes.UI, UISceneBuilder.Build);
             SceneManager.Register(AppScenes.Lobby, LobbySceneBuilder.Build);
             SceneManager.Register("GameTest", GameTestSceneBuilder.Build);
+            SceneManager.Register("DevTests", DevTestsSceneBuilder.Build);
         }
     }
 }

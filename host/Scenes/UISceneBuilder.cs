@@ -1,6 +1,6 @@
 // Host: builds the UI scene's objects as the scene would hold them: the UIManager and its windows, panels, strips
 // and popups, each with the parts its fields name, and what the scene sets on them (each power-up item's type, the
-// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type, the goal trail's image). The in-game window's canvas draws through the UI camera. Every view
+// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type with its done mark's check effect, the goal trail's image and particles). The in-game window's canvas draws through the UI camera. Every view
 // starts hidden.
 using System.Collections.Generic;
 using System.Linq;
@@ -37,12 +37,21 @@ namespace Host.Scenes
                 var elements = panel.GetComponentsInChildren<GoalElement>(true).ToList();
                 while (elements.Count < goalTypes.Length) elements.Add(SceneObjects.Add<GoalElement>(panel.gameObject, "goalElements" + elements.Count));
                 for (int i = 0; i < goalTypes.Length; i++) SceneObjects.Set(elements[i], "_goalElementType", goalTypes[i]);
+                // A goal element's done mark plays the check effect.
+                foreach (var element in elements)
+                {
+                    var check = Image(element, "DoneImage").gameObject.AddComponent<BoosterVFXControl>();
+                    check.scorePrefab = null;
+                    check.animationState = global::AnimationState.DoneCheck;
+                    SceneObjects.Set(element, "_doneImage", check.GetComponent<UnityEngine.UI.Image>());
+                }
                 SceneObjects.Set(panel, "_goalElements", elements);
             }
-            // A goal trail flies an image.
+            // A goal trail flies an image with its particles.
             foreach (var trails in manager.GetComponentsInChildren<GoalTrailSystem>(true))
             {
                 var trail = Image(trails, "GoalTrail").gameObject;
+                trail.AddComponent<ParticleSystem>();
                 trail.SetActive(false);
                 SceneObjects.Set(trails, "_goalTrailPrefub", trail);
             }

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: Input. No device is read: it reports no touches or clicks, and a key only when the
-// host presses it (PressKey), down for the next frame.
+// host presses it (PressKey), down for the next frame; a tap that the host puts on a collider (TapCollider) sends
+// OnMouseDown to the scripts of its object, as Unity does.
 namespace UnityEngine
 {
     public enum KeyCode { None = 0, Escape = 27, C = 99 }
@@ -25,6 +26,12 @@ namespace UnityEngine
         {
             _pressed = key;
             _pressedFrame = Time.frameCount + 1;
+        }
+
+        /// <summary>Host side: the device's tap on the object's collider.</summary>
+        public static void TapCollider(GameObject target)
+        {
+            foreach (var script in target.GetComponents<MonoBehaviour>()) Runtime.Send(script, "OnMouseDown");
         }
 
         public static bool GetKeyDown(KeyCode key) { return key == _pressed && Time.frameCount == _pressedFrame; }

@@ -13,7 +13,10 @@ namespace UnityEngine.UI
     public abstract class Graphic : EventSystems.UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public virtual Material material { get; set; }
+        Material _material;
+        static Material _defaultMaterial;
+        // Unset, a graphic has the UI's default material, as Unity's do.
+        public virtual Material material { get { return _material ?? (_defaultMaterial ?? (_defaultMaterial = new Material((Shader)null))); } set { _material = value; } }
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public void SetNativeSize() { }
     }
