@@ -1,7 +1,7 @@
 // Host: builds the UI scene's objects as the scene would hold them: the UIManager and its windows, panels, strips
 // and popups, each with the parts its fields name, and what the scene sets on them (each power-up item's type, the
 // three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal
-// element for each goal type with its check mark, the goal trail's image, the panel of the gift timer text, the
+// element for each goal type with its check mark, the goal trail's image and particles, the panel of the gift timer text, the
 // settings panels closed, the shop's container of coin packs and each pack's free-coins badge, the add-lives and
 // refill buttons bound to their handlers). The in-game window's canvas draws through the UI camera. Every view
 // starts hidden.
