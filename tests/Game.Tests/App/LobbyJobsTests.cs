@@ -210,7 +210,7 @@ namespace Game.Tests.App
 
         /// <summary>A first run from the start to the map: level 1 won, its result popup's Next, the map with the reward popup;
         /// with a button of the reward popup tapped, on to level 2's pre-level popup.</summary>
-        static AppSession ToMap(string rewardButton = null)
+        internal static AppSession ToMap(string rewardButton = null)
         {
             var app = AppSession.StartAsGuest();
             app.PlayToEnd();
@@ -225,7 +225,7 @@ namespace Game.Tests.App
             return app;
         }
 
-        static void Cheat(string button, string command)
+        internal static void Cheat(string button, string command)
         {
             int answered = Answered(command);
             Device.Tap("UI/cheatsPanel/" + button);

@@ -72,8 +72,8 @@ namespace Modules.Game.Core.Controller.Command
         #region Set up, start, finish, release
 
         /// <summary>
-        /// The models take the settings and the core first, then the services start (some read
-        /// the field's grid), the updating services join the heartbeat, and the field's tiles and
+        /// The models take the settings and the core first (the turns count from 0 again), then the
+        /// services start (some read the field's grid), the updating services join the heartbeat, and the field's tiles and
         /// pieces get their views.
         /// </summary>
         private void InitializeGame(InitializeGameVO payload)
@@ -83,6 +83,7 @@ namespace Modules.Game.Core.Controller.Command
             _poolModel.Initialize(payload.PoolSettings);
             _assetLibraryModel.Initialize(payload.AssetLibrarySettings);
             _inputModel.Initialize(payload.InputSettings);
+            _playerActivityModel.Initialize();
 
             GTile[,] tiles = _coreModel.CoreLoop.getTiles();
             _fieldModel.Initialize(tiles.GetLength(0), tiles.GetLength(1), payload.FieldSettings);
