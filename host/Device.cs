@@ -1,6 +1,7 @@
-// Host: the device's side of the game — what its input lines stand for: a tap on an object by its path, a swipe on the
-// board, the back key, the answer to a native dialog, a deep link opened, the network switched off or on. Its messaging
-// app (a stand-in) signs in with the account MessagingAccount and hands the game back its deep link.
+// Host: the device's side of the game — what its input lines stand for: a tap on an object by its path or on a cell of
+// the board, a swipe on the board, the back key, the answer to a native dialog, a deep link opened, the network switched
+// off or on. Its messaging app (a stand-in) signs in with the account MessagingAccount and hands the game back its deep
+// link.
 using System;
 using HedgehogTeam.EasyTouch;
 using Modules.App.Services.Lanmeza;
@@ -52,6 +53,14 @@ namespace Host
             }
             EasyTouch.Raise("SwipeStart", new Gesture { position = camera.WorldToScreenPoint(controller.GetCoordWorldPosition(new PVector2(column, row))) });
             EasyTouch.Raise("SwipeEnd", new Gesture { position = camera.WorldToScreenPoint(controller.GetCoordWorldPosition(to)) });
+        }
+
+        /// <summary>A tap on the board's cell (column, row), as a power-up picks its cells.</summary>
+        public static void Tap(int column, int row)
+        {
+            var controller = UnityEngine.Object.FindObjectOfType<GameController>();
+            var camera = controller.transform.parent.Find("Camera").GetComponent<Camera>();
+            EasyTouch.Raise("SimpleTap", new Gesture { position = camera.WorldToScreenPoint(controller.GetCoordWorldPosition(new PVector2(column, row))) });
         }
 
         /// <summary>The swipe that the game's match hint shows (the first possible step): "column row direction".</summary>

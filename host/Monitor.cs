@@ -41,9 +41,12 @@ namespace Host
             }
             _game = game;
 
-            foreach (var view in Object.FindObjectsOfType<UIViewBase>())
+            // The views shown now, and those shown before (an inactive one is not found, so it is told hidden).
+            var views = new HashSet<UIViewBase>(Object.FindObjectsOfType<UIViewBase>());
+            views.UnionWith(_shown.Keys);
+            foreach (var view in views)
             {
-                bool visible = view.gameObject.activeInHierarchy;
+                bool visible = view != null && view.gameObject.activeInHierarchy;
                 _shown.TryGetValue(view, out bool was);
                 if (visible != was) _log.WriteLine((visible ? "shown: " : "hidden: ") + view.name);
                 _shown[view] = visible;

@@ -25,6 +25,7 @@ namespace Host
             {
                 if (args[i] == "--port") port = int.Parse(args[++i]);
                 else if (args[i] == "--data") data = args[++i];
+                else if (args[i] == "--device") SystemInfo.deviceUniqueIdentifier = args[++i];
                 else scene = args[i];
             }
 
@@ -85,7 +86,10 @@ namespace Host
         {
             switch (words[0])
             {
-                case "tap": Device.Tap(words[1]); return 1f;
+                case "tap":
+                    if (words.Length == 3) Device.Tap(int.Parse(words[1]), int.Parse(words[2]));
+                    else Device.Tap(words[1]);
+                    return 1f;
                 case "swipe": Device.Swipe(int.Parse(words[1]), int.Parse(words[2]), words[3]); return 3f;
                 case "back": Device.Back(); return 1f;
                 case "dialog": Device.Answer((MNDialogResult)Enum.Parse(typeof(MNDialogResult), words[1], true)); return 1f;
