@@ -1,6 +1,6 @@
 // Host: builds the App scene's objects as the scene would hold them: AppRoot and AppContext, and under them the
 // components that AppServiceScope looks up (screen, input, pools, game field, resource providers, network,
-// connection, messaging app, states, cat character, sound). Art is blank.
+// connection, messaging app, states, cat character with the events its animations key, sound). Art is blank.
 using Common.Managers.Audio;
 using Common.Managers.Audio.Player;
 using Common.Managers.Display;
@@ -43,6 +43,13 @@ namespace Host.Scenes
                 sounds.Add(new Sound { Name = key, Clip = new AudioClip { name = key } });
             SceneObjects.Set(SceneObjects.Add<SoundManager>(root, "SoundManager"), "_defaultSounds", sounds.ToArray());
             var cat = SceneObjects.Add<CatCharacterController>(root, "CatCharacter");
+            // The cat starts in its idle loop; its skeleton data keys an action event in each power-up animation that strikes the board.
+            var skeleton = cat.GetComponentInChildren<Spine.Unity.SkeletonAnimation>(true).state;
+            skeleton.SetAnimation(0, CatCharacterAnimations.Idle, true);
+            var keyed = skeleton.KeyedEvents;
+            keyed[CatCharacterAnimations.Pick] = new[] { CatCharacterEvents.PickAction };
+            keyed[CatCharacterAnimations.Boer] = new[] { CatCharacterEvents.BoerAction };
+            keyed[CatCharacterAnimations.TNT] = new[] { CatCharacterEvents.TNTAction };
 
             var states = SceneObjects.Add<StateManager>(root, "States");
             var inGame = SceneObjects.Add<InGameState>(states.gameObject, "InGame");

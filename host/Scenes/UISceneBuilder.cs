@@ -1,6 +1,6 @@
 // Host: builds the UI scene's objects as the scene would hold them: the UIManager and its windows, panels, strips
 // and popups, each with the parts its fields name, and what the scene sets on them (each power-up item's type, the
-// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type, the goal trail's image). The in-game window's canvas draws through the UI camera. Every view
+// three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal element for each goal type with its done image's effect, the goal trail's image and particles). The in-game window's canvas draws through the UI camera. Every view
 // starts hidden.
 using System.Collections.Generic;
 using System.Linq;
@@ -30,19 +30,27 @@ namespace Host.Scenes
                 SceneObjects.Set(bar, "_progressGifts", Thirds(bar.GetComponentsInChildren<ProgressGift>(true)));
             foreach (var bar in manager.GetComponentsInChildren<StarProgressBarPanel>(true))
                 SceneObjects.Set(bar, "_activeStars", Thirds(bar.GetComponentsInChildren<ProgressStar>(true)));
-            // An elements goal panel holds a goal element for each goal type.
+            // An elements goal panel holds a goal element for each goal type; its done image plays its check (no score).
             var goalTypes = System.Enum.GetValues<GoalElementType>().Skip(1).ToArray();
             foreach (var panel in manager.GetComponentsInChildren<ElementsGoalPanel>(true))
             {
                 var elements = panel.GetComponentsInChildren<GoalElement>(true).ToList();
                 while (elements.Count < goalTypes.Length) elements.Add(SceneObjects.Add<GoalElement>(panel.gameObject, "goalElements" + elements.Count));
-                for (int i = 0; i < goalTypes.Length; i++) SceneObjects.Set(elements[i], "_goalElementType", goalTypes[i]);
+                for (int i = 0; i < goalTypes.Length; i++)
+                {
+                    SceneObjects.Set(elements[i], "_goalElementType", goalTypes[i]);
+                    var done = SceneObjects.Add<BoosterVFXControl>(elements[i].gameObject, "DoneImage");
+                    done.scorePrefab = null;
+                    done.animationState = global::AnimationState.DoneCheck;
+                    SceneObjects.Set(elements[i], "_doneImage", done.gameObject.AddComponent<UnityEngine.UI.Image>());
+                }
                 SceneObjects.Set(panel, "_goalElements", elements);
             }
-            // A goal trail flies an image.
+            // A goal trail flies an image with its particles.
             foreach (var trails in manager.GetComponentsInChildren<GoalTrailSystem>(true))
             {
                 var trail = Image(trails, "GoalTrail").gameObject;
+                trail.AddComponent<ParticleSystem>();
                 trail.SetActive(false);
                 SceneObjects.Set(trails, "_goalTrailPrefub", trail);
             }

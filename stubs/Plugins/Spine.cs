@@ -1,6 +1,6 @@
 // Stand-in for the Spine runtime (spine-csharp 3.4-era event API and Spine.Unity's SkeletonAnimation): an
-// animation state that plays named animations for a fixed length of game time, raising Complete at the end of
-// each loop. No skeleton is drawn.
+// animation state that plays named animations for a fixed length of game time, raising the events that the skeleton
+// data keys in an animation halfway through it and Complete at the end of each loop. No skeleton is drawn.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -46,6 +46,9 @@ namespace Spine
         /// <summary>Length of every animation, in seconds (no skeleton data is loaded).</summary>
         public static float AnimationLength = 1f;
 
+        /// <summary>The events keyed in each animation of the skeleton data: animation name → event names.</summary>
+        public readonly Dictionary<string, string[]> KeyedEvents = new Dictionary<string, string[]>();
+
         readonly Dictionary<int, int> _loops = new Dictionary<int, int>();
 
         public event EventDelegate Event;
@@ -67,12 +70,15 @@ namespace Spine
             {
                 var entry = Tracks.Items[i];
                 if (entry == null) continue;
+                bool beforeHalf = entry.Elapsed < AnimationLength / 2;
                 entry.Elapsed += delta;
+                if (beforeHalf && entry.Elapsed >= AnimationLength / 2 && KeyedEvents.TryGetValue(entry.Animation, out string[] names))
+                    foreach (string name in names) Event?.Invoke(this, i, new Event(new EventData(name)));
                 if (entry.Elapsed < AnimationLength) continue;
                 entry.Elapsed -= AnimationLength;
                 _loops[i]++;
-                if (!entry.Loop) Tracks.Items[i] = null;
                 Complete?.Invoke(this, i, _loops[i]);
+                if (!entry.Loop && Tracks.Items[i] == entry) Tracks.Items[i] = null;
             }
         }
     }

@@ -752,7 +752,7 @@ namespace Modules.App.Controller.States
             var powerUpType = DomainTypeConverter.GetPowerUpType(inputType);
             // Normal moves, and any input made while offline, are approved locally with no server
             // call. Boosters used offline are therefore not sent to the server.
-            if (powerUpType == PowerUpType.NONE || ! NetworkService.IsConnect())
+            if (powerUpType == PowerUpType.None || ! NetworkService.IsConnect())
             {
                 Game_InputApprovingAwait_Success(inputType);
                 return;
@@ -847,7 +847,7 @@ namespace Modules.App.Controller.States
             var rim            = _appInject.ColorProvider.Get(environment.CatRimColor);
 
             _characterController.LockInput(false);
-            _characterController.ChangeState(CatCharacterState.Idle);
+            _characterController.ChangeState(CatCharacterState.Idle, true);
             _characterController.SetColors(tint, rim);
         }
 

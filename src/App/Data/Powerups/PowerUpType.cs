@@ -10,7 +10,6 @@ namespace Modules.App.Data.Powerups
 		RemoveLine,
 		SwapTwo,
 		RemoveOne,
-		Remove3Area3x3,
-		NONE = None
+		Remove3Area3x3
 	}
 }

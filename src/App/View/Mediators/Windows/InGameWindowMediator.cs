@@ -183,7 +183,7 @@ namespace Modules.App.View.Mediators.Windows
 			for (int i = 0; i < powerups.Length; i++)
 			{
 				PowerUpType powerupType = powerups[i];
-				if (powerupType == PowerUpType.NONE)
+				if (powerupType == PowerUpType.None)
 					continue;
 
 				int amoutPowerup = _appInject.PowerupsCommands.GetFullAmountPowerUp(powerupType);
@@ -197,7 +197,7 @@ namespace Modules.App.View.Mediators.Windows
 
 			// While the power-up tutorial is unfinished, raycasts on power-ups are off so taps go
 			// only where the tutorial leads.
-			if ((blockedPowerup != PowerUpType.NONE) && !_appInject.TutorialCommands.HasTutorialCompleted(levelNumber))
+			if ((blockedPowerup != PowerUpType.None) && !_appInject.TutorialCommands.HasTutorialCompleted(levelNumber))
 			{
 				_inGameWindow.SetEnableRaycastForPowerups(false);
 			}

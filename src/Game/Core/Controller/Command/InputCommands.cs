@@ -178,7 +178,7 @@ namespace Modules.Game.Core.Controller.Command
                 ids[i] = box != null && box.element != null ? box.element.id : -1;
             }
             CoreInputType inputType = _coreProviderService.GetCoreInputType();
-            _inputSelectionApprovingSuccessSignal.Dispatch(ids, coords, inputType, isApproved && selection.size > 0);
+            _inputSelectionApprovingSuccessSignal.Dispatch(ids, coords, inputType, isApproved && (selection.size > 0 || inputType == CoreInputType.PowerupShuffle));
         }
 
         private void ResetInputSelection()

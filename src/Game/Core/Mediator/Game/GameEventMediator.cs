@@ -135,6 +135,8 @@ namespace Modules.Game.Core.Mediator.Game
                 case CoreInputType.PowerupRemoveOne:
                 case CoreInputType.PowerupRemoveLine:
                 case CoreInputType.PowerupSwapTwo:
+                case CoreInputType.PowerupRemove3Group3x3:
+                case CoreInputType.PowerupShuffle:
                     _changeGameControlSignal.Dispatch(GameControlType.Game);
                     _highlightPowerUpAffectSignal.Dispatch();
                     break;
