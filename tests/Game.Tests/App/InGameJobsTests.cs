@@ -1,7 +1,9 @@
+using System.Collections.Generic;
 using System.Linq;
 using Host;
 using Modules.App.Data.Powerups;
 using Modules.App.Services.State.Types;
+using Modules.App.View.UI.Popups;
 using UnityEngine;
 using Xunit;
 
@@ -9,6 +11,32 @@ namespace Game.Tests.App
 {
     public class InGameJobsTests
     {
+        // Long matches make boosters and the boosters fire; two bombs swapped side by side (level 2 starts with them)
+        // play their combo, which scores and costs the move.
+        [Fact]
+        public void MatchesMakeBoostersThatFireAndTwoSwappedBombsPlayTheirCombo()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                var app = AppSession.StartAsGuest();
+                var tasks = new List<string>();
+                app.Inject.GameController.GameEventScope.TaskRunningSignal.AddListener(task => tasks.Add(task.GetType().Name));
+                app.PlayToEnd();
+                Assert.Contains("Match4Task", tasks);
+                Assert.Contains("HVBoosterTask", tasks);
+
+                ToLevel(app, 2);
+                FirstTurn(app);
+                var target = app.Inject.GameController.CoreConfigurator.core.target;
+                Assert.Equal("0 0 down", Device.Hint());
+                Device.Swipe(0, 0, "down");
+                Assert.True(Runtime.RunUntil(() => tasks.Contains("BBComboTask"), 300));
+                Assert.True(Runtime.RunUntil(() => target.limitation.currentValue == 14 && target.userScore.collected > 0, 900));
+            }
+            finally { servers.Kill(); }
+        }
+
         // Each of the five power-ups (a tester's cheats give three of each) is consumed on the server as it is used on
         // the board, and the game goes on to the next turn.
         [Fact]
@@ -69,6 +97,117 @@ namespace Game.Tests.App
             finally { servers.Kill(); }
         }
 
+        // Out of moves, the popup closed: the level is lost, stored and sent, and the life the start took stays spent.
+        // Retry on the result popup plays the level again from its start, taking a life again.
+        [Fact]
+        public void OutOfMovesClosedLosesTheLevelWithItsLifeAndRetryPlaysItAgain()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                var app = OutOfMovesInLevelTwo();
+                var player = app.Inject.PlayerModel.CurrentPlayer;
+                Assert.True(player.HasHookLife);
+
+                Device.Tap("UI/outOfMovesPopup/CloseButton");
+                Lost(app, 2);
+                Assert.False(player.HasHookLife);
+
+                Device.Tap("UI/levelTargetPopup/buttonsPanel/RetryButton");
+                Assert.False(Device.Find("UI/levelTargetPopup").activeInHierarchy);
+                Assert.True(Runtime.RunUntil(() => player.HasHookLife, 300));
+                Assert.Equal(15, app.Inject.GameController.CoreConfigurator.core.target.limitation.currentValue);
+                Assert.Equal(StateType.InGame, app.State);
+            }
+            finally { servers.Kill(); }
+        }
+
+        // Out of moves, extra moves are bought with coins on the server and play goes on to a win: the new record is
+        // stored and sent, the next level opens, and Next on the result popup goes to the map.
+        [Fact]
+        public void ExtraMovesBoughtWithCoinsPlayOnToARecordedWinAndNextGoesToTheMap()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                var app = OutOfMovesInLevelTwo();
+                var player = app.Inject.PlayerModel.CurrentPlayer;
+                Device.Tap("UI/outOfMovesPopup/PlayOnButton");
+                Assert.True(Runtime.RunUntil(() => app.Inject.GameController.CoreConfigurator.core.target.limitation.currentValue == 5, 300));
+                Assert.True(AppSession.Received("purchase_moves"));
+                Assert.Equal(11, player.Coins);
+                Assert.False(Device.Find("UI/outOfMovesPopup").activeInHierarchy);
+
+                app.PlayToEnd();
+                var popup = Device.Find("UI/levelTargetPopup");
+                Assert.True(Runtime.RunUntil(() => popup.activeInHierarchy, 900));
+                Assert.Equal(LevelTargetPopupType.AfterLevelWin, popup.GetComponent<LevelTargetPopup>().LevelTargetPopupType);
+                var result = app.Inject.SQLGameService.GetLevelResult(2);
+                Assert.Equal(1, result.numberOfWins);
+                Assert.Equal(app.Inject.GameController.CoreConfigurator.core.target.userScore.collected, result.hightScore);
+                Assert.Equal(3, player.LastUnlockedLevel);
+                Assert.True(Runtime.RunUntil(() => LevelRecords() == 2, 300));
+
+                Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+            }
+            finally { servers.Kill(); }
+        }
+
+        // A board with no possible move that no shuffle can mend (level 6, which a tester's cheats unlock): the level is
+        // lost, stored and sent, the strip says so, the life is spent and the result popup follows.
+        [Fact]
+        public void ABoardWithNoPossibleMovesLosesTheLevel()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                var app = StartAsTester("UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton");
+                app.PlayToEnd();
+                ToLevel(app, 6);
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/inGameMessageStrip").activeInHierarchy, 300));
+                Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 300));
+                Lost(app, 6);
+            }
+            finally { servers.Kill(); }
+        }
+
+        // Quitting a level before a move goes back to the map with the life kept; after a move (quit through the back key)
+        // the life is lost and the level with it, and Close on the result popup goes to the map.
+        [Fact]
+        public void QuittingBeforeAMoveKeepsTheLifeAfterAMoveLosesItAndCloseGoesToTheMap()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                var app = AppSession.StartAsGuest();
+                app.PlayToEnd();
+                ToLevel(app, 2);
+                FirstTurn(app);
+                var player = app.Inject.PlayerModel.CurrentPlayer;
+                Device.Tap("UI/inGameWindow/settingsPanel/SettingsButton");
+                Device.Tap("UI/inGameWindow/settingsPanel/CloseButton");
+                Assert.True(Device.Find("UI/quitLevelPopup").activeInHierarchy);
+                Device.Tap("UI/quitLevelPopup/QuitGameButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+                Assert.Equal(5, player.Lifes);
+
+                Play(app, 2);
+                FirstTurn(app);
+                var hint = Device.Hint().Split(' ');
+                Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
+                Assert.True(Runtime.RunUntil(() => !Device.Find("UI/goalReinforcementStrip").activeInHierarchy, 300));
+                Assert.True(app.Inject.GameController.CoreConfigurator.core.target.limitation.isTakeStep());
+                app.Back();
+                Device.Tap("UI/quitLevelPopup/QuitGameButton");
+                Lost(app, 2);
+
+                Device.Tap("UI/levelTargetPopup/CloseButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+            }
+            finally { servers.Kill(); }
+        }
+
         // A first run on a tester's device (its id is among the static data's admin devices): the cheats panel's buttons
         // are tapped in level 1.
         static AppSession StartAsTester(params string[] cheats)
@@ -114,6 +253,34 @@ namespace Game.Tests.App
             bool turn = false;
             app.Inject.GameController.GameEventScope.PlayerTurnStartedSignal.AddListener((number, tutorial) => turn = true);
             Assert.True(Runtime.RunUntil(() => turn, 600));
+        }
+
+        // Level 1 won, level 2 played with the board's hints to its last move: the out-of-moves popup.
+        static AppSession OutOfMovesInLevelTwo()
+        {
+            var app = AppSession.StartAsGuest();
+            app.PlayToEnd();
+            ToLevel(app, 2);
+            app.PlayToEnd();
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/outOfMovesPopup").activeInHierarchy, 300));
+            return app;
+        }
+
+        // The level is lost: the result popup says so, the life is spent, the loss is stored and sent with level_record
+        // (after level 1's win).
+        static void Lost(AppSession app, int level)
+        {
+            var popup = Device.Find("UI/levelTargetPopup");
+            Assert.True(popup.activeInHierarchy);
+            Assert.Equal(LevelTargetPopupType.AfterLevelLose, popup.GetComponent<LevelTargetPopup>().LevelTargetPopupType);
+            Assert.Equal(4, app.Inject.PlayerModel.CurrentPlayer.Lifes);
+            Assert.Equal(1, app.Inject.SQLGameService.GetLevelResult(level).numberOfLose);
+            Assert.True(Runtime.RunUntil(() => LevelRecords() == 2, 300));
+        }
+
+        static int LevelRecords()
+        {
+            lock (AppSession.Requests) return AppSession.Requests.Count(line => line.StartsWith("POST level_record -> 200"));
         }
     }
 }

@@ -125,7 +125,7 @@ namespace Game.Tests.Game
                     turn = s.Turns;
                 }
                 Assert.True(s.Finished);
-                Assert.Equal(level == 1 ? LevelState.COMPLETE : LevelState.NO_MORE_MOVES, s.Result);
+                Assert.Equal(level == 1 ? LevelState.COMPLETE : LevelState.FAIL, s.Result);
             }
         }
     }

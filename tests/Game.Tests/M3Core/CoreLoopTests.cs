@@ -191,7 +191,7 @@ namespace Game.Tests.M3Core
             Swap(c, A, B);
             c.loop.matches();
 
-            Assert.Equal(LevelState.NO_MORE_MOVES, c.loop.checkTarget());
+            Assert.Equal(LevelState.FAIL, c.loop.checkTarget());
         }
 
         [Fact]

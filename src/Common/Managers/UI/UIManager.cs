@@ -102,7 +102,8 @@ namespace Common.Managers.UI
         }
 
         /// <summary>
-        /// A popup that is shown goes on top of the stack.
+        /// A popup that is shown goes on top of the stack; a window that is shown takes the place of
+        /// the window shown before it, and the popups open over that one close.
         /// </summary>
         public void Show(UIViewBase view)
         {
@@ -110,6 +111,14 @@ namespace Common.Managers.UI
             if (popup != null)
             {
                 PushToPopupStack(popup);
+            }
+            else if (view is UIWindowView)
+            {
+                HideCurrentPopups();
+                foreach (UIWindowView window in new UIWindowView[] { _menuWindow, _loadingWindow, _lobbyWindow, _inGameWindow })
+                {
+                    if (window != view && window.IsVisible()) Hide(window);
+                }
             }
 
             view.Show();

@@ -99,6 +99,13 @@ public class CoreConfigurator {
         setTutorialMode(isTutorial);
     }
 
+    /// <summary>
+    /// Builds the level's core again from its first board, for a retry.
+    /// </summary>
+    public void reload() {
+        loadLevelConfig(levelConfig, core.tutorialSteps != null);
+    }
+
     private IField buildField(LevelConfig config) {
         string[][] map = split(config.map);
         Field field = new Field(map.Length, map[0].Length);

@@ -157,7 +157,7 @@ public class CoreLoop {
 
     /// <summary>
     /// Shuffles the field; the moved pieces at their new cells, or null when no arrangement has a
-    /// move, after which the target check reports FAIL.
+    /// move, after which the target check reports NO_MORE_MOVES.
     /// </summary>
     public List<GElement> shuffle() {
         List<ShuffleUnit> units = core.sShufflingField.shuffleFieldWithInfo(SHUFFLE_ATTEMPTS);
@@ -174,7 +174,7 @@ public class CoreLoop {
 
     /// <summary>
     /// COMPLETE when the goals are met (FIREWORK while moves are left to turn into boosters),
-    /// FAIL when the field could not be shuffled, NO_MORE_MOVES when the moves ran out, NO_STATE
+    /// NO_MORE_MOVES when the field could not be shuffled, FAIL when the moves ran out, NO_STATE
     /// while playing.
     /// </summary>
     public LevelState checkTarget() {
@@ -184,10 +184,10 @@ public class CoreLoop {
             return core.target.limitation.currentValue > 0 ? LevelState.FIREWORK : LevelState.COMPLETE;
         }
         if (shuffleFailed) {
-            return LevelState.FAIL;
+            return LevelState.NO_MORE_MOVES;
         }
         if (core.target.limitation.currentValue <= 0) {
-            return LevelState.NO_MORE_MOVES;
+            return LevelState.FAIL;
         }
         return LevelState.NO_STATE;
     }

@@ -161,7 +161,7 @@ namespace Modules.Game.Core.Controller.Command
 
                 case LevelState.NO_MORE_MOVES:
                 case LevelState.FAIL:
-                    bool finish = state == LevelState.FAIL;
+                    bool finish = state == LevelState.NO_MORE_MOVES;
                     if (packages.Count == 0 || finish)
                     {
                         _gameContext.EventSignalScope.GameTargetFailedSignal.Dispatch(Target, state);

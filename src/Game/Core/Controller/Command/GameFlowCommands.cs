@@ -25,6 +25,8 @@ namespace Modules.Game.Core.Controller.Command
     public class GameFlowCommands : CommandBase
     {
         private WatchPlayerActivityTask _activityWatcher;
+        private InitializeGameVO _payload;
+        private bool _isStarted;
 
         public GameFlowCommands(GameContext gameContext) : base(gameContext)
         {
@@ -78,6 +80,8 @@ namespace Modules.Game.Core.Controller.Command
         /// </summary>
         private void InitializeGame(InitializeGameVO payload)
         {
+            _payload = payload;
+            _isStarted = false;
             _gameSettingsModel.Initialize(payload);
             _coreModel.Initialize(payload.CoreSettings);
             _poolModel.Initialize(payload.PoolSettings);
@@ -119,8 +123,17 @@ namespace Modules.Game.Core.Controller.Command
             Events.GameInitializedSignal.Dispatch();
         }
 
+        /// <summary>
+        /// A game started before (a retry) is released and set up again from its level's first board.
+        /// </summary>
         private void StartGame(float delay)
         {
+            if (_isStarted)
+            {
+                _releaseGameSignal.Dispatch();
+                _payload.CoreSettings.CoreConfigurator.reload();
+                _initializeGameSignal.Dispatch(_payload);
+            }
             StartGamePlay(delay, false);
         }
 
@@ -132,6 +145,7 @@ namespace Modules.Game.Core.Controller.Command
         private void StartGamePlay(float delay, bool isContinue)
         {
             _gameStateModel.IsContinue = isContinue;
+            _isStarted = true;
 
             var task = new StartGamePlayTask(_gameContext);
             task.Setup(isContinue);
