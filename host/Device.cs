@@ -1,7 +1,7 @@
 // Host: the device's side of the game — what its input lines stand for: a tap on an object by its path (its button or
-// its collider), a swipe on the board, a pan, pinch or double tap on the map, the back key, the answer to a native
-// dialog, a deep link opened, the network switched off or on. Its messaging app (a stand-in) signs in with the account
-// MessagingAccount and hands the game back its deep link.
+// its collider) or on a cell of the board, a swipe on the board, a pan, pinch or double tap on the map, the back key,
+// the answer to a native dialog, a deep link opened, the network switched off or on. Its messaging app (a stand-in)
+// signs in with the account MessagingAccount and hands the game back its deep link.
 using System;
 using System.Reflection;
 using HedgehogTeam.EasyTouch;
@@ -43,9 +43,6 @@ namespace Host
         /// <summary>A swipe on the board from the cell (column, row) to its neighbour in the direction (left, right, up, down).</summary>
         public static void Swipe(int column, int row, string direction)
         {
-            var bootstrap = UnityEngine.Object.FindObjectOfType<GameBootstrap>();
-            var settings = Game(bootstrap).ModelScope.GameSettingsModel;
-            Vector2 ScreenPoint(PVector2 cell) => settings.InputSettings.InputCamera.WorldToScreenPoint((Vector2)settings.FieldSettings.Stage.TransformPoint(bootstrap.GameProxy.GetPosition(cell)));
             var to = new PVector2(column, row);
             switch (direction)
             {
@@ -57,6 +54,20 @@ namespace Host
             }
             EasyTouch.Raise("SwipeStart", new Gesture { position = ScreenPoint(new PVector2(column, row)) });
             EasyTouch.Raise("SwipeEnd", new Gesture { position = ScreenPoint(to) });
+        }
+
+        /// <summary>A tap on the board's cell (column, row), as a power-up picks its cells.</summary>
+        public static void Tap(int column, int row)
+        {
+            EasyTouch.Raise("SimpleTap", new Gesture { position = ScreenPoint(new PVector2(column, row)) });
+        }
+
+        // Where the board's cell is on the screen (the App scene's game field or the GameTest scene's).
+        static Vector2 ScreenPoint(PVector2 cell)
+        {
+            var bootstrap = UnityEngine.Object.FindObjectOfType<GameBootstrap>();
+            var settings = Game(bootstrap).ModelScope.GameSettingsModel;
+            return settings.InputSettings.InputCamera.WorldToScreenPoint((Vector2)settings.FieldSettings.Stage.TransformPoint(bootstrap.GameProxy.GetPosition(cell)));
         }
 
         /// <summary>The swipe that the game's match hint shows (the first possible step): "column row direction".</summary>

@@ -92,7 +92,10 @@ namespace Host
         {
             switch (words[0])
             {
-                case "tap": Device.Tap(words[1]); return 1f;
+                case "tap":
+                    if (words.Length == 3) Device.Tap(int.Parse(words[1]), int.Parse(words[2]));
+                    else Device.Tap(words[1]);
+                    return 1f;
                 case "swipe": Device.Swipe(int.Parse(words[1]), int.Parse(words[2]), words[3]); return 3f;
                 case "pan": Device.Pan(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture)); return 1f;
                 case "pinch": Device.Pinch(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)); return 1f;

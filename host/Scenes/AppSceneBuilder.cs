@@ -1,7 +1,7 @@
 // Host: builds the App scene's objects as the scene would hold them: AppRoot and AppContext, and under them the
 // components that AppServiceScope looks up (screen, input, pools, game field, resource providers, network,
-// connection, messaging app, states, cat character, sound), the in-game praise texts' items, the FPS counter and the
-// shader warm-up. Art is blank.
+// connection, messaging app, states, cat character with the events its animations key, sound), the in-game praise
+// texts' items, the FPS counter and the shader warm-up. Art is blank.
 using Common.Managers.Audio;
 using Common.Managers.Audio.Player;
 using Common.Managers.Display;
@@ -49,6 +49,13 @@ namespace Host.Scenes
             cat.transform.Find("spineClick").gameObject.AddComponent<BoxCollider>();
             SceneObjects.Add<fps_counter>(root, "FpsCounter");
             SceneObjects.Add<ShadersWarmup>(root, "ShadersWarmup");
+            // The cat starts in its idle loop; its skeleton data keys an action event in each power-up animation that strikes the board.
+            var skeleton = cat.GetComponentInChildren<Spine.Unity.SkeletonAnimation>(true).state;
+            skeleton.SetAnimation(0, CatCharacterAnimations.Idle, true);
+            var keyed = skeleton.KeyedEvents;
+            keyed[CatCharacterAnimations.Pick] = new[] { CatCharacterEvents.PickAction };
+            keyed[CatCharacterAnimations.Boer] = new[] { CatCharacterEvents.BoerAction };
+            keyed[CatCharacterAnimations.TNT] = new[] { CatCharacterEvents.TNTAction };
 
             var states = SceneObjects.Add<StateManager>(root, "States");
             var inGame = SceneObjects.Add<InGameState>(states.gameObject, "InGame");

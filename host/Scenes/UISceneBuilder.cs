@@ -1,9 +1,9 @@
 // Host: builds the UI scene's objects as the scene would hold them: the UIManager and its windows, panels, strips
 // and popups, each with the parts its fields name, and what the scene sets on them (each power-up item's type, the
 // three gifts of a social level and a level's three stars on their bars, the stars panels' images and clips, a goal
-// element for each goal type with its check mark, the goal trail's image and particles, the panel of the gift timer text, the
-// settings panels closed, the shop's container of coin packs and each pack's free-coins badge, the add-lives and
-// refill buttons bound to their handlers). The in-game window's canvas draws through the UI camera. Every view
+// element for each goal type with its check mark, the goal trail's image and particles, the panel of the gift timer
+// text, the settings panels closed, the shop's container of coin packs and each pack's free-coins badge, the add-lives
+// and refill buttons bound to their handlers). The in-game window's canvas draws through the UI camera. Every view
 // starts hidden.
 using System.Collections.Generic;
 using System.Linq;
@@ -35,7 +35,7 @@ namespace Host.Scenes
                 SceneObjects.Set(bar, "_progressGifts", Thirds(bar.GetComponentsInChildren<ProgressGift>(true)));
             foreach (var bar in manager.GetComponentsInChildren<StarProgressBarPanel>(true))
                 SceneObjects.Set(bar, "_activeStars", Thirds(bar.GetComponentsInChildren<ProgressStar>(true)));
-            // An elements goal panel holds a goal element for each goal type.
+            // An elements goal panel holds a goal element for each goal type; its done image plays its check (no score).
             var goalTypes = System.Enum.GetValues<GoalElementType>().Skip(1).ToArray();
             foreach (var panel in manager.GetComponentsInChildren<ElementsGoalPanel>(true))
             {
