@@ -58,10 +58,12 @@ namespace Game.Tests.App
                 var app = ToMap("OkayButton");
                 Device.Tap("UI/levelTargetPopup/buttonsPanel/PlayButton");
                 Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
-                Runtime.RunUntil(() => false, 90);
+                int turn = 0;
+                app.Inject.GameController.GameEventScope.PlayerTurnStartedSignal.AddListener((number, tutorial) => turn = number);
+                Assert.True(Runtime.RunUntil(() => turn == 1, 600));
                 var hint = Device.Hint().Split(' ');
                 Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
-                Runtime.RunUntil(() => false, 90);
+                Assert.True(Runtime.RunUntil(() => turn == 2, 900));
                 AndroidJavaObject.Calls.Clear();
                 app.Back();
                 Device.Tap("UI/quitLevelPopup/QuitGameButton");

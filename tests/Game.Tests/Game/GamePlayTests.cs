@@ -114,7 +114,7 @@ namespace Game.Tests.Game
         [Fact]
         public void PlayingALevelToItsEndWinsItOrRunsOutOfMoves()
         {
-            foreach (int level in new[] { 1, 3 })
+            foreach (int level in new[] { 1, 2 })
             {
                 Session s = Start(level);
                 int turn = 1;
