@@ -11,14 +11,21 @@ namespace Game.Tests.App
 {
     public class SocialJobsTests
     {
-        /// <summary>A first run that connects the messaging account from the menu, wins level 1 and goes to the map.</summary>
-        static AppSession ConnectedPlayerOnTheMap(string account)
+        /// <summary>A first run that connects the messaging account from the menu: into level 1.</summary>
+        static AppSession ConnectedInLevelOne(string account)
         {
             Device.MessagingAccount = account;
             var app = AppSession.Start();
             Runtime.RunUntil(() => false, 200);
             Device.Tap("UI/menuWindow/ConnectButton");
             Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
+            return app;
+        }
+
+        /// <summary>A first run that connects the messaging account from the menu, wins level 1 and goes to the map.</summary>
+        static AppSession ConnectedPlayerOnTheMap(string account)
+        {
+            var app = ConnectedInLevelOne(account);
             app.PlayToEnd();
             var result = Device.Find("UI/levelTargetPopup");
             var newRecord = Device.Find("UI/newRecordPopup");
@@ -101,6 +108,35 @@ namespace Game.Tests.App
                 var nodes = Object.FindObjectOfType<MapController>().Nodes;
                 Assert.Equal("u2", nodes[1].Friend.Id);
                 Assert.Null(nodes[2].Friend);
+            }
+            finally
+            {
+                servers.Kill();
+                Device.MessagingAccount = "u1";
+            }
+        }
+
+        // A win above a friend's record on the level shows the friends beaten; Share brags to them through the messaging app.
+        // (The friend's lower record is sent from the friend's device through the game's own server commands.)
+        [Fact]
+        public void AWinAboveAFriendsRecordBragsToTheFriend()
+        {
+            using var servers = AppSession.StartServers();
+            try
+            {
+                var friend = ConnectedInLevelOne("u2");
+                var level = friend.Inject.LevelsCommands.GetLevel(1);
+                level.Result = new Modules.App.Data.Levels.LevelResult { AmountStars = 1, Scores = 100 };
+                bool recorded = false;
+                friend.Inject.ServerCommands.LevelWinRecords(level, items => recorded = true, error => Assert.Fail("refused " + error));
+                Assert.True(Runtime.RunUntil(() => recorded, 300));
+
+                var app = ConnectedInLevelOne("u1");
+                app.PlayToEnd();
+                var newRecord = Device.Find("UI/newRecordPopup");
+                Assert.True(Runtime.RunUntil(() => newRecord.activeInHierarchy, 1800));
+                Device.Tap("UI/newRecordPopup/ShareButton");
+                Assert.True(Runtime.RunUntil(() => { lock (AppSession.Requests) return AppSession.Requests.Exists(line => line.StartsWith("message u1 -> u2")); }, 300));
             }
             finally
             {
