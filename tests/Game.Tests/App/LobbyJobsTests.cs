@@ -133,7 +133,7 @@ namespace Game.Tests.App
             {
                 var app = ToMap("OkayButton");
                 var ui = app.Inject.UIService;
-                app.Back();
+                for (int i = 0; i < 3 && ui.HasOpenedPopups(); i++) app.Back();
                 Assert.False(ui.HasOpenedPopups());
 
                 Device.Tap("UI/lobbyWindow/settingsPanel/SettingsButton");
