@@ -234,6 +234,9 @@ namespace Game.Tests.App
             Runtime.RunUntil(() => false, 60);
             Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
             Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+            // Level 1's first win brings its tutorial's reward to the map first.
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/rewardPopup").activeInHierarchy, 300));
+            Device.Tap("UI/rewardPopup/OkayButton");
             Play(app, level);
         }
 

@@ -65,7 +65,8 @@ namespace Game.Tests.App
                 Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
                 Assert.True(Runtime.RunUntil(() => turn == 2, 900));
                 AndroidJavaObject.Calls.Clear();
-                app.Back();
+                var quit = Device.Find("UI/quitLevelPopup");
+                Assert.True(Runtime.RunUntil(() => { if (!quit.activeInHierarchy) app.Back(); return quit.activeInHierarchy; }, 300));
                 Device.Tap("UI/quitLevelPopup/QuitGameButton");
                 Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 300));
                 Device.Tap("UI/levelTargetPopup/CloseButton");
