@@ -83,7 +83,7 @@ namespace Host.Scenes
 
         static void Providers(GameObject root)
         {
-            var blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+            var blank = SceneObjects.BlankSprite();
             var sprites = ScriptableObject.CreateInstance<SpriteAssetLibrary>();
             foreach (var key in GameFieldBuilder.Keys(typeof(AppSprites)))
                 sprites.Entries.Add(new AssetLibraryEntry<Sprite> { Key = key, Value = blank });

@@ -23,13 +23,13 @@ namespace Host.Scenes
             SceneObjects.Add<CreateRapmTextures>(root, "CreateRapmTextures");
             SceneObjects.Add<ComponentPositions>(root, "ComponentPositions");
 
-            var prefabs = Child(root, "Prefabs");
+            var prefabs = SceneObjects.Child(root, "Prefabs");
             prefabs.SetActive(false);
             // The messaging API's screen lists the contacts in rows made from its row prefab (four buttons each).
             var lanmeza = SceneObjects.Add<TestLanmezaAPI>(root, "TestLanmezaAPI");
-            var row = Child(prefabs, "FriendRow").AddComponent<TestFriend>();
+            var row = SceneObjects.Child(prefabs, "FriendRow").AddComponent<TestFriend>();
             row.mainTest = lanmeza;
-            row.buttons = new[] { Child(row.gameObject, "Invite"), Child(row.gameObject, "Gift"), Child(row.gameObject, "Tease"), Child(row.gameObject, "Reward") };
+            row.buttons = new[] { SceneObjects.Child(row.gameObject, "Invite"), SceneObjects.Child(row.gameObject, "Gift"), SceneObjects.Child(row.gameObject, "Tease"), SceneObjects.Child(row.gameObject, "Reward") };
             lanmeza.prefabFriend = row.gameObject;
 
             var effect = SceneObjects.Add<BoosterVFXControl>(root, "BoosterVFX");
@@ -48,11 +48,5 @@ namespace Host.Scenes
             SceneObjects.Add<UIButtonAnimationControl>(root, "ButtonAnimation");
         }
 
-        static GameObject Child(GameObject parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
     }
 }

@@ -71,20 +71,20 @@ namespace Host.Scenes
         /// <summary>The touch input: EasyTouch and the input manager over it.</summary>
         internal static EasyTouchInputManager Input(GameObject parent)
         {
-            var inputObject = Child(parent, "Input");
-            Child(inputObject, "EasyTouch").AddComponent<EasyTouch>();
+            var inputObject = SceneObjects.Child(parent, "Input");
+            SceneObjects.Child(inputObject, "EasyTouch").AddComponent<EasyTouch>();
             return inputObject.AddComponent<EasyTouchInputManager>();
         }
 
         /// <summary>Builds the game field under a new root (or under parent) and returns its controller.</summary>
         public static GameController Build(GameObject parent = null)
         {
-            var root = parent == null ? new GameObject("Game") : Child(parent, "Game");
+            var root = parent == null ? new GameObject("Game") : SceneObjects.Child(parent, "Game");
             var configuration = Configuration(root);
-            var controllerObject = Child(root, "GameController");
+            var controllerObject = SceneObjects.Child(root, "GameController");
             controllerObject.SetActive(false);
             var controller = controllerObject.AddComponent<GameController>();
-            Child(controllerObject, "GameBootstrap").AddComponent<GameBootstrap>();
+            SceneObjects.Child(controllerObject, "GameBootstrap").AddComponent<GameBootstrap>();
             typeof(GameController).GetField("_gameConfiguration", BindingFlags.Instance | BindingFlags.NonPublic)
                 .SetValue(controller, configuration);
             controllerObject.SetActive(true);
@@ -94,9 +94,9 @@ namespace Host.Scenes
         /// <summary>The field's camera, stage, pools, input and asset libraries under root, and the settings that name them.</summary>
         internal static GameConfiguration Configuration(GameObject root)
         {
-            var camera = Child(root, "Camera").AddComponent<Camera>();
-            var stage = Child(root, "Stage").transform;
-            var pools = Child(root, "Pools").AddComponent<PoolManager>();
+            var camera = SceneObjects.Child(root, "Camera").AddComponent<Camera>();
+            var stage = SceneObjects.Child(root, "Stage").transform;
+            var pools = SceneObjects.Child(root, "Pools").AddComponent<PoolManager>();
             var input = Input(root);
             return new GameConfiguration
             {
@@ -110,24 +110,18 @@ namespace Host.Scenes
             };
         }
 
-        static GameObject Child(GameObject parent, string name)
-        {
-            var go = new GameObject(name);
-            go.transform.SetParent(parent.transform, false);
-            return go;
-        }
 
         internal static AssetLibrarySettings Libraries(GameObject root)
         {
             var prefabs = ScriptableObject.CreateInstance<PrefabAssetLibrary>();
-            var assets = Child(root, "Prefabs");
+            var assets = SceneObjects.Child(root, "Prefabs");
             assets.SetActive(false);
             foreach (var key in Keys(typeof(PrefabLibrary)))
                 prefabs.Entries.Add(new AssetLibraryEntry<Transform> { Key = key, Value = Prefab(assets, key) });
 
             var sprites = ScriptableObject.CreateInstance<SpriteAssetLibrary>();
             foreach (var key in Keys(typeof(SpriteLibrary)))
-                sprites.Entries.Add(new AssetLibraryEntry<Sprite> { Key = key, Value = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f)) });
+                sprites.Entries.Add(new AssetLibraryEntry<Sprite> { Key = key, Value = SceneObjects.BlankSprite() });
             var materials = ScriptableObject.CreateInstance<MaterialAssetLibrary>();
             foreach (var key in Keys(typeof(MaterialLibrary)))
                 materials.Entries.Add(new AssetLibraryEntry<Material> { Key = key, Value = new Material((Shader)null) { name = key } });
@@ -159,11 +153,11 @@ namespace Host.Scenes
         static Transform Prefab(GameObject holder, string key)
         {
             Type actor = PrefabActors.TryGetValue(key, out var t) ? t : EffectKeys.Contains(key) ? typeof(EffectActor) : typeof(GameActor);
-            var go = Child(holder, key);
+            var go = SceneObjects.Child(holder, key);
             go.AddComponent<BoxCollider2D>();
             if (typeof(SpriteActor).IsAssignableFrom(actor)) go.AddComponent<SpriteRenderer>();
             if (typeof(MeshActor).IsAssignableFrom(actor)) { go.AddComponent<MeshFilter>(); go.AddComponent<MeshRenderer>(); }
-            if (actor == typeof(PowerText)) Child(go, "Text").AddComponent<TextMeshPro>();
+            if (actor == typeof(PowerText)) SceneObjects.Child(go, "Text").AddComponent<TextMeshPro>();
             go.AddComponent(actor);
             return go.transform;
         }

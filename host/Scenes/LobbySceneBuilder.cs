@@ -39,7 +39,7 @@ namespace Host.Scenes
             map.name = "Map";
             // The map's canvas is the Map object itself: a pan moves it, with its panels, props and stoppers, under the camera.
             SceneObjects.Set(map, "_map", map.gameObject.AddComponent<Canvas>());
-            var blank = Sprite.Create(new Texture2D(1, 1), new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f));
+            var blank = SceneObjects.BlankSprite();
 
             var player = new GameObject("Player").AddComponent<PlayerController>();
             player.transform.SetParent(map.transform, false);
@@ -51,21 +51,21 @@ namespace Host.Scenes
             var nodes = new NodeController[LevelModel.DefaultNumberLevels];
             for (int location = 0; location < locations; location++)
             {
-                panels[location] = Child(map.gameObject, "Location" + location);
-                props[location] = Child(map.gameObject, "Props" + location);
-                Child(props[location], "Cloud").AddComponent<CloudsMoving>();
-                SceneObjects.Set(Child(props[location], "FreeCloud").AddComponent<FreeClouds>(), "_clouds", new[] { blank, blank });
-                Child(props[location], "Star").AddComponent<StarShine>();
+                panels[location] = SceneObjects.Child(map.gameObject, "Location" + location);
+                props[location] = SceneObjects.Child(map.gameObject, "Props" + location);
+                SceneObjects.Child(props[location], "Cloud").AddComponent<CloudsMoving>();
+                SceneObjects.Set(SceneObjects.Child(props[location], "FreeCloud").AddComponent<FreeClouds>(), "_clouds", new[] { blank, blank });
+                SceneObjects.Child(props[location], "Star").AddComponent<StarShine>();
                 for (int i = 0; i < NodesPerLocation; i++)
                 {
                     int number = location * NodesPerLocation + i + 1;
-                    var node = Child(panels[location], "Level" + number).AddComponent<NodeController>();
+                    var node = SceneObjects.Child(panels[location], "Level" + number).AddComponent<NodeController>();
                     node.transform.localPosition = new Vector3(i % 2 == 0 ? -2f : 2f, -9f + 2f * i, 0f);
                     SceneObjects.Set(node, "_location", location);
                     SceneObjects.Set(node, "_nodesTextures", new[] { blank, blank, blank });
                     SceneObjects.Set(node, "_pathTextures", new[] { blank, blank });
-                    SceneObjects.Set(node, "_starsActive", Enumerable.Range(1, 3).Select(s => Child(node.gameObject, "Star" + s)).ToArray());
-                    SceneObjects.Set(node, "_starsDisabled", Enumerable.Range(1, 3).Select(s => Child(node.gameObject, "NoStar" + s)).ToArray());
+                    SceneObjects.Set(node, "_starsActive", Enumerable.Range(1, 3).Select(s => SceneObjects.Child(node.gameObject, "Star" + s)).ToArray());
+                    SceneObjects.Set(node, "_starsDisabled", Enumerable.Range(1, 3).Select(s => SceneObjects.Child(node.gameObject, "NoStar" + s)).ToArray());
                     SceneObjects.Set(node, "_playerComtroller", player);
                     SceneObjects.Set(node, "_playerTransform", player.transform);
                     node.gameObject.AddComponent<Button>().onClick.AddListener(node.OnClick);
@@ -87,16 +87,10 @@ namespace Host.Scenes
             return map;
         }
 
-        static GameObject Child(GameObject parent, string name)
-        {
-            var child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
-        }
 
         static RectTransform Marker(MapController map, string name, Vector3 position)
         {
-            var marker = Child(map.gameObject, name).AddComponent<RectTransform>();
+            var marker = SceneObjects.Child(map.gameObject, name).AddComponent<RectTransform>();
             marker.position = position;
             return marker;
         }

@@ -1,10 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Host;
 using Modules.App.Data.Powerups;
 using Modules.App.Services.State.Types;
+using Modules.App.View.UI.Panels;
 using Modules.App.View.UI.Popups;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests.App
@@ -98,7 +101,8 @@ namespace Game.Tests.App
         }
 
         // Out of moves, the popup closed: the level is lost, stored and sent, and the life the start took stays spent.
-        // Retry on the result popup plays the level again from its start, taking a life again.
+        // Retry on the result popup plays the level again from its start, taking a life again. On the way, the elements
+        // collected flew to the level's two goals on the in-game window, whose counts went down from twenty (or were met).
         [Fact]
         public void OutOfMovesClosedLosesTheLevelWithItsLifeAndRetryPlaysItAgain()
         {
@@ -106,6 +110,10 @@ namespace Game.Tests.App
             try
             {
                 var app = OutOfMovesInLevelTwo();
+                var countText = typeof(GoalElement).GetField("_goalCountText", BindingFlags.Instance | BindingFlags.NonPublic);
+                var goals = Device.Find("UI/inGameWindow").GetComponentsInChildren<GoalElement>();
+                Assert.Equal(2, goals.Length);
+                Assert.All(goals, goal => Assert.NotEqual("20", ((Text)countText.GetValue(goal)).text));
                 var player = app.Inject.PlayerModel.CurrentPlayer;
                 Assert.True(player.HasHookLife);
 

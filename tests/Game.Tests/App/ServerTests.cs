@@ -12,22 +12,6 @@ namespace Game.Tests.App
 {
     public class ServerTests
     {
-        // A first run registers with the server, downloads and applies its static data; the player who chooses to play as
-        // guest logs in and goes into level 1.
-        [Fact]
-        public void AFirstRunRegistersLogsInAsGuestAndStartsLevelOne()
-        {
-            using var servers = AppSession.StartServers();
-            try
-            {
-                var app = AppSession.StartAsGuest();
-                Assert.True(app.Inject.ServerCommands.HasUserId());
-                Assert.Equal(1, app.Inject.SQLGameService.GetDescription().StaticVersion);
-                Assert.Equal(1, app.Inject.InGameModel.LevelNumber);
-            }
-            finally { servers.Kill(); }
-        }
-
         // Online, a power-up bought with coins is paid on the server, which hands back the gold and power-ups left; a won
         // level's record is kept by the server and comes back with the player's levels.
         [Fact]

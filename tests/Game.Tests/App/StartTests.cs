@@ -12,7 +12,8 @@ namespace Game.Tests.App
 {
     public class StartTests
     {
-        // The loading bar fills; a new player goes into level 1, plays its tutorial (recorded) and the level to a win through
+        // The loading bar fills; a new player registers with the server, whose static data is downloaded and applied, plays
+        // as guest and goes into level 1, plays its tutorial (recorded) and the level to a win through
         // swipes; the result is stored and sent, Next goes to the map with level 2 open and the avatar on it, whose pre-level
         // popup's Play loads it; the map's zoom is kept. A second start finds the player: the map, at that zoom.
         [Fact]
@@ -22,6 +23,9 @@ namespace Game.Tests.App
             try
             {
                 var app = AppSession.StartAsGuest();
+                Assert.True(app.Inject.ServerCommands.HasUserId());
+                Assert.Equal(1, app.Inject.SQLGameService.GetDescription().StaticVersion);
+                Assert.Equal(1, app.Inject.InGameModel.LevelNumber);
                 var loadingBar = typeof(MenuWindow).GetField("_progressBarSlider", BindingFlags.Instance | BindingFlags.NonPublic);
                 Assert.Equal(1f, ((Slider)loadingBar.GetValue(Device.Find("UI/menuWindow").GetComponent<MenuWindow>())).value);
                 Assert.True(Runtime.RunUntil(() => Device.Find("UI/tutorialPopup").activeInHierarchy, 300));

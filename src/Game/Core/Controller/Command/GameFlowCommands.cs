@@ -75,8 +75,8 @@ namespace Modules.Game.Core.Controller.Command
 
         /// <summary>
         /// The models take the settings and the core first (the turns count from 0 again), then the
-        /// services start (some read the field's grid), the updating services join the heartbeat, and the field's tiles and
-        /// pieces get their views.
+        /// services start (some read the field's grid), the updating services join the heartbeat,
+        /// and the field's tiles and pieces get their views.
         /// </summary>
         private void InitializeGame(InitializeGameVO payload)
         {
