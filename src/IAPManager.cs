@@ -1,9 +1,10 @@
 using System.Collections.Generic;
 using Common.Tools.Singleton;
+using UnityEngine;
 
 /// <summary>
-/// The app's one door to the store. It hands every call on to the store implementation it is
-/// given (the editor's IAPOSEditor when none is), and turns the store's purchase callback into
+/// The app's one door to the store. It hands every call on to the device's store (Google Play's
+/// IAPOSAndroid, or IAPOSEditor in the editor), and turns the store's purchase callback into
 /// OnPurchaseVerification (server verification on) or OnProductPurchased.
 /// </summary>
 public class IAPManager : MonoGlobalSingleton<IAPManager>
@@ -22,8 +23,7 @@ public class IAPManager : MonoGlobalSingleton<IAPManager>
 
     public IIAPInterface Store
     {
-        get { return _store ?? (_store = new IAPOSEditor()); }
-        set { _store = value; }
+        get { return _store ?? (_store = Application.isEditor ? (IIAPInterface) new IAPOSEditor() : new IAPOSAndroid()); }
     }
 
     public List<IAPProduct> Products

@@ -31,6 +31,7 @@ namespace UnityEngine
         public static string dataPath { get { return AppContext.BaseDirectory; } }
         public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
         public static bool isPlaying { get { return true; } }
+        public static bool isEditor { get { return false; } }
         public static int targetFrameRate { get; set; }
 
         public static bool Quitting { get; internal set; }

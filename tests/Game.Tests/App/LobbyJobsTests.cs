@@ -89,8 +89,9 @@ namespace Game.Tests.App
         }
 
         // The resources panel shows the player's lives, coins and social points; its coins "+" opens the shop, whose coin pack
-        // the store leaves unpaid (nothing credited) and, when the store answers that it failed, the shop stays open; its
-        // social points "+" asks to connect the messaging account. The lives "+" is off while the player has lives.
+        // Google Play billing leaves unpaid: the loading popup closes, nothing is credited, the shop stays open and the back
+        // key closes it; its social points "+" asks to connect the messaging account. The lives "+" is off while the player
+        // has lives.
         [Fact]
         public void TheResourcesPanelOpensTheShopAndACoinPackStaysUnpaid()
         {
@@ -108,14 +109,13 @@ namespace Game.Tests.App
                 Device.Tap("UI/shopPopup/shopItemsPanel/shopItemConteiner/shopItemPrefab(Clone)/BuyItemButton");
                 Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.LoadingPopup, 30));
                 Assert.Equal("com.cylavik.viberheroes.product.1", app.Inject.StoreModel.CurrentPurchase.Product.Id);
-                Runtime.RunUntil(() => false, 150);
-                ((IAPOSEditor)IAPManager.Instance.Store).PurchaseCallback(false, null);
-                Assert.Same(ui.ShopPopup, ui.GetCurrentPopup());
+                Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.ShopPopup, 150));
                 Assert.False(ui.PurchaseFailedPopup.IsVisible());
                 Assert.Equal(20, app.Inject.PlayerModel.CurrentPlayer.Coins);
                 Assert.Equal(0, Answered("inapp_android"));
 
-                Device.Tap("UI/shopPopup/CloseButton");
+                app.Back();
+                Assert.False(ui.ShopPopup.IsVisible());
                 Device.Tap("UI/resourcesPanel/AddSocialPointsButton");
                 Assert.Same(ui.LanmezaConnectPopup, ui.GetCurrentPopup());
                 Assert.Equal(LanmezaConnectPopupType.NoLanmezaConnection, ui.LanmezaConnectPopup.LanmezaConnectPopupType);

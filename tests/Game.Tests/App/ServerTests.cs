@@ -43,7 +43,7 @@ namespace Game.Tests.App
             finally { servers.Kill(); }
         }
 
-        // The store answers unpaid: the coin pack bought stays unpaid and nothing is credited. When the store completes
+        // Google Play billing answers unpaid: the coin pack bought fails and nothing is credited. When the billing pays
         // it (the test's own call), the server verifies the purchase and credits the pack's coins.
         [Fact]
         public void ACoinPackIsCreditedOnlyOnceTheStorePaysAndTheServerVerifies()
@@ -55,15 +55,16 @@ namespace Game.Tests.App
                 var player = inject.PlayerModel.CurrentPlayer;
                 int coins = player.Coins;
                 Purchase pack = inject.StoreModel.GetPurchaseByID("com.cylavik.viberheroes.product.1");
-                bool bought = false;
+                bool bought = false, failed = false;
                 inject.PurchaseSuccessSignal.AddListener(purchase => bought = purchase == pack);
+                inject.PurchaseFailedSignal.AddListener((purchase, failType) => failed = true);
                 inject.StoreService.PurchaseItem(pack);
-                Runtime.RunUntil(() => bought, 100);
+                Assert.True(Runtime.RunUntil(() => failed, 100));
                 Assert.False(bought);
                 Assert.Equal(coins, player.Coins);
 
                 string signedData = "{\"productId\":\"com.cylavik.viberheroes.product.1\"}";
-                ((IAPOSEditor)IAPManager.Instance.Store).PurchaseCallback(true, new object[] { signedData, "receipt-1" });
+                GoogleIABManager.PurchaseSucceeded(new GooglePurchase { productId = pack.Product.Id, originalJson = signedData, signature = "signature-1" });
                 Assert.True(Runtime.RunUntil(() => bought, 300));
                 Assert.Equal(coins + 10, player.Coins);
             }
