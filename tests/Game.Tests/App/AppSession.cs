@@ -89,6 +89,8 @@ namespace Game.Tests.App
                 if (next != null && next.activeInHierarchy) { Host.Device.Tap("UI/tutorialPopup/contentPanel/NextButton"); Frames(30); continue; }
                 Runtime.RunUntil(() => turns > played || finished, 600);
                 if (finished) break;
+                // A wait that ran out mid-cascade or over a stuck board finds no step to swipe yet.
+                if (controller.CoreConfigurator.loop.possibleSteps().Count == 0) { Frames(30); continue; }
                 played = turns;
                 var hint = Host.Device.Hint().Split(' ');
                 Host.Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
