@@ -23,8 +23,8 @@ namespace Game.Tests.App
             lock (Requests) return Requests.Exists(line => line.StartsWith("POST " + command + " -> 200"));
         }
 
-        /// <summary>The servers' stand-in on a free loopback port, for the session started next.</summary>
-        public static System.Diagnostics.Process StartServers()
+        /// <summary>The servers' stand-in on a free loopback port, for the session started next; disposing it stops it.</summary>
+        public static Servers StartServers()
         {
             var listener = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
             listener.Start();
@@ -44,7 +44,18 @@ namespace Game.Tests.App
             servers.BeginOutputReadLine();
             started.Wait();
             PreloaderSceneBuilder.ServerUrl = "http://127.0.0.1:" + port;
-            return servers;
+            return new Servers { Process = servers };
+        }
+
+        public sealed class Servers : System.IDisposable
+        {
+            internal System.Diagnostics.Process Process;
+
+            public void Dispose()
+            {
+                Process.Kill();
+                Process.Dispose();
+            }
         }
 
         /// <summary>Starts the game; with keepData, on the device's data of the run before (a second start).</summary>

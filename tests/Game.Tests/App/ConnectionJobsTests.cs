@@ -14,21 +14,17 @@ namespace Game.Tests.App
         public void TryAgainWithTheNetworkBackResumesWhatWasStopped()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = AppSession.Start();
-                var menu = Device.Find("UI/menuWindow").GetComponent<MenuWindow>();
-                var buttons = (RectTransform)typeof(MenuWindow).GetField("_buttonsPanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
-                Device.Network(false);
-                var popup = Device.Find("UI/noInternetConnectionPopup");
-                Assert.True(Runtime.RunUntil(() => popup.activeInHierarchy, 200));
-                Device.Network(true);
-                Assert.False(buttons.gameObject.activeSelf);
-                Device.Tap("UI/noInternetConnectionPopup/TryAgainButton");
-                Assert.True(Runtime.RunUntil(() => !popup.activeInHierarchy, 100));
-                Assert.True(buttons.gameObject.activeSelf);
-            }
-            finally { servers.Kill(); }
+            var app = AppSession.Start();
+            var menu = Device.Find("UI/menuWindow").GetComponent<MenuWindow>();
+            var buttons = (RectTransform)typeof(MenuWindow).GetField("_buttonsPanel", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(menu);
+            Device.Network(false);
+            var popup = Device.Find("UI/noInternetConnectionPopup");
+            Assert.True(Runtime.RunUntil(() => popup.activeInHierarchy, 200));
+            Device.Network(true);
+            Assert.False(buttons.gameObject.activeSelf);
+            Device.Tap("UI/noInternetConnectionPopup/TryAgainButton");
+            Assert.True(Runtime.RunUntil(() => !popup.activeInHierarchy, 100));
+            Assert.True(buttons.gameObject.activeSelf);
         }
     }
 }

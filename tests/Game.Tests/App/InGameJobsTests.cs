@@ -20,24 +20,20 @@ namespace Game.Tests.App
         public void MatchesMakeBoostersThatFireAndTwoSwappedBombsPlayTheirCombo()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = AppSession.StartAsGuest();
-                var tasks = new List<string>();
-                app.Inject.GameController.GameEventScope.TaskRunningSignal.AddListener(task => tasks.Add(task.GetType().Name));
-                app.PlayToEnd();
-                Assert.Contains("Match4Task", tasks);
-                Assert.Contains("HVBoosterTask", tasks);
+            var app = AppSession.StartAsGuest();
+            var tasks = new List<string>();
+            app.Inject.GameController.GameEventScope.TaskRunningSignal.AddListener(task => tasks.Add(task.GetType().Name));
+            app.PlayToEnd();
+            Assert.Contains("Match4Task", tasks);
+            Assert.Contains("HVBoosterTask", tasks);
 
-                ToLevel(app, 2);
-                FirstTurn(app);
-                var target = app.Inject.GameController.CoreConfigurator.core.target;
-                Assert.Equal("0 0 down", Device.Hint());
-                Device.Swipe(0, 0, "down");
-                Assert.True(Runtime.RunUntil(() => tasks.Contains("BBComboTask"), 300));
-                Assert.True(Runtime.RunUntil(() => target.limitation.currentValue == 14 && target.userScore.collected > 0, 900));
-            }
-            finally { servers.Kill(); }
+            ToLevel(app, 2);
+            FirstTurn(app);
+            var target = app.Inject.GameController.CoreConfigurator.core.target;
+            Assert.Equal("0 0 down", Device.Hint());
+            Device.Swipe(0, 0, "down");
+            Assert.True(Runtime.RunUntil(() => tasks.Contains("BBComboTask"), 300));
+            Assert.True(Runtime.RunUntil(() => target.limitation.currentValue == 14 && target.userScore.collected > 0, 900));
         }
 
         // Each of the five power-ups (a tester's cheats give three of each) is consumed on the server as it is used on
@@ -46,28 +42,24 @@ namespace Game.Tests.App
         public void EachOfTheFivePowerUpsIsConsumedOnTheServerAndPlayed()
         {
             using var servers = AppSession.StartServers();
-            try
+            var app = StartAsTester("PowerUpRemoveOneButton", "PowerUpRemoveLineButton", "PowerUpSwapButton", "PowerUpRemoveRect3x3Button",
+                "PowerUpShuffleButton", "Add3PowerUpsButton");
+            app.PlayToEnd();
+            ToLevel(app, 2);
+            FirstTurn(app);
+            int turns = 0;
+            app.Inject.GameController.GameEventScope.PlayerTurnStartedSignal.AddListener((turn, tutorial) => turns = turn);
+            int[][][] cells = { new[] { new[] { 3, 3 } }, new[] { new[] { 3, 3 } }, new[] { new[] { 3, 3 }, new[] { 4, 3 } }, new[] { new[] { 3, 3 } }, new int[0][] };
+            for (int item = 0; item < 5; item++)
             {
-                var app = StartAsTester("PowerUpRemoveOneButton", "PowerUpRemoveLineButton", "PowerUpSwapButton", "PowerUpRemoveRect3x3Button",
-                    "PowerUpShuffleButton", "Add3PowerUpsButton");
-                app.PlayToEnd();
-                ToLevel(app, 2);
-                FirstTurn(app);
-                int turns = 0;
-                app.Inject.GameController.GameEventScope.PlayerTurnStartedSignal.AddListener((turn, tutorial) => turns = turn);
-                int[][][] cells = { new[] { new[] { 3, 3 } }, new[] { new[] { 3, 3 } }, new[] { new[] { 3, 3 }, new[] { 4, 3 } }, new[] { new[] { 3, 3 } }, new int[0][] };
-                for (int item = 0; item < 5; item++)
-                {
-                    int before = turns;
-                    Device.Tap("UI/inGameWindow/powerupPanel/powerupItems" + item + "/PowerupButton");
-                    foreach (var cell in cells[item]) Device.Tap(cell[0], cell[1]);
-                    Assert.True(Runtime.RunUntil(() => turns > before, 3000), "power-up item " + item);
-                }
-                foreach (var type in new[] { PowerUpType.RemoveOne, PowerUpType.RemoveLine, PowerUpType.SwapTwo, PowerUpType.Remove3Area3x3, PowerUpType.Shuffle })
-                    Assert.Equal(2, app.Inject.PowerupsCommands.GetFullAmountPowerUp(type));
-                lock (AppSession.Requests) Assert.Equal(5, AppSession.Requests.Count(line => line.StartsWith("POST level_consume_powerup -> 200")));
+                int before = turns;
+                Device.Tap("UI/inGameWindow/powerupPanel/powerupItems" + item + "/PowerupButton");
+                foreach (var cell in cells[item]) Device.Tap(cell[0], cell[1]);
+                Assert.True(Runtime.RunUntil(() => turns > before, 3000), "power-up item " + item);
             }
-            finally { servers.Kill(); }
+            foreach (var type in new[] { PowerUpType.RemoveOne, PowerUpType.RemoveLine, PowerUpType.SwapTwo, PowerUpType.Remove3Area3x3, PowerUpType.Shuffle })
+                Assert.Equal(2, app.Inject.PowerupsCommands.GetFullAmountPowerUp(type));
+            lock (AppSession.Requests) Assert.Equal(5, AppSession.Requests.Count(line => line.StartsWith("POST level_consume_powerup -> 200")));
         }
 
         // In a level, an empty power-up is bought with coins: the server takes the gold and hands the power-ups; one that
@@ -76,28 +68,24 @@ namespace Game.Tests.App
         public void APowerUpIsBoughtWithCoinsInALevelAndWithTooFewCoinsTheShopOpens()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = StartAsTester("PowerUpRemoveLineButton", "PowerUpRemoveRect3x3Button");
-                app.PlayToEnd();
-                ToLevel(app, 2);
-                var player = app.Inject.PlayerModel.CurrentPlayer;
-                Device.Tap("UI/inGameWindow/powerupPanel/powerupItems1/PowerupButton");
-                Assert.True(Device.Find("UI/powerupPurchasePopup").activeInHierarchy);
-                Device.Tap("UI/powerupPurchasePopup/PurchaseButton");
-                Assert.True(Runtime.RunUntil(() => Device.Find("UI/purchaseSuccessPopup").activeInHierarchy, 300));
-                Assert.True(AppSession.Received("purchase_powerup"));
-                Assert.Equal(10, player.Coins);
-                Assert.Equal(3, app.Inject.PowerupsCommands.GetFullAmountPowerUp(PowerUpType.RemoveLine));
+            var app = StartAsTester("PowerUpRemoveLineButton", "PowerUpRemoveRect3x3Button");
+            app.PlayToEnd();
+            ToLevel(app, 2);
+            var player = app.Inject.PlayerModel.CurrentPlayer;
+            Device.Tap("UI/inGameWindow/powerupPanel/powerupItems1/PowerupButton");
+            Assert.True(Device.Find("UI/powerupPurchasePopup").activeInHierarchy);
+            Device.Tap("UI/powerupPurchasePopup/PurchaseButton");
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/purchaseSuccessPopup").activeInHierarchy, 300));
+            Assert.True(AppSession.Received("purchase_powerup"));
+            Assert.Equal(10, player.Coins);
+            Assert.Equal(3, app.Inject.PowerupsCommands.GetFullAmountPowerUp(PowerUpType.RemoveLine));
 
-                Device.Tap("UI/purchaseSuccessPopup/ContinueButton");
-                Device.Tap("UI/inGameWindow/powerupPanel/powerupItems3/AddPowerupButton");
-                Device.Tap("UI/powerupPurchasePopup/PurchaseButton");
-                Assert.True(Runtime.RunUntil(() => Device.Find("UI/shopPopup").activeInHierarchy, 300));
-                Assert.Equal(10, player.Coins);
-                Assert.Equal(0, app.Inject.PowerupsCommands.GetFullAmountPowerUp(PowerUpType.Remove3Area3x3));
-            }
-            finally { servers.Kill(); }
+            Device.Tap("UI/purchaseSuccessPopup/ContinueButton");
+            Device.Tap("UI/inGameWindow/powerupPanel/powerupItems3/AddPowerupButton");
+            Device.Tap("UI/powerupPurchasePopup/PurchaseButton");
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/shopPopup").activeInHierarchy, 300));
+            Assert.Equal(10, player.Coins);
+            Assert.Equal(0, app.Inject.PowerupsCommands.GetFullAmountPowerUp(PowerUpType.Remove3Area3x3));
         }
 
         // Out of moves, the popup closed: the level is lost, stored and sent, and the life the start took stays spent.
@@ -107,27 +95,23 @@ namespace Game.Tests.App
         public void OutOfMovesClosedLosesTheLevelWithItsLifeAndRetryPlaysItAgain()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = OutOfMovesInLevelTwo();
-                var countText = typeof(GoalElement).GetField("_goalCountText", BindingFlags.Instance | BindingFlags.NonPublic);
-                var goals = Device.Find("UI/inGameWindow").GetComponentsInChildren<GoalElement>();
-                Assert.Equal(2, goals.Length);
-                Assert.All(goals, goal => Assert.NotEqual("20", ((Text)countText.GetValue(goal)).text));
-                var player = app.Inject.PlayerModel.CurrentPlayer;
-                Assert.True(player.HasHookLife);
+            var app = OutOfMovesInLevelTwo();
+            var countText = typeof(GoalElement).GetField("_goalCountText", BindingFlags.Instance | BindingFlags.NonPublic);
+            var goals = Device.Find("UI/inGameWindow").GetComponentsInChildren<GoalElement>();
+            Assert.Equal(2, goals.Length);
+            Assert.All(goals, goal => Assert.NotEqual("20", ((Text)countText.GetValue(goal)).text));
+            var player = app.Inject.PlayerModel.CurrentPlayer;
+            Assert.True(player.HasHookLife);
 
-                Device.Tap("UI/outOfMovesPopup/CloseButton");
-                Lost(app, 2);
-                Assert.False(player.HasHookLife);
+            Device.Tap("UI/outOfMovesPopup/CloseButton");
+            Lost(app, 2);
+            Assert.False(player.HasHookLife);
 
-                Device.Tap("UI/levelTargetPopup/buttonsPanel/RetryButton");
-                Assert.False(Device.Find("UI/levelTargetPopup").activeInHierarchy);
-                Assert.True(Runtime.RunUntil(() => player.HasHookLife, 300));
-                Assert.Equal(15, app.Inject.GameController.CoreConfigurator.core.target.limitation.currentValue);
-                Assert.Equal(StateType.InGame, app.State);
-            }
-            finally { servers.Kill(); }
+            Device.Tap("UI/levelTargetPopup/buttonsPanel/RetryButton");
+            Assert.False(Device.Find("UI/levelTargetPopup").activeInHierarchy);
+            Assert.True(Runtime.RunUntil(() => player.HasHookLife, 300));
+            Assert.Equal(15, app.Inject.GameController.CoreConfigurator.core.target.limitation.currentValue);
+            Assert.Equal(StateType.InGame, app.State);
         }
 
         // Out of moves, extra moves are bought with coins on the server and play goes on to a win: the new record is
@@ -136,30 +120,26 @@ namespace Game.Tests.App
         public void ExtraMovesBoughtWithCoinsPlayOnToARecordedWinAndNextGoesToTheMap()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = OutOfMovesInLevelTwo();
-                var player = app.Inject.PlayerModel.CurrentPlayer;
-                Device.Tap("UI/outOfMovesPopup/PlayOnButton");
-                Assert.True(Runtime.RunUntil(() => app.Inject.GameController.CoreConfigurator.core.target.limitation.currentValue == 5, 300));
-                Assert.True(AppSession.Received("purchase_moves"));
-                Assert.Equal(11, player.Coins);
-                Assert.False(Device.Find("UI/outOfMovesPopup").activeInHierarchy);
+            var app = OutOfMovesInLevelTwo();
+            var player = app.Inject.PlayerModel.CurrentPlayer;
+            Device.Tap("UI/outOfMovesPopup/PlayOnButton");
+            Assert.True(Runtime.RunUntil(() => app.Inject.GameController.CoreConfigurator.core.target.limitation.currentValue == 5, 300));
+            Assert.True(AppSession.Received("purchase_moves"));
+            Assert.Equal(11, player.Coins);
+            Assert.False(Device.Find("UI/outOfMovesPopup").activeInHierarchy);
 
-                app.PlayToEnd();
-                var popup = Device.Find("UI/levelTargetPopup");
-                Assert.True(Runtime.RunUntil(() => popup.activeInHierarchy, 900));
-                Assert.Equal(LevelTargetPopupType.AfterLevelWin, popup.GetComponent<LevelTargetPopup>().LevelTargetPopupType);
-                var result = app.Inject.SQLGameService.GetLevelResult(2);
-                Assert.Equal(1, result.numberOfWins);
-                Assert.Equal(app.Inject.GameController.CoreConfigurator.core.target.userScore.collected, result.hightScore);
-                Assert.Equal(3, player.LastUnlockedLevel);
-                Assert.True(Runtime.RunUntil(() => LevelRecords() == 2, 300));
+            app.PlayToEnd();
+            var popup = Device.Find("UI/levelTargetPopup");
+            Assert.True(Runtime.RunUntil(() => popup.activeInHierarchy, 900));
+            Assert.Equal(LevelTargetPopupType.AfterLevelWin, popup.GetComponent<LevelTargetPopup>().LevelTargetPopupType);
+            var result = app.Inject.SQLGameService.GetLevelResult(2);
+            Assert.Equal(1, result.numberOfWins);
+            Assert.Equal(app.Inject.GameController.CoreConfigurator.core.target.userScore.collected, result.hightScore);
+            Assert.Equal(3, player.LastUnlockedLevel);
+            Assert.True(Runtime.RunUntil(() => LevelRecords() == 2, 300));
 
-                Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
-                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
-            }
-            finally { servers.Kill(); }
+            Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
+            Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
         }
 
         // A board with no possible move that no shuffle can mend (level 6, which a tester's cheats unlock): the level is
@@ -168,16 +148,12 @@ namespace Game.Tests.App
         public void ABoardWithNoPossibleMovesLosesTheLevel()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = StartAsTester("UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton");
-                app.PlayToEnd();
-                ToLevel(app, 6);
-                Assert.True(Runtime.RunUntil(() => Device.Find("UI/inGameMessageStrip").activeInHierarchy, 300));
-                Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 300));
-                Lost(app, 6);
-            }
-            finally { servers.Kill(); }
+            var app = StartAsTester("UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton", "UnlockNextLevelButton");
+            app.PlayToEnd();
+            ToLevel(app, 6);
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/inGameMessageStrip").activeInHierarchy, 300));
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 300));
+            Lost(app, 6);
         }
 
         // Quitting a level before a move goes back to the map with the life kept; after a move (quit through the back key)
@@ -186,34 +162,30 @@ namespace Game.Tests.App
         public void QuittingBeforeAMoveKeepsTheLifeAfterAMoveLosesItAndCloseGoesToTheMap()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = AppSession.StartAsGuest();
-                app.PlayToEnd();
-                ToLevel(app, 2);
-                FirstTurn(app);
-                var player = app.Inject.PlayerModel.CurrentPlayer;
-                Device.Tap("UI/inGameWindow/settingsPanel/SettingsButton");
-                Device.Tap("UI/inGameWindow/settingsPanel/CloseButton");
-                Assert.True(Device.Find("UI/quitLevelPopup").activeInHierarchy);
-                Device.Tap("UI/quitLevelPopup/QuitGameButton");
-                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
-                Assert.Equal(5, player.Lifes);
+            var app = AppSession.StartAsGuest();
+            app.PlayToEnd();
+            ToLevel(app, 2);
+            FirstTurn(app);
+            var player = app.Inject.PlayerModel.CurrentPlayer;
+            Device.Tap("UI/inGameWindow/settingsPanel/SettingsButton");
+            Device.Tap("UI/inGameWindow/settingsPanel/CloseButton");
+            Assert.True(Device.Find("UI/quitLevelPopup").activeInHierarchy);
+            Device.Tap("UI/quitLevelPopup/QuitGameButton");
+            Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+            Assert.Equal(5, player.Lifes);
 
-                Play(app, 2);
-                FirstTurn(app);
-                var hint = Device.Hint().Split(' ');
-                Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
-                Assert.True(Runtime.RunUntil(() => !Device.Find("UI/goalReinforcementStrip").activeInHierarchy, 300));
-                Assert.True(app.Inject.GameController.CoreConfigurator.core.target.limitation.isTakeStep());
-                app.Back();
-                Device.Tap("UI/quitLevelPopup/QuitGameButton");
-                Lost(app, 2);
+            Play(app, 2);
+            FirstTurn(app);
+            var hint = Device.Hint().Split(' ');
+            Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
+            Assert.True(Runtime.RunUntil(() => !Device.Find("UI/goalReinforcementStrip").activeInHierarchy, 300));
+            Assert.True(app.Inject.GameController.CoreConfigurator.core.target.limitation.isTakeStep());
+            app.Back();
+            Device.Tap("UI/quitLevelPopup/QuitGameButton");
+            Lost(app, 2);
 
-                Device.Tap("UI/levelTargetPopup/CloseButton");
-                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
-            }
-            finally { servers.Kill(); }
+            Device.Tap("UI/levelTargetPopup/CloseButton");
+            Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
         }
 
         // A first run on a tester's device (its id is among the static data's admin devices): the cheats panel's buttons

@@ -46,11 +46,7 @@ namespace Game.Tests.App
                 Assert.True(Runtime.RunUntil(() => app.Inject.SQLGameService.HasTutorialLevel(3), 600));
                 Assert.False(Device.Find("UI/tutorialPopup").activeInHierarchy);
             }
-            finally
-            {
-                servers.Kill();
-                SystemInfo.deviceUniqueIdentifier = System.Environment.MachineName + "-device";
-            }
+            finally { SystemInfo.deviceUniqueIdentifier = System.Environment.MachineName + "-device"; }
         }
 
         // A qualifying level (9) won with three stars asks for a rating back on the map: Rate opens the store's page and is
@@ -78,11 +74,7 @@ namespace Game.Tests.App
                 Assert.NotNull(opened);
                 Assert.True(app.Inject.PlayerCommands.GetPlayerFromDB().IsRateUs);
             }
-            finally
-            {
-                servers.Kill();
-                SystemInfo.deviceUniqueIdentifier = System.Environment.MachineName + "-device";
-            }
+            finally { SystemInfo.deviceUniqueIdentifier = System.Environment.MachineName + "-device"; }
         }
     }
 }

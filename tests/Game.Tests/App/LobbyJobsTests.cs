@@ -20,31 +20,27 @@ namespace Game.Tests.App
         public void AFirstRunIsTrackedAndItsTutorialRewardIsClaimedOnTheMap()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                DeltaDNA.Singleton<DeltaDNA.DDNA>.Instance.Events.Clear();
-                com.adjust.sdk.Adjust.Events.Clear();
-                AndroidJavaObject.Calls.Clear();
-                var app = ToMap();
-                var events = DeltaDNA.Singleton<DeltaDNA.DDNA>.Instance.Events.Select(e => e.Key).ToList();
-                Assert.All(new[] { "newPlayer", "gameStarted", "loadStarted", "missionStarted", "tutorialStep", "tutorialCompleted", "missionCompleted" },
-                    name => Assert.Contains(name, events));
-                Assert.Equal(new[] { "GuestLogin", "Level1Completed" }, com.adjust.sdk.Adjust.Events.Select(e => e.EventToken));
-                var scheduled = AndroidJavaObject.Calls.Where(c => c.Key.EndsWith("UnityNotificationManager.SetNotification")).Select(c => c.Value).ToList();
-                Assert.Equal(new object[] { 1, 2 * 86400000L }, scheduled[0].Take(2));
-                Assert.Equal(new object[] { 2, 7 * 86400000L }, scheduled[1].Take(2));
+            DeltaDNA.Singleton<DeltaDNA.DDNA>.Instance.Events.Clear();
+            com.adjust.sdk.Adjust.Events.Clear();
+            AndroidJavaObject.Calls.Clear();
+            var app = ToMap();
+            var events = DeltaDNA.Singleton<DeltaDNA.DDNA>.Instance.Events.Select(e => e.Key).ToList();
+            Assert.All(new[] { "newPlayer", "gameStarted", "loadStarted", "missionStarted", "tutorialStep", "tutorialCompleted", "missionCompleted" },
+                name => Assert.Contains(name, events));
+            Assert.Equal(new[] { "GuestLogin", "Level1Completed" }, com.adjust.sdk.Adjust.Events.Select(e => e.EventToken));
+            var scheduled = AndroidJavaObject.Calls.Where(c => c.Key.EndsWith("UnityNotificationManager.SetNotification")).Select(c => c.Value).ToList();
+            Assert.Equal(new object[] { 1, 2 * 86400000L }, scheduled[0].Take(2));
+            Assert.Equal(new object[] { 2, 7 * 86400000L }, scheduled[1].Take(2));
 
-                var player = app.Inject.PlayerModel.CurrentPlayer;
-                Assert.Equal(20, player.Coins);
-                Device.Tap("UI/rewardPopup/ClaimButton");
-                Assert.True(Runtime.RunUntil(() => !Device.Find("UI/rewardPopup").activeInHierarchy, 300));
-                Assert.True(AppSession.Received("tutorial_reward"));
-                Assert.Equal(30, player.Coins);
-                Assert.Equal(30, app.Inject.SQLGameService.GetPlayer().coins);
-                Assert.True(Runtime.RunUntil(() => app.Inject.UIService.GetCurrentPopup() == app.Inject.UIService.LevelTargetPopup, 300));
-                Assert.Equal(2, app.Inject.InGameModel.LevelNumber);
-            }
-            finally { servers.Kill(); }
+            var player = app.Inject.PlayerModel.CurrentPlayer;
+            Assert.Equal(20, player.Coins);
+            Device.Tap("UI/rewardPopup/ClaimButton");
+            Assert.True(Runtime.RunUntil(() => !Device.Find("UI/rewardPopup").activeInHierarchy, 300));
+            Assert.True(AppSession.Received("tutorial_reward"));
+            Assert.Equal(30, player.Coins);
+            Assert.Equal(30, app.Inject.SQLGameService.GetPlayer().coins);
+            Assert.True(Runtime.RunUntil(() => app.Inject.UIService.GetCurrentPopup() == app.Inject.UIService.LevelTargetPopup, 300));
+            Assert.Equal(2, app.Inject.InGameModel.LevelNumber);
         }
 
         // A level left after a move costs a life: the map's resources panel shows 4 lives and the time to the next one, and
@@ -53,39 +49,35 @@ namespace Game.Tests.App
         public void ALifeSpentInALevelComesBackOverTime()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = ToMap("OkayButton");
-                Device.Tap("UI/levelTargetPopup/buttonsPanel/PlayButton");
-                Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
-                int turn = 0;
-                app.Inject.GameController.GameEventScope.PlayerTurnStartedSignal.AddListener((number, tutorial) => turn = number);
-                Assert.True(Runtime.RunUntil(() => turn == 1, 600));
-                var hint = Device.Hint().Split(' ');
-                Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
-                Assert.True(Runtime.RunUntil(() => turn == 2, 900));
-                AndroidJavaObject.Calls.Clear();
-                var quit = Device.Find("UI/quitLevelPopup");
-                Assert.True(Runtime.RunUntil(() => { if (!quit.activeInHierarchy) app.Back(); return quit.activeInHierarchy; }, 300));
-                Device.Tap("UI/quitLevelPopup/QuitGameButton");
-                Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 300));
-                Device.Tap("UI/levelTargetPopup/CloseButton");
-                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+            var app = ToMap("OkayButton");
+            Device.Tap("UI/levelTargetPopup/buttonsPanel/PlayButton");
+            Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
+            int turn = 0;
+            app.Inject.GameController.GameEventScope.PlayerTurnStartedSignal.AddListener((number, tutorial) => turn = number);
+            Assert.True(Runtime.RunUntil(() => turn == 1, 600));
+            var hint = Device.Hint().Split(' ');
+            Device.Swipe(int.Parse(hint[0]), int.Parse(hint[1]), hint[2]);
+            Assert.True(Runtime.RunUntil(() => turn == 2, 900));
+            AndroidJavaObject.Calls.Clear();
+            var quit = Device.Find("UI/quitLevelPopup");
+            Assert.True(Runtime.RunUntil(() => { if (!quit.activeInHierarchy) app.Back(); return quit.activeInHierarchy; }, 300));
+            Device.Tap("UI/quitLevelPopup/QuitGameButton");
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 300));
+            Device.Tap("UI/levelTargetPopup/CloseButton");
+            Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
 
-                var player = app.Inject.PlayerModel.CurrentPlayer;
-                Assert.Equal(4, player.Lifes);
-                Assert.Equal("4", PanelText("_lifesCountText"));
-                Assert.StartsWith("29:", PanelText("_nextLifeRestoringTimerText"));
-                var notification = Assert.Single(AndroidJavaObject.Calls, c => c.Key.EndsWith("SetNotification")).Value;
-                Assert.Equal(4, notification[0]);
-                Assert.InRange((long)notification[1], 1790000L, 1800000L);
+            var player = app.Inject.PlayerModel.CurrentPlayer;
+            Assert.Equal(4, player.Lifes);
+            Assert.Equal("4", PanelText("_lifesCountText"));
+            Assert.StartsWith("29:", PanelText("_nextLifeRestoringTimerText"));
+            var notification = Assert.Single(AndroidJavaObject.Calls, c => c.Key.EndsWith("SetNotification")).Value;
+            Assert.Equal(4, notification[0]);
+            Assert.InRange((long)notification[1], 1790000L, 1800000L);
 
-                // The lives' clock is the device's: the half hour passes as the deadline moved back by it.
-                player.TimeToFullLifes -= 1800 * 1000L;
-                Assert.True(Runtime.RunUntil(() => PanelText("_lifesCountText") == "5", 90));
-                Assert.Equal(5, app.Inject.SQLGameService.GetPlayer().lives);
-            }
-            finally { servers.Kill(); }
+            // The lives' clock is the device's: the half hour passes as the deadline moved back by it.
+            player.TimeToFullLifes -= 1800 * 1000L;
+            Assert.True(Runtime.RunUntil(() => PanelText("_lifesCountText") == "5", 90));
+            Assert.Equal(5, app.Inject.SQLGameService.GetPlayer().lives);
         }
 
         // The resources panel shows the player's lives, coins and social points; its coins "+" opens the shop, whose coin pack
@@ -96,31 +88,27 @@ namespace Game.Tests.App
         public void TheResourcesPanelOpensTheShopAndACoinPackStaysUnpaid()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = ToMap("OkayButton");
-                var ui = app.Inject.UIService;
-                Assert.Equal(new[] { "5", "20", "0" }, new[] { "_lifesCountText", "_coinsCountText", "_socialPointsCountText" }.Select(PanelText));
+            var app = ToMap("OkayButton");
+            var ui = app.Inject.UIService;
+            Assert.Equal(new[] { "5", "20", "0" }, new[] { "_lifesCountText", "_coinsCountText", "_socialPointsCountText" }.Select(PanelText));
 
-                Device.Tap("UI/resourcesPanel/AddLifesButton");
-                Assert.Same(ui.LevelTargetPopup, ui.GetCurrentPopup());
-                Device.Tap("UI/resourcesPanel/AddCoinsButton");
-                Assert.Same(ui.ShopPopup, ui.GetCurrentPopup());
-                Device.Tap("UI/shopPopup/shopItemsPanel/shopItemConteiner/shopItemPrefab(Clone)/BuyItemButton");
-                Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.LoadingPopup, 30));
-                Assert.Equal("com.cylavik.viberheroes.product.1", app.Inject.StoreModel.CurrentPurchase.Product.Id);
-                Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.ShopPopup, 150));
-                Assert.False(ui.PurchaseFailedPopup.IsVisible());
-                Assert.Equal(20, app.Inject.PlayerModel.CurrentPlayer.Coins);
-                Assert.Equal(0, Answered("inapp_android"));
+            Device.Tap("UI/resourcesPanel/AddLifesButton");
+            Assert.Same(ui.LevelTargetPopup, ui.GetCurrentPopup());
+            Device.Tap("UI/resourcesPanel/AddCoinsButton");
+            Assert.Same(ui.ShopPopup, ui.GetCurrentPopup());
+            Device.Tap("UI/shopPopup/shopItemsPanel/shopItemConteiner/shopItemPrefab(Clone)/BuyItemButton");
+            Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.LoadingPopup, 30));
+            Assert.Equal("com.cylavik.viberheroes.product.1", app.Inject.StoreModel.CurrentPurchase.Product.Id);
+            Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.ShopPopup, 150));
+            Assert.False(ui.PurchaseFailedPopup.IsVisible());
+            Assert.Equal(20, app.Inject.PlayerModel.CurrentPlayer.Coins);
+            Assert.Equal(0, Answered("inapp_android"));
 
-                app.Back();
-                Assert.False(ui.ShopPopup.IsVisible());
-                Device.Tap("UI/resourcesPanel/AddSocialPointsButton");
-                Assert.Same(ui.LanmezaConnectPopup, ui.GetCurrentPopup());
-                Assert.Equal(LanmezaConnectPopupType.NoLanmezaConnection, ui.LanmezaConnectPopup.LanmezaConnectPopupType);
-            }
-            finally { servers.Kill(); }
+            app.Back();
+            Assert.False(ui.ShopPopup.IsVisible());
+            Device.Tap("UI/resourcesPanel/AddSocialPointsButton");
+            Assert.Same(ui.LanmezaConnectPopup, ui.GetCurrentPopup());
+            Assert.Equal(LanmezaConnectPopupType.NoLanmezaConnection, ui.LanmezaConnectPopup.LanmezaConnectPopupType);
         }
 
         // Music and sound switched off in the map's settings are saved (data.sqlite's settings row) and muted; the back key
@@ -130,32 +118,28 @@ namespace Game.Tests.App
         public void SoundSettingsAreKeptAndTheBackKeyLeadsToQuitting()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = ToMap("OkayButton");
-                var ui = app.Inject.UIService;
-                for (int i = 0; i < 3 && ui.HasOpenedPopups(); i++) app.Back();
-                Assert.False(ui.HasOpenedPopups());
+            var app = ToMap("OkayButton");
+            var ui = app.Inject.UIService;
+            for (int i = 0; i < 3 && ui.HasOpenedPopups(); i++) app.Back();
+            Assert.False(ui.HasOpenedPopups());
 
-                Device.Tap("UI/lobbyWindow/settingsPanel/SettingsButton");
-                Assert.True(ui.LobbyWindow.SettingsPanel.IsSettingsPanelVisible);
-                Device.Tap("UI/lobbyWindow/settingsPanel/MusicButton");
-                Device.Tap("UI/lobbyWindow/settingsPanel/SoundButton");
-                var settings = app.Inject.SQLGameService.GetSetting();
-                Assert.True(settings.musicSettings && settings.sfxSettings);
-                Assert.True(Muted("musicPlayer") && Muted("sfxPlayer"));
+            Device.Tap("UI/lobbyWindow/settingsPanel/SettingsButton");
+            Assert.True(ui.LobbyWindow.SettingsPanel.IsSettingsPanelVisible);
+            Device.Tap("UI/lobbyWindow/settingsPanel/MusicButton");
+            Device.Tap("UI/lobbyWindow/settingsPanel/SoundButton");
+            var settings = app.Inject.SQLGameService.GetSetting();
+            Assert.True(settings.musicSettings && settings.sfxSettings);
+            Assert.True(Muted("musicPlayer") && Muted("sfxPlayer"));
 
-                app.Back();
-                Assert.False(ui.LobbyWindow.SettingsPanel.IsSettingsPanelVisible);
-                app.Back();
-                Assert.Same(ui.QuitGamePopup, ui.GetCurrentPopup());
-                Device.Tap("UI/quitGamePopup/QuitGameButton");
-                Assert.True(Application.Quitting);
+            app.Back();
+            Assert.False(ui.LobbyWindow.SettingsPanel.IsSettingsPanelVisible);
+            app.Back();
+            Assert.Same(ui.QuitGamePopup, ui.GetCurrentPopup());
+            Device.Tap("UI/quitGamePopup/QuitGameButton");
+            Assert.True(Application.Quitting);
 
-                AppSession.Start(keepData: true);
-                Assert.True(Muted("musicPlayer") && Muted("sfxPlayer"));
-            }
-            finally { servers.Kill(); }
+            AppSession.Start(keepData: true);
+            Assert.True(Muted("musicPlayer") && Muted("sfxPlayer"));
         }
 
         // A tester's device (static data's admin_devices) gets the cheats panel at login; the coins icon toggles it. With the
@@ -204,11 +188,7 @@ namespace Game.Tests.App
                 Assert.Equal(1, player.LastUnlockedLevel);
                 Assert.Equal(20, player.Coins);
             }
-            finally
-            {
-                servers.Kill();
-                SystemInfo.deviceUniqueIdentifier = System.Environment.MachineName + "-device";
-            }
+            finally { SystemInfo.deviceUniqueIdentifier = System.Environment.MachineName + "-device"; }
         }
 
         /// <summary>A first run from the start to the map: level 1 won, its result popup's Next, the map with the reward popup;

@@ -88,11 +88,7 @@ namespace Game.Tests.App
                 Device.Tap(PathOf(message.transform) + "/AcceptButton");
                 Assert.True(Runtime.RunUntil(() => AppSession.Received("social_gift_accept"), 300));
             }
-            finally
-            {
-                servers.Kill();
-                Device.MessagingAccount = "u1";
-            }
+            finally { Device.MessagingAccount = "u1"; }
         }
 
         // A contact who plays the game and has won level 1 stands on the map at level 2, the level they reached.
@@ -109,11 +105,7 @@ namespace Game.Tests.App
                 Assert.Equal("u2", nodes[1].Friend.Id);
                 Assert.Null(nodes[2].Friend);
             }
-            finally
-            {
-                servers.Kill();
-                Device.MessagingAccount = "u1";
-            }
+            finally { Device.MessagingAccount = "u1"; }
         }
 
         // A win above a friend's record on the level shows the friends beaten; Share brags to them through the messaging app.
@@ -138,11 +130,7 @@ namespace Game.Tests.App
                 Device.Tap("UI/newRecordPopup/ShareButton");
                 Assert.True(Runtime.RunUntil(() => { lock (AppSession.Requests) return AppSession.Requests.Exists(line => line.StartsWith("message u1 -> u2")); }, 300));
             }
-            finally
-            {
-                servers.Kill();
-                Device.MessagingAccount = "u1";
-            }
+            finally { Device.MessagingAccount = "u1"; }
         }
 
         // A guest on the map connects the messaging account (the resources panel's social points "+", then Connect): the
@@ -151,24 +139,20 @@ namespace Game.Tests.App
         public void AGuestOnTheMapConnectsTheMessagingAccount()
         {
             using var servers = AppSession.StartServers();
-            try
-            {
-                var app = AppSession.StartAsGuest();
-                app.PlayToEnd();
-                Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 1800));
-                Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
-                Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
-                Runtime.RunUntil(() => false, 60);
-                Device.Tap("UI/resourcesPanel/AddSocialPointsButton");
-                Assert.True(Runtime.RunUntil(() => Device.Find("UI/lanmezaConnectPopup").activeInHierarchy, 100));
-                Device.Tap("UI/lanmezaConnectPopup/ConnectButton");
-                Assert.True(Runtime.RunUntil(() => AppSession.Received("social_friends_register"), 600));
-                var player = app.Inject.PlayerModel.CurrentPlayer;
-                Assert.Equal("u1", player.UserId);
-                Assert.Equal("Ada", player.Name);
-                Assert.True(AppSession.Received("login_lanmeza") || AppSession.Received("register_lanmeza"));
-            }
-            finally { servers.Kill(); }
+            var app = AppSession.StartAsGuest();
+            app.PlayToEnd();
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 1800));
+            Device.Tap("UI/levelTargetPopup/buttonsPanel/NextButton");
+            Assert.True(Runtime.RunUntil(() => app.State == StateType.Lobby, 900));
+            Runtime.RunUntil(() => false, 60);
+            Device.Tap("UI/resourcesPanel/AddSocialPointsButton");
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/lanmezaConnectPopup").activeInHierarchy, 100));
+            Device.Tap("UI/lanmezaConnectPopup/ConnectButton");
+            Assert.True(Runtime.RunUntil(() => AppSession.Received("social_friends_register"), 600));
+            var player = app.Inject.PlayerModel.CurrentPlayer;
+            Assert.Equal("u1", player.UserId);
+            Assert.Equal("Ada", player.Name);
+            Assert.True(AppSession.Received("login_lanmeza") || AppSession.Received("register_lanmeza"));
         }
 
         // A sign-in whose token the messaging app's server refuses falls back to a guest: the connection-failed popup, no
@@ -189,11 +173,7 @@ namespace Game.Tests.App
                 Assert.Equal(string.Empty, app.Inject.PlayerModel.CurrentPlayer.Token ?? string.Empty);
                 Assert.Equal(StateType.Menu, app.State);
             }
-            finally
-            {
-                servers.Kill();
-                Device.MessagingAccount = "u1";
-            }
+            finally { Device.MessagingAccount = "u1"; }
         }
     }
 }
