@@ -220,18 +220,12 @@ namespace Game.Tests.App
             Play(app, level);
         }
 
-        // The level's node on the map (tapped again while the map is still busy), Play on its pre-level popup once it has
-        // opened.
+        // The level's node on the map, Play on its pre-level popup once it has opened.
         static void Play(AppSession app, int level)
         {
             Runtime.RunUntil(() => false, 150);
-            var popup = Device.Find("UI/levelTargetPopup");
-            for (int i = 0; i < 3 && !popup.activeInHierarchy; i++)
-            {
-                Device.Tap("Lobby/Map/Location0/Level" + level);
-                Runtime.RunUntil(() => popup.activeInHierarchy, 150);
-            }
-            Assert.True(popup.activeInHierarchy);
+            Device.Tap("Lobby/Map/Location0/Level" + level);
+            Assert.True(Runtime.RunUntil(() => Device.Find("UI/levelTargetPopup").activeInHierarchy, 300));
             Runtime.RunUntil(() => false, 60);
             Device.Tap("UI/levelTargetPopup/buttonsPanel/PlayButton");
             Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
