@@ -28,6 +28,9 @@ namespace UnityEngine
             _pressedFrame = Time.frameCount + 1;
         }
 
+        /// <summary>A fresh player (Runtime.Reset): no key is down, whatever the frame count reaches.</summary>
+        internal static void Reset() { _pressed = KeyCode.None; }
+
         /// <summary>Host side: the device's tap on the object's collider.</summary>
         public static void TapCollider(GameObject target)
         {

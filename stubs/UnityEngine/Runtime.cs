@@ -32,6 +32,7 @@ namespace UnityEngine
             _objects.Clear();
             _timed.Clear();
             Time.Reset();
+            Input.Reset();
             Application.Quitting = false;
             SceneManagement.SceneManager.ResetLoaded();
         }
