@@ -106,6 +106,7 @@ namespace Modules.App.Controller.Commands
 
             // Scores and stars are replaced only by a strictly higher score; a replay with equal
             // or lower score keeps the old stars even if more were earned now.
+            level.Result = level.Result ?? new LevelResult();
             if (level.Scores < highScore)
             {
                 level.Result = (level.Result ?? new LevelResult());
@@ -115,8 +116,7 @@ namespace Modules.App.Controller.Commands
                 level.Result.IsNewRecord = true;
             }
 
-            // Null here only on a first win whose score does not beat the current level score, in
-            // which case no counters are kept.
+            // Always set above, so the counters are kept on every win.
             if (level.Result != null)
             {
                 if (amountStars == 3)
