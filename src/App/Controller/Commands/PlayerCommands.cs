@@ -346,6 +346,11 @@ namespace Modules.App.Controller.Commands {
 				{
 					var rewardT = tutorialRewards[index];
 					TutorialLevel tutorial = _appInject.TutorialModel.GetTutorialById(rewardT.tutorial_id);
+					if (tutorial == null)
+					{
+						continue;
+					}
+
 					if (tutorial.Reward != null)
 					{
 						tutorial.Reward.Id = rewardT.id;
@@ -552,6 +557,11 @@ namespace Modules.App.Controller.Commands {
 			{
 				LevelItem levelResult = levelItems[item];
 				level = _appInject.LevelModel.GetLevel(levelResult.level_id);
+				if (level == null)
+				{
+					continue;
+				}
+
 				if (level.Result == null)
 				{
 					level.Result = new LevelResult();

@@ -1506,9 +1506,9 @@ namespace Modules.App.Controller.Commands
 							TutorialReward tutorialReward = response.user_tutorial_rewards[i];
 							Data.Tutorial.TutorialLevel currentTutorial =
 								_appInject.TutorialModel.GetTutorialById(tutorialReward.tutorial_id);
-							// GetTutorialById is assumed to find a tutorial; a null here would
-							// throw. The static reward is also given the server id.
-							Data.Rewards.Reward reward = currentTutorial.Reward;
+							// A tutorial id unknown to the model gives no reward. The static reward
+							// is also given the server id.
+							Data.Rewards.Reward reward = currentTutorial?.Reward;
 							if (reward != null)
 							{
 								reward.Id = tutorialReward.id;
