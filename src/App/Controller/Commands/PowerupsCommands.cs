@@ -130,6 +130,7 @@ namespace Modules.App.Controller.Commands {
 		public void ResetFreePowerUp(PowerUpType power)
 		{
 			_appInject.PowerUpModel.ResetFreePowerUp(power);
+			_appInject.PlayerPowerupsChangedSignal.Dispatch(power, GetFullAmountPowerUp(power));
 		}
         
 		public void ResetAllFreePowerUps()
