@@ -282,9 +282,8 @@ namespace Servers
                     u.TutorialRewards.Add(reward);
                 }
             }
-            // No new reward is sent as null: the client reads the first entry of a present but empty array.
             return new { timestamp = Now, user_model = Model(u), user_powerup = PowerUps(u), user_tutorial = Tutorials(u),
-                user_tutorial_rewards = reward == null ? null : TutorialRewards(new[] { reward }) };
+                user_tutorial_rewards = TutorialRewards(reward == null ? new TutorialReward[0] : new[] { reward }) };
         }
 
         object LevelRecord(User u)

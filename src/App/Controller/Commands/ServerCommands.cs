@@ -1534,7 +1534,7 @@ namespace Modules.App.Controller.Commands
 						// When the server returns rewards that have no local reward definition,
 						// the first one is claimed right away, and completion waits for that
 						// claim.
-						if (playerRewards.Count == 0)
+						if (playerRewards.Count == 0 && response.user_tutorial_rewards.Length > 0)
 						{
 							TutorialReceiveReward(response.user_tutorial_rewards[0].id, () =>
 							{
