@@ -59,7 +59,7 @@ namespace Modules.App.Models
                     {
                         _levels[index].Result = level.Result;
                     }
-                    else if (_levels[index].Result.Scores < level.Result.Scores)
+                    else if (level.Result != null && _levels[index].Result.Scores < level.Result.Scores)
                     {
                         _levels[index].Result = level.Result;
                     }
@@ -81,7 +81,11 @@ namespace Modules.App.Models
                 return;
             }
             Level level = _levels[index];
-            // Throws if the slot is still null. Earlier current flags are not cleared here.
+            // An empty slot is skipped. Earlier current flags are not cleared here.
+            if (level == null)
+            {
+                return;
+            }
             level.IsCurrent = true;
         }
 
@@ -116,7 +120,11 @@ namespace Modules.App.Models
         {
             for (int i = 0; i < _levels.Length; i++)
             {
-                // Requires every slot to be filled; a null slot throws here.
+                // Empty slots are skipped.
+                if (_levels[i] == null)
+                {
+                    continue;
+                }
                 _levels[i].Result = null;
                 _levels[i].IsCurrent = false;
             }
