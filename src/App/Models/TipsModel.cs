@@ -55,6 +55,7 @@ namespace Modules.App.Models
 				result = _tips[rand];
 			}
 			while (notLast && result == _lastTip);
+			_lastTip = result;
 
 			return result;
 		}
