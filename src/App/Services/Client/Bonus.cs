@@ -44,15 +44,17 @@ namespace Modules.App.Services.Client {
 		}
 
 		/// <summary>
-		/// Each pickup moves the next-bonus time forward one day from the previous due time, not
-		/// from now, so a late pickup may still be due again.
+		/// Each pickup moves the next-bonus time forward in whole days from the previous due time
+		/// until it is in the future.
 		/// </summary>
 		public void PickUpBonus() {
 			_indexBonus += 1;
 
 			var timeUtc = new System.DateTime(1, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 			timeUtc = timeUtc.AddMilliseconds(_timeNextBonus);
-			timeUtc = timeUtc.AddDays(1.0);
+			do {
+				timeUtc = timeUtc.AddDays(1.0);
+			} while (timeUtc.Ticks / System.TimeSpan.TicksPerMillisecond <= GetCurrentTime());
 
 			_timeNextBonus = timeUtc.Ticks / System.TimeSpan.TicksPerMillisecond;
 
