@@ -125,7 +125,7 @@ namespace Modules.App.Services.Client
 			this._currentPlayer.TimeToFullLifes = timerLifes;
 			if (timeFromServer != 0)
 			{
-				this._currentPlayer.TimeToFullLifesServer = timerLifes;
+				this._currentPlayer.TimeToFullLifesServer = timeFromServer;
 			}
 			return true;
 		}
