@@ -582,6 +582,7 @@ namespace Modules.App.Services.Lanmeza
         /// </summary>
         private string ReplaceASCIICodes(string str)
         {
+            if (str == null) return null;
             str = str.Replace("%2B", "+");
             return str.Replace("%2F", "/");
         }
