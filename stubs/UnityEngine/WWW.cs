@@ -55,6 +55,8 @@ namespace UnityEngine
             Runtime.Awaits(_task);
         }
 
+        public static string EscapeURL(string s) { return Uri.EscapeDataString(s).Replace("%20", "+"); }
+
         public static WWW LoadFromCacheOrDownload(string url, int version)
         {
             Caching.Cached.Add(url + "#" + version);

@@ -519,9 +519,8 @@ namespace Modules.App.Services.Network {
 		}
 
 		/// <summary>
-		/// The ids are joined with '|'. For example, ["a","b"] becomes "a|b". An empty array leaves
-		/// stringF as "", and Substring(0, -1) then throws ArgumentOutOfRangeException before any
-		/// request is sent. A null array throws in the foreach.
+		/// The ids are joined with '|'. For example, ["a","b"] becomes "a|b". An empty array sends
+		/// an empty friends field. A null array throws in the foreach.
 		/// </summary>
 		public void RegisterSocialFriends(int userId, string[] friendsId, Action<FriendsRegisterResponse> onCompleted, Action<int> onFail) {
 			string printF = "friends \n";
@@ -533,7 +532,7 @@ namespace Modules.App.Services.Network {
 			printF += "\n";
 			DebugLog(printF);
 			// This drops the trailing '|' added by the loop.
-			stringF = stringF.Substring(0, stringF.Length - 1);
+			if (stringF.Length > 0) stringF = stringF.Substring(0, stringF.Length - 1);
 
 			DebugLog("{" + stringF + "}");
 
@@ -839,9 +838,9 @@ namespace Modules.App.Services.Network {
 		/// failure.
 		/// </summary>
 		IEnumerator SendRequest(WWWForm form, Action<string> onCompleted, Action<int> onFail) {
-			// This logs the whole form, including security_key and auth_key, even though the
-			// per-command logs write those keys as "***".
-			DebugLog("Request data: " + form.GetStringData());
+			// This logs the whole form, with security_key and auth_key written as "***" like the
+			// per-command logs.
+			DebugLog("Request data: " + MaskKeys(form.GetStringData()));
 			if( !IsConnect() )
 			{
 				if (onFail!=null) onFail(0);
@@ -931,6 +930,15 @@ namespace Modules.App.Services.Network {
 			}
 
 			return id;
+		}
+
+		string MaskKeys(string data) {
+			if (data == null) return data;
+			foreach (string key in new string[] { _serverConfiguration.SecurityKey, _authKey }) {
+				if (string.IsNullOrEmpty(key)) continue;
+				data = data.Replace(key, "***").Replace(WWW.EscapeURL(key), "***");
+			}
+			return data;
 		}
 
 		string Base64Encode(string text) {
