@@ -13,7 +13,7 @@ namespace Modules.App.Services.SQLite.Wrap
         {
             var array = JsonConvert.DeserializeObject<int[]>(complexity);
             number %= array.Length;
-            if (number == 0) number = 1;
+            if (number == 0) number = array.Length;
             return array[number - 1];
         }
     }
