@@ -42,6 +42,7 @@ namespace Modules.App.View.Mediators.Panels
 		
 		protected override void Deactivation()
 		{
+			ResourcesPanel_Hided();
 			_resourcesPanel.Showing -= ResourcesPanel_Showing;
 			_resourcesPanel.Hided -= ResourcesPanel_Hided;
 			_resourcesPanel.AddLifesButtonClicked -= ResourcesPanel_AddLifesClicked;

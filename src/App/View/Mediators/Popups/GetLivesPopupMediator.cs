@@ -47,6 +47,11 @@ namespace Modules.App.View.Mediators.Popups
             _getLivesPopup.RefillButtonClicked -= GetLivesPopup_RefillClicked;
             _getLivesPopup.GetFreeButtonClicked -= GetLivesPopup_GetFreeClicked;
             _getLivesPopup = null;
+            // A popup still shown at release never ran its hide handler, so its listeners go here.
+            _appInject.PurchaseSuccessSignal.RemoveListener(App_PurchaseSuccess);
+            _appInject.PurchaseFailedSignal.RemoveListener(App_PurchaseFailed);
+            _appInject.PlayerLifesChangedSignal.RemoveListener(Player_LifesChanged);
+            _appInject.ClientService.UpdateTimerOfLifes -= UpdateTimerOfLife;
         }
 
         /// <summary>
