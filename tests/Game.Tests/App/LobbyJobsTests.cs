@@ -187,6 +187,21 @@ namespace Game.Tests.App
                 Cheat("ResetProgressButton", "cheat_reset");
                 Assert.Equal(1, player.LastUnlockedLevel);
                 Assert.Equal(20, player.Coins);
+
+                // The lives cheated to none while the pre-level popup is open: its Play opens the Get Lives popup, and once they
+                // are refilled, Play starts the level.
+                Runtime.RunUntil(() => false, 150);
+                Device.Tap("Lobby/Map/Location0/Level1");
+                Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.LevelTargetPopup, 300));
+                Cheat("ResetAllLifeButton", "cheat_lives");
+                Device.Tap("UI/levelTargetPopup/buttonsPanel/PlayButton");
+                Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.GetLivesPopup, 300));
+                Device.Tap("UI/getLivesPopup/RefillOnButton");
+                Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.PurchaseSuccessPopup, 300));
+                Device.Tap("UI/purchaseSuccessPopup/ContinueButton");
+                Assert.True(Runtime.RunUntil(() => ui.GetCurrentPopup() == ui.LevelTargetPopup, 300));
+                Device.Tap("UI/levelTargetPopup/buttonsPanel/PlayButton");
+                Assert.True(Runtime.RunUntil(() => app.State == StateType.InGame, 900));
             }
             finally { SystemInfo.deviceUniqueIdentifier = System.Environment.MachineName + "-device"; }
         }

@@ -318,8 +318,8 @@ namespace Modules.App.View.Mediators.Popups
         }
 
         /// <summary>
-        /// _buttonPressed blocks repeated taps while the check is in flight. It stays set when the
-        /// get-lives popup is shown, so Play stays blocked until the popup is shown again.
+        /// _buttonPressed blocks repeated taps while the check is in flight. It is cleared again
+        /// once the get-lives popup is shown, so Play can be tapped again afterwards.
         /// </summary>
         private void LevelTargetPopup_PlayClicked()
         {
@@ -344,6 +344,7 @@ namespace Modules.App.View.Mediators.Popups
                     else
                     {
                         _appInject.UIService.ShowGetLivesPopup();
+                        _buttonPressed = false;
                     }
                 },
                 () =>
