@@ -346,7 +346,7 @@ namespace Modules.App.View.Mediators.Popups
 			if (friend.HasGame)
 			{
 				//show lock to offer send gift
-				if (friend.GiftTimestampClient > 0)
+				if (friend.GiftTimestampClient > 0 && friend.GiftTimestampClient - _appInject.TimeLifeController.GetCurrentTime() > 0)
 				{
 					var dateTime = DateTime.MinValue;
 					// Adds the remaining cooldown in milliseconds to DateTime.MinValue so the
