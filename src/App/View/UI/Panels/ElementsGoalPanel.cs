@@ -85,7 +85,7 @@ namespace Modules.App.View.UI.Panels
 
         /// <summary>
         /// Marks the next count update as immediate and clears pending trail results. Subscription
-        /// happens here, so each call adds another TargetDone handler.
+        /// happens here, and repeated calls keep a single TargetDone handler.
         /// </summary>
         public void Setup(int needCount, bool isComplete)
         {
@@ -97,7 +97,10 @@ namespace Modules.App.View.UI.Panels
             SetGoalCountTextActive(!isComplete);
             SetDoneImageActive(Vector2.zero, isComplete);
             if (_trailsSystem!=null)
+            {
+                _trailsSystem.TargetDone -= TargetDone;
                 _trailsSystem.TargetDone += TargetDone;
+            }
         }
 
         private void OnDestroy()
