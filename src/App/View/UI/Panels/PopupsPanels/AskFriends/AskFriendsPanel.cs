@@ -146,9 +146,10 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.AskFriends
         /// </summary>
         public void SetItemAskButtonInteractable(string userID, bool isIntractable)
         {
-            // GetPanelItem returns null for a friend not on screen, and this call then throws; the
-            // same holds for the avatar and name setters below.
+            // GetPanelItem returns null for a friend not on screen, and this call is then skipped;
+            // the same holds for the avatar and name setters below.
             AskFriendsPanelItem panelItem = GetPanelItem(userID);
+            if (panelItem == null) return;
             panelItem.SetAskButtonInteractable(isIntractable);
         }
 
@@ -158,6 +159,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.AskFriends
         public void SetItemAvatar(string userID, Sprite avatarIcon)
         {
             AskFriendsPanelItem panelItem = GetPanelItem(userID);
+            if (panelItem == null) return;
             panelItem.SetAvatar(avatarIcon);
         }
 
@@ -168,6 +170,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.AskFriends
         public void SetItemName(string userID, string nameString)
         {
             AskFriendsPanelItem panelItem = GetPanelItem(userID);
+            if (panelItem == null) return;
             panelItem.SetName(nameString);
         }
 
