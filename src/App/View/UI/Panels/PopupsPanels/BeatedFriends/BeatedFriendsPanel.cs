@@ -144,10 +144,10 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.BeatedFriends
         /// </summary>
         public void SetItemShareButtonInteractable(string userID, bool isIntractable)
         {
-            // GetPanelItem returns null for a friend not on screen, and this call then throws; the
-            // same holds for the avatar and name setters below.
+            // GetPanelItem returns null for a friend not on screen, and this call is then skipped;
+            // the same holds for the avatar and name setters below.
             BeatedFriendsPanelItem panelItem = GetPanelItem(userID);
-            panelItem.SetShareButtonInteractable(isIntractable);
+            if (panelItem != null) panelItem.SetShareButtonInteractable(isIntractable);
         }
 
         /// <summary>
@@ -156,7 +156,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.BeatedFriends
         public void SetItemAvatar(string userID, Sprite avatarIcon)
         {
             BeatedFriendsPanelItem panelItem = GetPanelItem(userID);
-            panelItem.SetAvatar(avatarIcon);
+            if (panelItem != null) panelItem.SetAvatar(avatarIcon);
         }
 
         /// <summary>
@@ -165,7 +165,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.BeatedFriends
         public void SetItemName(string userID, string nameString)
         {
             BeatedFriendsPanelItem panelItem = GetPanelItem(userID);
-            panelItem.SetName(nameString);
+            if (panelItem != null) panelItem.SetName(nameString);
         }
 
         private void OnShareClicked(string userID)
