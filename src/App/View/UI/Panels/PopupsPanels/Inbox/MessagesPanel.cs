@@ -128,7 +128,10 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.Inbox
         public void SetItemAcceptButtonInteractable(string giftID, bool isInteractable)
         {
             var curretANT = GetPanelItem(giftID);
-            curretANT.SetAcceptButtonInteractable(isInteractable);
+            if (curretANT != null)
+            {
+                curretANT.SetAcceptButtonInteractable(isInteractable);
+            }
         }
 
         public void SetItemAvatar(string giftID, Sprite avatarIcon)
@@ -143,7 +146,10 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.Inbox
         public void SetItemName(string giftID, string nameString)
         {
             var curretANT = GetPanelItem(giftID);
-            curretANT.SetName(nameString);
+            if (curretANT != null)
+            {
+                curretANT.SetName(nameString);
+            }
         }
 
         #region Actions handlers
