@@ -45,6 +45,8 @@ namespace EnhancedUI.EnhancedScroller
 
         public bool IsInitialize() { return _initialized; }
 
+        public float NormalizedScrollPosition { get { return 0f; } }
+
         public EnhancedScrollerCellView GetCellView(EnhancedScrollerCellView cellPrefab)
         {
             foreach (var recycled in RecycledCellViews.Items)

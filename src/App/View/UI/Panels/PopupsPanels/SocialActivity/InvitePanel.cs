@@ -61,7 +61,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.SocialActivity
         }
 
         /// <summary>
-        /// Only works on items that are both visible and in the tracked list. Other items are
+        /// Only works on visible items. Other items are
         /// skipped.
         /// </summary>
         public override void RemovePanelItem(string userID)
@@ -71,10 +71,15 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.SocialActivity
             {
                 var itemIndex = _panelItems.IndexOf(currentItem);
                 currentItem.InviteButtonClicked -= OnInviteClicked;
-				Destroy(currentItem.gameObject);
                 if (itemIndex >= 0)
                 {
+                    Destroy(currentItem.gameObject);
                     _panelItems.RemoveAt(itemIndex);
+                }
+                else if (_data != null)
+                {
+                    _data.RemoveAt(currentItem.dataIndex);
+                    _scroller.ReloadData(_scroller.NormalizedScrollPosition);
                 }
             }
         }
