@@ -29,9 +29,9 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.Tutorial
                     _arrowImage.transform.localScale = Vector3.one;
                     break;
                 case ArrowPositioningType.OnTheLeft:
-                    angle = 180f;
-                    // Turning by 180 degrees alone would leave the image upside down. The X flip
-                    // mirrors it back.
+                    angle = 0f;
+                    // Turning by 180 degrees would leave the image upside down, so the X flip
+                    // alone turns it round.
                     _arrowImage.transform.localScale = new Vector3(-1f, 1f, 1f);
                     break;
                 case ArrowPositioningType.OnTheBottom:
@@ -74,7 +74,7 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.Tutorial
                     break;
                 
                 case ArrowPositioningType.OnTheLeft:
-                    angle = 180f;
+                    angle = 0f;
                     arrowPosition = Vector3.left * arrowSpacing.x * targetRectTransform.lossyScale.x;
                     _arrowImage.transform.localScale = new Vector3(-1f, 1f, 1f);
                     break;
