@@ -63,6 +63,7 @@ public class CheatsPanelMediator : PanelViewMediator
 	{
 		_cheatsPanel.Showing -= ResourcesPanel_Showing;
 		_cheatsPanel.Hided -= ResourcesPanel_Hided;
+		ResourcesPanel_Hided();
 		
 		_cheatsPanel.AddLifeButtonClicked -= CheatPanel_AddLifeClicked;
 		_cheatsPanel.RemoveLifeButtonClicked -= CheatPanel_RemoveLifeClicked;
