@@ -61,7 +61,7 @@ namespace Common.Managers.Audio.Player
             else
             {
                 // A non-one-shot request is dropped while the source volume is below 0.01.
-                bool isMuted = this.GetPlayerMute();
+                bool isMuted = this._audioSource.volume < 0.01f;
                 
                 if (isMuted) {
                     return;
@@ -92,7 +92,7 @@ namespace Common.Managers.Audio.Player
 
         public bool GetPlayerMute()
         {
-            return this._audioSource.volume < 0.01f; 
+            return this._audioSource.mute;
 
         }
 
