@@ -119,7 +119,7 @@ public class GameObjectPool
         // Objects spawned on demand count toward the target, so preloading never tops up past
         // PreparePreload's count. PreparePreload must run first or the target is 0.
         int remaindPreloadCount = _preloadState.PreloadCount - _registry.TotalCount;
-        int reallyPreloadCount = Mathf.Min(needPreloadCount, remaindPreloadCount);
+        int reallyPreloadCount = Mathf.Max(0, Mathf.Min(needPreloadCount, remaindPreloadCount));
         for (int i = 0; i < reallyPreloadCount; i++)
         {
             Transform objInstance = InstantiateObject();
@@ -239,6 +239,11 @@ public class GameObjectPool
             if (entry.Tag == PoolEntryTag.Pool)
             {
                 _registry.ReplacePoolEntry(entry, PoolEntryTag.Spawn);
+                // Newly made instances start inactive like idle ones until activation is requested.
+                if (entry.ObjectInstance != null  &&  entry.ObjectInstance.gameObject.activeSelf)
+                {
+                    entry.ObjectInstance.gameObject.SetActive(false);
+                }
             }
             result = entry.ObjectInstance;
             if (isActive)
