@@ -86,6 +86,11 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base
 			_packageScoresType = PackageScoresHandlingType.None;
 			_packageTimeline = _animationProviderService.GetTimeline();
 
+			_needHandleSubstrateActionsCount = 0;
+			_needHandleElementActionsCount = 0;
+			_needHandleImpactActionsCount = 0;
+			_needHandleChainActionsCount = 0;
+
 			// Counts use the same Has* checks as the handlers, so each counted action has exactly
 			// one callback that increments its handled counter.
 			int packageUnitsCount = _packageUnits.Count;
@@ -103,10 +108,12 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base
 				if (_coreProviderService.HasImpactAction(packageUnit))
 				{
 					// Impacts count per item, since HandleImpactAction runs each impact through
-					// HandleAction and each reports through ElementActionHandled with
-					// isImpactAction set.
+					// HandleAction and each of its actions reports through its own callback.
 					List<ActionUnit> impacts = packageUnit.impactItems;
-					_needHandleImpactActionsCount += impacts.Count;
+					for (int j = 0; j < impacts.Count; j++)
+					{
+						CountImpactActions(impacts[j]);
+					}
 				}
 				if (_coreProviderService.HasChainAction(packageUnit))
 				{
@@ -114,12 +121,27 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Base
 				}
 			}
 
-			// Handled counters reset here while the needed counters are only ever added to in this
-			// method.
+			// Handled counters reset here after the needed counters are reset and counted above.
 			_handledSubstrateActionsCount = 0;
 			_handledElementActionsCount = 0;
 			_handledImpactActionsCount = 0;
 			_handledChainActionsCount = 0;
+		}
+		private void CountImpactActions(ActionUnit impact)
+		{
+			if (impact == null) { return; }
+			if (_coreProviderService.HasSubstrateAction(impact)) { _needHandleSubstrateActionsCount++; }
+			if (_coreProviderService.HasElementAction(impact))
+			{
+				if (impact.isImpactAction) { _needHandleImpactActionsCount++; }
+				else { _needHandleElementActionsCount++; }
+			}
+			if (_coreProviderService.HasImpactAction(impact))
+			{
+				List<ActionUnit> impacts = impact.impactItems;
+				for (int i = 0; i < impacts.Count; i++) { CountImpactActions(impacts[i]); }
+			}
+			if (_coreProviderService.HasChainAction(impact)) { _needHandleChainActionsCount++; }
 		}
 		/// <summary>
 		/// Marks every action unit sharing a position with a pre-modification unit as UPDATE_POWER,
