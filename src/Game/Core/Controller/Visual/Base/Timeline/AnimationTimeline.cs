@@ -231,11 +231,12 @@ namespace Modules.Game.Core.Controller.Visual.Base.Timeline
 
             if (_delay > 0)
             {
-                // The shifted value is only in a local copy and is not written back to the list.
+                // The shifted value is made on a local copy and then written back to the list.
                 for (int i = 0, count = _pendingEntries.Count; i < count; i++)
                 {
                     var entry = _pendingEntries[i];
                     entry.AtTime += _delay;
+                    _pendingEntries[i] = entry;
                 }
             }
 
