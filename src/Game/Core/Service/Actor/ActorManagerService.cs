@@ -136,6 +136,10 @@ namespace Modules.Game.Core.Service.Actor
             for (int i = 0, cnt = actors.size; i < cnt; i++)
             {
                 var actor = actors[i];
+                if (actor.Marker != MarkerActive)
+                {
+                    continue;
+                }
                 Remove(actor, immediate);
             }
 
@@ -151,10 +155,14 @@ namespace Modules.Game.Core.Service.Actor
             }
 
             // Iterates the live registry; Remove does not delete registry entries, so the count
-            // stays fixed and already removed actors are passed again.
+            // stays fixed and actors that are no longer active are skipped.
             for (int i = 0, cnt = actors.size; i < cnt; i++)
             {
                 var actor = actors[i];
+                if (actor.Marker != MarkerActive)
+                {
+                    continue;
+                }
                 Remove(actor, immediate);
             }
         }
