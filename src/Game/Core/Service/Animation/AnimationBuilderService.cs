@@ -328,11 +328,12 @@ namespace Modules.Game.Core.Service.Animation {
 						elementView.SetActive(false);
 					});
 					
-					// Unlike the line and bomb cases, this branch updates the view but never calls
-					// SetActive(true), so the element stays hidden after the super booster
-					// appears.
+					// As in the line and bomb cases, the view is updated to the new power and
+					// shown again at the set-element time.
 					timeline.InsertCallback(EffectConfigs.SBoosterAppearanceSetElementTime, (e) => {
 						_elementViewProviderService.UpdateView(elementView, elementType, false);
+
+						elementView.SetActive(true);
 					});
 
 					timeline.InsertCallback(EffectConfigs.SBoosterAppearanceActionTime, (e) => {
