@@ -212,8 +212,8 @@ namespace Modules.Game.Test.Game.View
             if (scoreTaskSettings != null)
             {
                 // Progress mode reads the collected value from the USER_SCORE setting, not the
-                // SCORE setting. When that setting is absent, this dereferences null.
-                int needRollScore = (isTargetProgress == false) ? scoreTaskSettings.needToCollected : hightScoreTaskSettings.collected;
+                // SCORE setting. When that setting is absent, the SCORE setting's collected value is used.
+                int needRollScore = (isTargetProgress == false) ? scoreTaskSettings.needToCollected : ((hightScoreTaskSettings != null) ? hightScoreTaskSettings.collected : scoreTaskSettings.collected);
                 string targetTypeScoreStr = string.Format("Набрать очки: {0}", (target.type == TypeTarget.HIGHT_SCORE) ? "Да" : "Нет");
                 scoreStr = string.Format("{0}\n{1}", targetTypeScoreStr, needRollScore);
             }
