@@ -180,6 +180,8 @@ namespace Modules.Map
                 clampSize = defaultCameraSize;
             }
             clampSize = Mathf.Clamp(clampSize, _minCameraSize, _maxCameraSize);
+            _cameraSize = clampSize;
+            _lerpedCameraSize = clampSize;
             _mapCamera.orthographicSize = clampSize;
             CalculateViewRange();
             ApplyScroll();
@@ -222,8 +224,9 @@ namespace Modules.Map
             {
                 return;
             }
-            // Sets the camera directly, bypassing _cameraSize, so a later pinch resumes from the
-            // old target.
+            // Sets the camera directly and resets the zoom target and eased size with it.
+            _cameraSize = defaultCameraSize;
+            _lerpedCameraSize = defaultCameraSize;
             _mapCamera.orthographicSize = defaultCameraSize;
             CalculateViewRange();
             ApplyScroll();

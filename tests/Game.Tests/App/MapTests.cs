@@ -32,6 +32,10 @@ namespace Game.Tests.App
             Assert.Equal(6f, map.Camera.orthographicSize, 2);
             Device.DoubleTap();
             Assert.Equal(9f, map.Camera.orthographicSize);
+            // A pinch after the reset zooms from there, not from the earlier zoom.
+            Device.Pinch("out", 40);
+            Runtime.RunUntil(() => false, 60);
+            Assert.InRange(map.Camera.orthographicSize, 7f, 8.5f);
 
             NodeController tapped = null;
             foreach (var node in map.Nodes) node.NodeClicked += n => tapped = n;
