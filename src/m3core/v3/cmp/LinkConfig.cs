@@ -35,7 +35,7 @@ public class LinkConfig {
             tile.enabledLinks.Add(enableLinks[i]);
             if (enableLinks[i] == Direction.DIR_NON) continue;
             // Links that are absent or lead to a hidden tile are skipped and stay disabled.
-            if (tile.links.Length < (int) enableLinks[i] || tile.links[(int) enableLinks[i]] == null) continue;
+            if (tile.links.Length <= (int) enableLinks[i] || tile.links[(int) enableLinks[i]] == null) continue;
             if (tile.links[(int) enableLinks[i]].tile.typeTile == TypeTile.HIDE) continue;
             tile.links[(int) enableLinks[i]].enable = true;
             // The first listed direction becomes the main link and the rest become side links.
@@ -50,7 +50,7 @@ public class LinkConfig {
     private void applyMoveLinks(ITile tile) {
         if (moveLinks == null) return;
         foreach (var dir in moveLinks) {
-            if (tile.links.Length < (int) dir || tile.links[(int) dir] == null) continue;
+            if (tile.links.Length <= (int) dir || tile.links[(int) dir] == null) continue;
             tile.links[(int) dir].move = true;
         }
     }
@@ -59,7 +59,7 @@ public class LinkConfig {
     private void applyAffectLinks(ITile tile) {
         if (affectLinks == null) return;
         foreach (var dir in affectLinks) {
-            if (tile.links[(int) dir] == null) continue;
+            if (tile.links.Length <= (int) dir || tile.links[(int) dir] == null) continue;
             tile.links[(int) dir].affect = true;
         }
     }
