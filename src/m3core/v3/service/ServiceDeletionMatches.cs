@@ -171,7 +171,7 @@ namespace m3core.v3.service
 				for(int j = 0;j < field.size.j;j++)
 				{
 					IBox box = field.boxes[i,j];
-					if( box.element == null || 
+					if( box == null || box.element == null || 
 					   box.element.property.typeElement != TypeElement.JEWEL || 
 					   (box.element.power != TypePower.BOOSTER_BOMB_3x3 &&
 				       box.element.power != TypePower.COMBO_BOMB_5x6 &&
