@@ -364,16 +364,16 @@ namespace Modules.App.Services.Client
 		private void SetLifeRestoreNotifications()
 		{
 			long currentTimeMilliseconds = this.GetCurrentTime();
-			long passedTimeMilliseconds = this._currentPlayer.TimeToFullLifes - currentTimeMilliseconds;
-			GetAmountLifesByTime(ref passedTimeMilliseconds);
+			long oneLifeMilliseconds = this._currentPlayer.TimeToFullLifes - currentTimeMilliseconds;
+			GetAmountLifesByTime(ref oneLifeMilliseconds);
 
 			DateTime beginDate = this.GetBeginDate();
-			DateTime allLifesResoteTime = beginDate.AddMilliseconds(passedTimeMilliseconds);
-			long oneLifeMilliseconds = this._currentPlayer.TimeToFullLifes - currentTimeMilliseconds;
 			DateTime oneLifeRestoreTime = beginDate.AddMilliseconds(oneLifeMilliseconds);
+			long allLifesMilliseconds = this._currentPlayer.TimeToFullLifes - currentTimeMilliseconds;
+			DateTime allLifesRestoreTime = beginDate.AddMilliseconds(allLifesMilliseconds);
 
-			_appInject.LocalNotificationsService.SetLifesRestoredNotifications(new System.TimeSpan(allLifesResoteTime.Ticks),
-			                                                                   new System.TimeSpan(oneLifeRestoreTime.Ticks));
+			_appInject.LocalNotificationsService.SetLifesRestoredNotifications(new System.TimeSpan(oneLifeRestoreTime.Ticks),
+			                                                                   new System.TimeSpan(allLifesRestoreTime.Ticks));
 		}
 	}
 }
