@@ -20,8 +20,8 @@ public class CheatsPanelMediator : PanelViewMediator
 	protected override void Activation()
 	{
 		_cheatsPanel = (CheatsPanel) _view;
-		_cheatsPanel.Showing += ResourcesPanel_Showing;
-		_cheatsPanel.Hided += ResourcesPanel_Hided;
+		_cheatsPanel.Showing += CheatsPanel_Showing;
+		_cheatsPanel.Hided += CheatsPanel_Hided;
 
 		_cheatsPanel.AddLifeButtonClicked += CheatPanel_AddLifeClicked;
 		_cheatsPanel.RemoveLifeButtonClicked += CheatPanel_RemoveLifeClicked;
@@ -61,9 +61,9 @@ public class CheatsPanelMediator : PanelViewMediator
 	/// </summary>
 	protected override void Deactivation()
 	{
-		_cheatsPanel.Showing -= ResourcesPanel_Showing;
-		_cheatsPanel.Hided -= ResourcesPanel_Hided;
-		ResourcesPanel_Hided();
+		_cheatsPanel.Showing -= CheatsPanel_Showing;
+		_cheatsPanel.Hided -= CheatsPanel_Hided;
+		CheatsPanel_Hided();
 		
 		_cheatsPanel.AddLifeButtonClicked -= CheatPanel_AddLifeClicked;
 		_cheatsPanel.RemoveLifeButtonClicked -= CheatPanel_RemoveLifeClicked;
@@ -107,7 +107,7 @@ public class CheatsPanelMediator : PanelViewMediator
 	/// Forces the panel visible and refreshes the version line and life timer before listening, so
 	/// the first frame shows current values.
 	/// </summary>
-	private void ResourcesPanel_Showing()
+	private void CheatsPanel_Showing()
 	{
 		_cheatsPanel.SetVisibleCheatPanel(true);
 		var settings = _appInject.AppModel.Settings;
@@ -124,7 +124,7 @@ public class CheatsPanelMediator : PanelViewMediator
 		_appInject.PlayerSocialPointsChangedSignal.AddListener(Player_SocialPointsChanged);
 	}
 
-	private void ResourcesPanel_Hided()
+	private void CheatsPanel_Hided()
 	{
 		_appInject.PlayerLifesChangedSignal.RemoveListener(Player_LifesChanged);
 		_appInject.PlayerCoinsChangedSignal.RemoveListener(Player_CoinsChanged);

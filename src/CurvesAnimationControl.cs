@@ -66,10 +66,10 @@ public class CurvesAnimationControl : MonoBehaviour
             float at = cElement.alpahaACurve.Evaluate(step);
             cElement.renderer.material.SetFloat(cElement.alphaChannelName, at);
 
-            Vector2 newPos = new Vector2(cElement.translateXCurve.Evaluate(step), cElement.translateYCurve.Evaluate(step));
+            Vector2 offset = new Vector2(cElement.translateXCurve.Evaluate(step), cElement.translateYCurve.Evaluate(step));
             // Translate adds the curve value every frame, so the translate curves act as per-frame
             // offsets. Scale, by contrast, is set absolutely.
-            cElement.transform.Translate(newPos);
+            cElement.transform.Translate(offset);
 
             Vector2 newScale = new Vector2(cElement.scaleXCurve.Evaluate(step), cElement.scaleYCurve.Evaluate(step));
             cElement.transform.localScale = newScale;

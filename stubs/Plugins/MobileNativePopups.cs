@@ -32,29 +32,29 @@ public class MobileNativeMessage
 
 public static class MNP
 {
-    static readonly List<Action<MNDialogResult>> Open_ = new List<Action<MNDialogResult>>();
+    static readonly List<Action<MNDialogResult>> PendingAnswers = new List<Action<MNDialogResult>>();
 
     public static event Action<string, string> Shown;
 
-    public static int OpenDialogs { get { return Open_.Count; } }
+    public static int OpenDialogs { get { return PendingAnswers.Count; } }
 
     internal static void Open(string title, string message, Action<MNDialogResult> answer)
     {
-        Open_.Add(answer);
+        PendingAnswers.Add(answer);
         if (Shown != null) Shown(title, message);
     }
 
     /// <summary>The device's answer to the dialog on top.</summary>
     public static void Answer(MNDialogResult result)
     {
-        if (Open_.Count == 0) return;
-        var answer = Open_[Open_.Count - 1];
-        Open_.RemoveAt(Open_.Count - 1);
+        if (PendingAnswers.Count == 0) return;
+        var answer = PendingAnswers[PendingAnswers.Count - 1];
+        PendingAnswers.RemoveAt(PendingAnswers.Count - 1);
         answer(result);
     }
 
     public static void DismissDialog()
     {
-        Open_.Clear();
+        PendingAnswers.Clear();
     }
 }

@@ -61,9 +61,9 @@ namespace Common.Managers.Audio.Player
             else
             {
                 // A non-one-shot request is dropped while the source volume is below 0.01.
-                bool isMuted = this._audioSource.volume < 0.01f;
+                bool isSilent = this._audioSource.volume < 0.01f;
                 
-                if (isMuted) {
+                if (isSilent) {
                     return;
                 }
                 if (!this._audioSource.isPlaying)
