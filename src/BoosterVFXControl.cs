@@ -179,7 +179,7 @@ public class BoosterVFXControl : MonoBehaviour
     {
         // The prefab must carry ScoreAnimationControl. If it does not, script is null and the next
         // line throws.
-        GameObject sc = Instantiate(scorePrefab) as GameObject;
+        GameObject sc = Instantiate(scorePrefab);
         ScoreAnimationControl script = sc.GetComponent<ScoreAnimationControl>();
 
         script.textMesh.text = points.ToString();

@@ -22,7 +22,6 @@ public class CreateRapmTextures : MonoBehaviour
     void IntarpolateRampTexture(int baseLocation)
     {
         Texture2D interTexture = new Texture2D(256, this.TextureHeight);
-        int UpLocation = baseLocation;
 
         int downLocation;
         if (baseLocation < Ramps.Length - 1)
@@ -37,14 +36,13 @@ public class CreateRapmTextures : MonoBehaviour
             float t = ((float)v) / (interTexture.height - 1);
             for (int u = 0; u < interTexture.width; u++)
             {
-                Color c = Color.Lerp(Ramps[UpLocation].GetPixel(u, 0), Ramps[downLocation].GetPixel(u, 0), t);
+                Color c = Color.Lerp(Ramps[baseLocation].GetPixel(u, 0), Ramps[downLocation].GetPixel(u, 0), t);
                 interTexture.SetPixel(u, v, c);
             }
         }
 
         interTexture.Apply();
 
-        Texture2D newTex = interTexture;
         // The file name joins the two indices with no separator, so 1 and 12 give "Lut_Loc_12" and
         // "Lut_Loc_112".
         string fileName = @"c:\RampTextures\Lut_Loc_" + baseLocation + @"" + (baseLocation + 1) + ".png";
@@ -54,7 +52,7 @@ public class CreateRapmTextures : MonoBehaviour
             using (FileStream fs = new FileStream(fileName, FileMode.Create))
             {
                 BinaryWriter binary = new BinaryWriter(fs);
-                binary.Write(newTex.EncodeToPNG());
+                binary.Write(interTexture.EncodeToPNG());
 
                 Debug.Log("Created Ramp texrure: " + fileName);
 
@@ -63,7 +61,7 @@ public class CreateRapmTextures : MonoBehaviour
         finally
         {
             // Always destroys the texture, even if the write throws.
-            DestroyImmediate(newTex);
+            DestroyImmediate(interTexture);
         }
 
     }

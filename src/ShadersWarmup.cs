@@ -23,12 +23,10 @@ public class ShadersWarmup : MonoBehaviour
 
             foreach (Shader shader in _Shaders)
             {
-                ShaderVariantCollection.ShaderVariant _sv = new ShaderVariantCollection.ShaderVariant
+                svc.Add(new ShaderVariantCollection.ShaderVariant
                 {
                     shader = shader
-                };
-
-                svc.Add(_sv);
+                });
             }
 
             svc.WarmUp();

@@ -10,8 +10,7 @@ public class UIButtonAnimationControl : MonoBehaviour
     private void Start()
     {
         // Copies the material so the highlight does not tint other Images sharing it.
-        Material instantiatedMaterial = Material.Instantiate(_image.material) as Material;
-        _image.material = instantiatedMaterial;
+        _image.material = Material.Instantiate(_image.material);
         _color = _image.material.color;
 
         highlight = 1f;

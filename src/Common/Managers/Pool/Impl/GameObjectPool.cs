@@ -154,9 +154,7 @@ public class GameObjectPool
     
     public bool Contains(int objectInstanceId)
     {
-        var entry = _registry.FindFirstById(objectInstanceId);
-        bool result = (entry != null);
-        return result;
+        return _registry.FindFirstById(objectInstanceId) != null;
     }
     
     public Transform Spawn(Transform parent, Vector3 position, Quaternion rotation, bool isActive)

@@ -129,8 +129,7 @@ public class PoolManager : MonoBehaviour
             return null;
         }
         // Always spawns at world origin with identity rotation, then sets the parent.
-        Transform obj = pool.Spawn(parent, Vector3.zero, Quaternion.identity, isActive);
-        return obj;
+        return pool.Spawn(parent, Vector3.zero, Quaternion.identity, isActive);
     }
 
     public void Despawn(Transform objectInstance)
@@ -273,9 +272,7 @@ public class PoolManager : MonoBehaviour
         {
             GameObjectPool pool = buffer[i];
             // Pools are matched by prefab name, not by pool Name, and the first match wins.
-            var transform = pool.Prefab;
-            string name = transform.name;
-            if (name.Equals(prefabKey))
+            if (pool.Prefab.name.Equals(prefabKey))
             {
                 result = pool;
                 break;
