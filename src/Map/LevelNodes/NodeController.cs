@@ -93,10 +93,9 @@ namespace Modules.Map.LevelNodes
 				type = 0;
 			}
 			_nodeImage.sprite = _nodesTextures[type];
-			// Only the locked type (0) gets the first path sprite; every other type gets the
-			// second.
-			_pathImage1.sprite = type == 0 ? _pathTextures[0] : _pathTextures[1];
-			_pathImage2.sprite = type == 0 ? _pathTextures[0] : _pathTextures[1];
+			// Only the locked type gets the first path sprite; every other type gets the second.
+			_pathImage1.sprite = type == (int) NodeType.Loked ? _pathTextures[0] : _pathTextures[1];
+			_pathImage2.sprite = type == (int) NodeType.Loked ? _pathTextures[0] : _pathTextures[1];
 		}
 
 		public void SetStars(int num)
@@ -150,8 +149,7 @@ namespace Modules.Map.LevelNodes
 		private void OnPathComplited()
 		{
 			SetPlayerToNode();
-			// Index 2 matches NodeType.Current.
-			_nodeImage.sprite = _nodesTextures[2];
+			_nodeImage.sprite = _nodesTextures[(int) NodeType.Current];
 			if (NodePlayerArrived != null) NodePlayerArrived(this);
 		}
 
