@@ -10,7 +10,7 @@ namespace Game.Tests.Game
 {
     public class GameTestSceneTests
     {
-        // J38: the game test scene's Initialize and Start buttons set up and start level 1, and a swipe plays a move that its view shows.
+        // The game test scene's Initialize and Start buttons set up and start level 1, and a swipe plays a move that its view shows.
         [Fact]
         public void TheGameTestScenePlaysALevelFromItsButtons()
         {
