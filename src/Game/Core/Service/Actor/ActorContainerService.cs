@@ -102,8 +102,8 @@ namespace Modules.Game.Core.Service.Actor
 
         private void ParentToStage(DisplayActor actor)
         {
-            var rectTransform = actor.GetCachedTransform();
-            rectTransform.SetParent(_fieldModel.Stage);
+            var actorTransform = actor.GetCachedTransform();
+            actorTransform.SetParent(_fieldModel.Stage);
         }
     }
 }

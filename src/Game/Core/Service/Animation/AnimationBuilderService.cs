@@ -355,7 +355,7 @@ namespace Modules.Game.Core.Service.Animation {
 			var elementType         = packageUnit.element;
 			var elementPosition     = elementType.position;
 			// Only the freeze effect uses this layer number, to choose how the ice breaks.
-			var elementPropertyType = elementType.currentProperty.numberLayer;
+			var elementPropertyLayer = elementType.currentProperty.numberLayer;
 
 			var elementView = _elementViewProviderService.GetView(elementType);
 
@@ -392,7 +392,7 @@ namespace Modules.Game.Core.Service.Animation {
 					break;
 
 				case TypeElement.FREEZE:
-					var freezeDestructionEffect = _effectProviderService.GetFreezeDestructionEffect(elementPropertyType, elementPosition);
+					var freezeDestructionEffect = _effectProviderService.GetFreezeDestructionEffect(elementPropertyLayer, elementPosition);
 
 					timeline.Append(freezeDestructionEffect);
 

@@ -36,7 +36,7 @@ namespace Modules.Game.Core.Controller.Visual.Impl.Effects.PowerUp
 			// Any previous target is detached first, so the effect is inside at most one container
 			// at a time.
 			ResetTarget ();
-			_actorContainerService.AddToContainer ((DisplayActorContainer)_swapEffectActor, targetActor, true);
+			_actorContainerService.AddToContainer (_swapEffectActor, targetActor, true);
 			_targetActor = targetActor;
 		}
 

@@ -71,13 +71,13 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Combo
 					float animationProgress = distance[i] / maxDistance;
 					actionDelayFactor = Mathf.Lerp(0.04f, 0.46f, animationProgress);
 				}
-				AnimationTimeline furtherActionTimeline = HandleAction(actionUnit, true, false, true);
-				actionTimeline.Insert(actionDelayFactor, furtherActionTimeline);
+				AnimationTimeline unitActionTimeline = HandleAction(actionUnit, true, false, true);
+				actionTimeline.Insert(actionDelayFactor, unitActionTimeline);
 
-				AnimationTimeline closerActionTimeline = HandleAction(actionUnit, false, true, false);
+				AnimationTimeline unitChainTimeline = HandleAction(actionUnit, false, true, false);
 				// Chains are staggered by 0.02 each in list order, for example the fifth unit at
 				// 0.08.
-				chainTimeline.Insert(i * 0.02f, closerActionTimeline);
+				chainTimeline.Insert(i * 0.02f, unitChainTimeline);
 			}
 
 			// The chain pass begins only after the full action pass, so chains follow every

@@ -70,10 +70,10 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.PowerUp
 
                 // Group k starts at k times the interval; with an interval of 0.2 the third group
                 // starts at 0.4.
-                var duration = groupIndex * EffectConfigs.Remove3Group3x3PowerupInterval;
+                var groupStartTime = groupIndex * EffectConfigs.Remove3Group3x3PowerupInterval;
                 groupIndex++;
 
-                _packageTimeline.Insert(duration, timeline);
+                _packageTimeline.Insert(groupStartTime, timeline);
             }
         }
     }

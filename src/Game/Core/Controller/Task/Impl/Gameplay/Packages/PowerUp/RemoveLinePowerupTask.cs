@@ -85,7 +85,7 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.PowerUp
 
             for (int i = 0, count = _packageUnits.Count; i < count; i++)
             {
-                var timeline2 = HandleAction(_packageUnits[i]);
+                var actionTimeline = HandleAction(_packageUnits[i]);
 
                 int durationPart;
                 if (isHorizontal)
@@ -99,7 +99,7 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.PowerUp
 
                 // A unit's delay grows with its index along the line, so removal follows the
                 // moving effect; a unit at index 3 waits three steps after the base delay.
-                timeline.Insert(EffectConfigs.RemoveLinePowerupActionDelayTime + durationPart * intervalDuration, timeline2);
+                timeline.Insert(EffectConfigs.RemoveLinePowerupActionDelayTime + durationPart * intervalDuration, actionTimeline);
             }
 
             _packageTimeline.Insert(0f, timeline);

@@ -43,8 +43,8 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.PowerUp
             var effect = _effectProviderService.GetRemoveOnePowerupEffect(firstAction.color, placementCenter, true);
             timeline.Insert(0f, effect);
 
-            var timeline2 = HandleAction(firstAction);
-            timeline.Insert(EffectConfigs.RemoveOnePowerupActionTime, timeline2);
+            var actionTimeline = HandleAction(firstAction);
+            timeline.Insert(EffectConfigs.RemoveOnePowerupActionTime, actionTimeline);
 
             _packageTimeline.Insert(0f, timeline);
         }

@@ -90,8 +90,8 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Powerup
             var firstEndPositionWorld = _gridService.GetPosition(firstPosition);
             var secondEndPositionWorld = _gridService.GetPosition(secondPosition);
 
-            var effectActor1 = _elementViewProviderService.GetView(element1);
-            var effectActor2 = _elementViewProviderService.GetView(element2);
+            var elementView1 = _elementViewProviderService.GetView(element1);
+            var elementView2 = _elementViewProviderService.GetView(element2);
 
             var timeline = _animationProviderService.GetTimeline();
 
@@ -107,8 +107,8 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Packages.Powerup
             {
                 // Attaching the views at this time makes the elements follow the effects while
                 // they move.
-                swapEffect1.SetTarget((ElementView) effectActor1);
-                swapEffect2.SetTarget((ElementView) effectActor2);
+                swapEffect1.SetTarget(elementView1);
+                swapEffect2.SetTarget(elementView2);
             });
 
             timeline.InsertCallback(EffectConfigs.SwapTwoPowerupHideTime, a =>
