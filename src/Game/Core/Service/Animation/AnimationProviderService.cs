@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Modules.Game.Core.Controller.Task.Base;
 using Modules.Game.Core.Controller.Visual.Base;
 using Modules.Game.Core.Controller.Visual.Base.Timeline;
 using Modules.Game.Core.Controller.Visual.Impl.Animations.Bounce;
@@ -140,7 +141,7 @@ namespace Modules.Game.Core.Service.Animation
             fallingBounceAnimation.SetId(_animationManagerService.GetId());
             // The label lets StopByLabel or StopByLabelAndTargetId stop all falling bounces as a
             // group. None of the other builders here set a label.
-            fallingBounceAnimation.SetLabel(201);
+            fallingBounceAnimation.SetLabel(LabelType.LABEL_FALLING_BOUNCE);
             fallingBounceAnimation.SetDuration(AnimationConfigs.FallingBounceDuration);
 
             // The up and down phases have their own times, and FallingBounceDuration is set

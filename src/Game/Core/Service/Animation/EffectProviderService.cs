@@ -1,4 +1,5 @@
 using Modules.Game.Core.Context;
+using Modules.Game.Core.Controller.Task.Base;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.Booster;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.Combo;
 using Modules.Game.Core.Controller.Visual.Impl.Effects.Gem;
@@ -177,7 +178,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             BaseDestructionEffect controller = new BaseDestructionEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 226 );
+            controller.SetLabel( LabelType.LABEL_BASE_DESTRUCTION );
             controller.SetDuration( EffectConfigs.BaseDestructionDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -201,7 +202,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             LockDestructionEffect controller = new LockDestructionEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 227 );
+            controller.SetLabel( LabelType.LABEL_LOCK_DESTRUCTION );
             controller.SetDuration( EffectConfigs.LockDestructionDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -225,7 +226,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             StoneDestructionEffect controller = new StoneDestructionEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 228 );
+            controller.SetLabel( LabelType.LABEL_STONE_DESTRUCTION );
             controller.SetDuration( EffectConfigs.StoneDestructionDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -249,7 +250,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             StopperDestructionEffect controller = new StopperDestructionEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 230 );
+            controller.SetLabel( LabelType.LABEL_STOPPER_DESTRUCTION );
             controller.SetDuration( EffectConfigs.StopperDestructionDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -278,7 +279,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             FreezeDestructionEffect controller = new FreezeDestructionEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 229 );
+            controller.SetLabel( LabelType.LABEL_FREEZE_DESTRUCTION );
             controller.SetDuration( EffectConfigs.FreezeDestructionDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -302,7 +303,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             PlagueDestructionEffect controller = new PlagueDestructionEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 231 );
+            controller.SetLabel( LabelType.LABEL_PLAGUE_DESTRUCTION );
             controller.SetDuration( EffectConfigs.PlagueDestructionDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -327,7 +328,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             PlagueAppearanceEffect controller = new PlagueAppearanceEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 232 );
+            controller.SetLabel( LabelType.LABEL_PLAGUE_APPEARANCE );
             controller.SetDuration( EffectConfigs.PlagueAppearanceDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -355,7 +356,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             HVBoosterAppearanceEffect controller = new HVBoosterAppearanceEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 233 );
+            controller.SetLabel( LabelType.LABEL_APPEARANCE_VV_TIME_BOMB );
             controller.SetDuration( EffectConfigs.HVBoosterAppearanceDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -379,7 +380,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             BBoosterAppearanceEffect controller = new BBoosterAppearanceEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 234 );
+            controller.SetLabel( LabelType.LABEL_APPEARANCE_BB_TIME_BOMB );
             controller.SetDuration( EffectConfigs.BBoosterAppearanceDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -404,7 +405,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             SBoosterAppearanceEffect controller = new SBoosterAppearanceEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 235 );
+            controller.SetLabel( LabelType.LABEL_APPEARANCE_SS_TIME_BOMB );
             controller.SetDuration( EffectConfigs.SBoosterAppearanceDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -431,7 +432,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             BBoosterActivationEffect controller = new BBoosterActivationEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 237 );
+            controller.SetLabel( LabelType.LABEL_ACTIVATION_BB_TIME_BOMB );
             controller.SetDuration( EffectConfigs.BBoosterActivationDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -456,7 +457,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             HVBoosterActivationEffect controller = new HVBoosterActivationEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 236 );
+            controller.SetLabel( LabelType.LABEL_ACTIVATION_VV_TIME_BOMB );
             controller.SetDuration( EffectConfigs.HVBoosterActivationDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -481,7 +482,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             SBoosterActivationEffect controller = new SBoosterActivationEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 238 );
+            controller.SetLabel( LabelType.LABEL_ACTIVATION_SS_TIME_BOMB );
             controller.SetDuration( EffectConfigs.SBoosterActivationDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -529,7 +530,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             Remove3Group3x3PowerupEffect controller = new Remove3Group3x3PowerupEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 240 );
+            controller.SetLabel( LabelType.LABEL_ACTION_REMOVE_GROUP );
             controller.SetDuration( EffectConfigs.Remove3Group3x3PowerupDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -550,7 +551,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             RemoveOnePowerupEffect controller = new RemoveOnePowerupEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 241 );
+            controller.SetLabel( LabelType.LABEL_ACTION_REMOVE_ONE );
             controller.SetDuration( EffectConfigs.RemoveOnePowerupDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -579,7 +580,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             RemoveLinePowerupEffect controller = new RemoveLinePowerupEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 242 );
+            controller.SetLabel( LabelType.LABEL_ACTION_REMOVE_LINE );
             controller.SetDuration( EffectConfigs.RemoveLinePowerupDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -604,7 +605,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             ShufflePowerupEffect controller = new ShufflePowerupEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 243 );
+            controller.SetLabel( LabelType.LABEL_ACTION_SHUFFLE );
             controller.SetDuration( EffectConfigs.ShufflePowerupDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );
@@ -628,7 +629,7 @@ namespace Modules.Game.Core.Service.Animation
         {
             SwapTwoPowerupEffect controller = new SwapTwoPowerupEffect( _gameContext );
             controller.SetId( _animationManagerService.GetId() );
-            controller.SetLabel( 244 );
+            controller.SetLabel( LabelType.LABEL_ACTION_SWAP_TWO );
             controller.SetDuration( EffectConfigs.SwapTwoPowerupDuration );
             controller.SetRemoveOnRelease( autoRemove );
             controller.SetPlayOnRun( true );

@@ -32,8 +32,8 @@ namespace m3core.v3.impl.booster {
 		/// </summary>
 		public override List<IBox> activation (ITarget target, IField field, params PVector2[] positions) {
             List<IBox> result = new List<IBox>();
-            List<IBox> grabBoxes = new List<IBox>();
-            List<IBox> stoneBoxes = new List<IBox>();
+            List<IBox> blockerBoxes = new List<IBox>();
+            List<IBox> boosterBoxes = new List<IBox>();
             List<PVector2> grapPoints = new List<PVector2>();
             List<IBox> boxRecipes = new List<IBox>();
             List<PVector2> boxesWithRemove = new List<PVector2>();
@@ -54,9 +54,9 @@ namespace m3core.v3.impl.booster {
 
                         boxesWithRemove.Add(box.position);
                         if (isBlocker(box.element)){
-                            grabBoxes.Add(box);
+                            blockerBoxes.Add(box);
                         }else if (isBooster(box.element)){
-                            stoneBoxes.Add(box);
+                            boosterBoxes.Add(box);
                         }else if (target.type == TypeTarget.RECIPE && isElementRecipe(target, box.element)){
                             boxRecipes.Add(box);
                         }else if (target.type == TypeTarget.CLEAR_FLOOR && isElementWithFloor(box)){
@@ -69,8 +69,8 @@ namespace m3core.v3.impl.booster {
             }
 
             int numReck = DEF_NUM_RECK;
-            numReck = findAreaWithElements(numReck, grabBoxes, result, field);
-            numReck = findAreaWithElements(numReck, stoneBoxes, result, field);
+            numReck = findAreaWithElements(numReck, blockerBoxes, result, field);
+            numReck = findAreaWithElements(numReck, boosterBoxes, result, field);
             if (target.type == TypeTarget.RECIPE_SPECIAL){
                 numReck = findAreaWithPoints(false, numReck, grapPoints, result, field);
             } else {
@@ -80,7 +80,7 @@ namespace m3core.v3.impl.booster {
             // Fills any slots still free with random areas over every removable cell.
             findAreaWithPoints(true, numReck, boxesWithRemove, result, field);
             
-            grabBoxes = null; stoneBoxes = null; grapPoints = null; boxRecipes = null;
+            blockerBoxes = null; boosterBoxes = null; grapPoints = null; boxRecipes = null;
             return result;
         }
         /// <summary>
@@ -92,7 +92,7 @@ namespace m3core.v3.impl.booster {
                 return numberRect;
             }
 
-            for (int i = 0; i < 3; i++){
+            for (int i = 0; i < DEF_NUM_RECK; i++){
                 if (numberRect > 0 && countNumberUnBusy(points, field) > 0){
                     if (random){
                         // The random mask is passed half the candidate count. For example, 10
@@ -113,7 +113,7 @@ namespace m3core.v3.impl.booster {
                 return numberRect;
             }
 
-            for (int i = 0; i < 3; i++){
+            for (int i = 0; i < DEF_NUM_RECK; i++){
                 if (numberRect > 0 && countNumberUnBusy(elements) > 0){
                     addRect(numberRect, mask.findMaskWithPoints(elements, field), result);
                     numberRect--;

@@ -78,10 +78,10 @@ namespace Modules.Game.Core.Controller.Task.Impl.Gameplay.Shuffle
                 float   endAngle         = 360 - Quaternion.FromToRotation(Vector3.up, endDirection).eulerAngles.z;
 
                 // Đổi sang radians
-                originAngle = 0.0174532925f * originAngle;
+                originAngle = Mathf.Deg2Rad * originAngle;
                 // Adding 4π makes every piece spin two extra full turns before landing, e.g. from
                 // 0 to 90 degrees it sweeps 810 degrees.
-                endAngle    = 0.0174532925f * endAngle + 2 * Mathf.PI * 2;
+                endAngle    = Mathf.Deg2Rad * endAngle + 2 * Mathf.PI * 2;
                 for (int partIndex = 0; partIndex < 18; partIndex++)
                 {
                     float normalTime = partIndex / 18f;
