@@ -52,7 +52,7 @@ namespace Modules.App.Models
         /// </summary>
         public LevelDescription GetLevelDescription(int levelNumber)
         {
-            LevelDescription levelResult = null;
+            LevelDescription levelDescription = null;
             foreach (var journey in _journeys)
             {
                 var levels = journey.Levels;
@@ -61,13 +61,13 @@ namespace Modules.App.Models
                     var level = levels[i];
                     if(level.Number == levelNumber)
                     {
-                        levelResult = level;
+                        levelDescription = level;
                         break;
                     }
                 }
             }
 
-            return levelResult;
+            return levelDescription;
         }
 
         /// <summary>

@@ -311,19 +311,19 @@ namespace Modules.App.Controller.Commands {
 				// stored under the empty-string id. It is created only once.
 				if (gift.Friend == null)
 				{
-					Friend arrow = _appInject.FriendModel.GetFriend(string.Empty);
-					if (arrow == null)
+					Friend anonymousFriend = _appInject.FriendModel.GetFriend(string.Empty);
+					if (anonymousFriend == null)
 					{
-						arrow = new Friend();
-						arrow.Id = string.Empty;
-						arrow.Name = "Lanmeza player";
-						arrow.IsSilhouette = true;
-						arrow.IsAnonymous = true;
-						arrow.Avatar = _appInject.LanmezaCommands.GetDefaultAvatar(true);
-						_appInject.FriendModel.AddFriend(arrow);
+						anonymousFriend = new Friend();
+						anonymousFriend.Id = string.Empty;
+						anonymousFriend.Name = "Lanmeza player";
+						anonymousFriend.IsSilhouette = true;
+						anonymousFriend.IsAnonymous = true;
+						anonymousFriend.Avatar = _appInject.LanmezaCommands.GetDefaultAvatar(true);
+						_appInject.FriendModel.AddFriend(anonymousFriend);
 					}
 
-					gift.Friend = arrow;
+					gift.Friend = anonymousFriend;
 				}
 
 				newGifts.Add(gift);
@@ -391,11 +391,11 @@ namespace Modules.App.Controller.Commands {
 				return;
 			}
 
-			List<Reward> _playerRewardsList = _appInject.RewardModel.PlayerRewardsList;
+			List<Reward> playerRewardsList = _appInject.RewardModel.PlayerRewardsList;
 			for (int index = 0; index < socialRewards.Length; index++)
 			{
 				Reward reward = _appInject.RewardModel.GetRewardByID(socialRewards[index].social_reward_id);
-				_playerRewardsList.Add(reward);
+				playerRewardsList.Add(reward);
 			}
 		}
 
@@ -613,14 +613,14 @@ namespace Modules.App.Controller.Commands {
 		{
 			foreach (KeyValuePair<PowerUpType, PowerUp> powerUp in _appInject.PowerUpModel.PowerUps)
 			{
-				PowerUpItem arrow = _appInject.StaticModel.FindPowerUpItemByType(powerUp.Key);
-				if (arrow == null)
+				PowerUpItem powerUpItem = _appInject.StaticModel.FindPowerUpItemByType(powerUp.Key);
+				if (powerUpItem == null)
 				{
 					continue;
 
 				}
 
-				powerUp.Value.MaxAmount = arrow.reward_count;
+				powerUp.Value.MaxAmount = powerUpItem.reward_count;
 			}
 		}
 

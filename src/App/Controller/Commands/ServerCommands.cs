@@ -1050,20 +1050,20 @@ namespace Modules.App.Controller.Commands
 			// Remaining cooldown = cooldown minus time since the last gift. For example, a 3600
 			// cooldown with the gift 1000 ago gives a client deadline of now+2600. A non-positive
 			// result stores 0, meaning the cooldown is over.
-			long dispersion = (timeFromServer - friend.GiftTimestamp);
-			if (ConstantStatic.SocialGiftTimeStamp - dispersion > 0)
+			long elapsed = (timeFromServer - friend.GiftTimestamp);
+			if (ConstantStatic.SocialGiftTimeStamp - elapsed > 0)
 			{
-				friend.GiftTimestampClient = _appInject.TimeLifeController.GetCurrentTime() + (ConstantStatic.SocialGiftTimeStamp - dispersion);
+				friend.GiftTimestampClient = _appInject.TimeLifeController.GetCurrentTime() + (ConstantStatic.SocialGiftTimeStamp - elapsed);
 			}
 			else
 			{
 				friend.GiftTimestampClient = 0;
 			}
 
-			dispersion = (timeFromServer - friend.InviteTimestamp);
-			if (ConstantStatic.SocialInviteTimeStamp - dispersion > 0)
+			elapsed = (timeFromServer - friend.InviteTimestamp);
+			if (ConstantStatic.SocialInviteTimeStamp - elapsed > 0)
 			{
-				friend.IntiteTimestampClient = _appInject.TimeLifeController.GetCurrentTime() + (ConstantStatic.SocialInviteTimeStamp - dispersion);
+				friend.IntiteTimestampClient = _appInject.TimeLifeController.GetCurrentTime() + (ConstantStatic.SocialInviteTimeStamp - elapsed);
 			}
 			else
 			{
@@ -1720,20 +1720,20 @@ namespace Modules.App.Controller.Commands
 					friendUser.InviteCount = friends[i].invite_count;
 					friendUser.InviteTimestamp = _appInject.TimeLifeController.UnixTimeStampConvert(friends[i].invite_timestamp);
 
-					long dispersion = (timeFromServer - friendUser.GiftTimestamp);
-					if (ConstantStatic.SocialGiftTimeStamp - dispersion > 0)
+					long elapsed = (timeFromServer - friendUser.GiftTimestamp);
+					if (ConstantStatic.SocialGiftTimeStamp - elapsed > 0)
 					{
-						friendUser.GiftTimestampClient = _appInject.TimeLifeController.GetCurrentTime() + (ConstantStatic.SocialGiftTimeStamp - dispersion);
+						friendUser.GiftTimestampClient = _appInject.TimeLifeController.GetCurrentTime() + (ConstantStatic.SocialGiftTimeStamp - elapsed);
 					}
 					else
 					{
 						friendUser.GiftTimestampClient = 0;
 					}
 
-					dispersion = (timeFromServer - friendUser.InviteTimestamp);
-					if (ConstantStatic.SocialInviteTimeStamp - dispersion > 0)
+					elapsed = (timeFromServer - friendUser.InviteTimestamp);
+					if (ConstantStatic.SocialInviteTimeStamp - elapsed > 0)
 					{
-						friendUser.IntiteTimestampClient = _appInject.TimeLifeController.GetCurrentTime() + (ConstantStatic.SocialInviteTimeStamp - dispersion);
+						friendUser.IntiteTimestampClient = _appInject.TimeLifeController.GetCurrentTime() + (ConstantStatic.SocialInviteTimeStamp - elapsed);
 					}
 					else
 					{

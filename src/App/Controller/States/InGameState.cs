@@ -104,7 +104,7 @@ namespace Modules.App.Controller.States
             _inGameWindow.SettingsPanel.CloseButtonClicked    += InGameWindow_SettingsCloseClicked;
 
             _quitLevelPopup                                    = _appInject.UIService.QuitLevelPopup;
-            _quitLevelPopup.QuitLevelButtonClicked += QuitLevelPopup_QuitGameClicked;
+            _quitLevelPopup.QuitLevelButtonClicked += QuitLevelPopup_QuitLevelClicked;
 
             _levelTargetPopup                                 =  _appInject.UIService.LevelTargetPopup;
             _levelTargetPopup.CloseButtonClicked              += LevelTargetPopup_ClosePopup;
@@ -176,7 +176,7 @@ namespace Modules.App.Controller.States
             _inGameWindow.SettingsPanel.CloseButtonClicked                -= InGameWindow_SettingsCloseClicked;
             _inGameWindow                                                 = null;
 
-            _quitLevelPopup.QuitLevelButtonClicked -= QuitLevelPopup_QuitGameClicked;
+            _quitLevelPopup.QuitLevelButtonClicked -= QuitLevelPopup_QuitLevelClicked;
             _quitLevelPopup                                               = null;
 
             _levelTargetPopup.RetryButtonClicked                          -= LevelTargetPopup_RetryClicked;
@@ -495,7 +495,7 @@ namespace Modules.App.Controller.States
 
         #region GoalNoStepsPopup
 
-        private void QuitLevelPopup_QuitGameClicked()
+        private void QuitLevelPopup_QuitLevelClicked()
         {
             // This mirrors ShowQuitLevelPopup. Only when the popup promised a lost life is the
             // life removed and the level marked lost. Otherwise the life mark is dropped and the

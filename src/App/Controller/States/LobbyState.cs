@@ -429,9 +429,9 @@ namespace Modules.App.Controller.States
 			    var isLastLevel = levelNumber == _currentPlayer.LastUnlockedLevel;
 			    var isCompletedLevel = _appInject.LevelModel.GetLevel(levelNumber).IsCompleted;
 			    // True only below the last level, so LastUnlockedLevel never passes NumberLevels.
-			    var isMore120Level = levelNumber < _appInject.LevelModel.NumberLevels;
+			    var hasNextLevel = levelNumber < _appInject.LevelModel.NumberLevels;
 			    
-			    if (isLastLevel && isCompletedLevel && isMore120Level)
+			    if (isLastLevel && isCompletedLevel && hasNextLevel)
 			    {
 				    // Nodes are walked in order, so one pass can unlock several completed levels
 				    // in a row.

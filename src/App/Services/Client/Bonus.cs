@@ -34,9 +34,9 @@ namespace Modules.App.Services.Client {
 				// comparison uses local Now.
 				var date = new System.DateTime(1, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
 				date = date.AddMilliseconds(_timeNextBonus);
-				var us = System.DateTime.Now;
+				var now = System.DateTime.Now;
 
-				var diff = date - us;
+				var diff = date - now;
 				if (diff.Days < 0) { //прошёл день
 					_indexBonus = 0;
 				}
@@ -75,10 +75,10 @@ namespace Modules.App.Services.Client {
 		void CreateBaseTime() {
 			// Base time is 03:00 of today's local date, marked as UTC.
 			var timeUtc = new System.DateTime(1, 1, 1, 3, 0, 0, System.DateTimeKind.Utc);
-			var us = System.DateTime.Now;
-			timeUtc = timeUtc.AddYears(us.Year - 1);
-			timeUtc = timeUtc.AddMonths(us.Month - 1);
-			timeUtc = timeUtc.AddDays(us.Day - 1);
+			var now = System.DateTime.Now;
+			timeUtc = timeUtc.AddYears(now.Year - 1);
+			timeUtc = timeUtc.AddMonths(now.Month - 1);
+			timeUtc = timeUtc.AddDays(now.Day - 1);
 			_timeNextBonus = timeUtc.Ticks / System.TimeSpan.TicksPerMillisecond;
 		}
 

@@ -423,24 +423,24 @@ namespace Modules.App.Services.Client
 
         private LevelScore GetPlayerScore(int numberLevel)
         {
-            var leader = new LevelScore();
+            var playerScore = new LevelScore();
             var level = _appInject.LevelsCommands.GetLevel(numberLevel);
             var result = level.Result;
             // No entry when the level has no result or a zero score.
             if (result == null || result.Scores == 0) return null;
-            leader.NumberScore = result.Scores;
+            playerScore.NumberScore = result.Scores;
             
-            var playerModel = _appInject.PlayerModel.CurrentPlayer;
+            var player = _appInject.PlayerModel.CurrentPlayer;
             // Fills the model's CurrentPlayer friend entry from the profile and returns that
             // shared instance, not a copy.
             var friend = _appInject.FriendModel.CurrentPlayer;
-            friend.Avatar = playerModel.Avatar;
-            friend.IsSilhouette = playerModel.IsSilhouette;
-            friend.UserId = playerModel.UserId;
-            friend.Name = playerModel.Name;
-            leader.Friend = friend;
+            friend.Avatar = player.Avatar;
+            friend.IsSilhouette = player.IsSilhouette;
+            friend.UserId = player.UserId;
+            friend.Name = player.Name;
+            playerScore.Friend = friend;
 
-            return leader;
+            return playerScore;
         }
     }
 }

@@ -304,9 +304,9 @@ namespace Modules.App.Services.Client
 		public long GetLongTime(long seconds)
 		{
 			if (seconds == 0) return 0;
-			DateTime _targetDate = this.GetBeginDate();
-			_targetDate = _targetDate.AddSeconds(seconds);
-			return _targetDate.Ticks / this._ticksPerMillisecond;
+			DateTime targetDate = this.GetBeginDate();
+			targetDate = targetDate.AddSeconds(seconds);
+			return targetDate.Ticks / this._ticksPerMillisecond;
 		}
 
 		private DateTime GetBeginDate()

@@ -131,8 +131,8 @@ namespace Modules.App.Services.LocalNotifications
                               bool sound = true, bool vibrate = true, bool lights = true, string bigIcon = "",
                               NotificationExecuteMode executeMode = NotificationExecuteMode.Inexact)
         {
-            AndroidJavaClass up = new AndroidJavaClass(AndroidClassName);
-            if (up != null)
+            AndroidJavaClass notificationManager = new AndroidJavaClass(AndroidClassName);
+            if (notificationManager != null)
             {
                 string smallIcon = "notify_icon_small";
                 // API level 21 and above gets the white small icon variant, which that Android
@@ -144,7 +144,7 @@ namespace Modules.App.Services.LocalNotifications
 
                 // The delay goes over in milliseconds. The colour is packed as 0xRRGGBB, e.g. red
                 // (255,0,0) becomes 16711680.
-                up.CallStatic("SetNotification",
+                notificationManager.CallStatic("SetNotification",
                               id, delay * 1000, title, message, message,
                               sound ? 1 : 0, vibrate ? 1 : 0, lights ? 1 : 0, "notify_icon_big", smallIcon,
                               bgColor.r * 256 * 256 + bgColor.g * 256 + bgColor.b,
@@ -154,19 +154,19 @@ namespace Modules.App.Services.LocalNotifications
 
         private void CancelAndroidNotification(int id)
         {
-            AndroidJavaClass up = new AndroidJavaClass(AndroidClassName);
-            if (up != null)
+            AndroidJavaClass notificationManager = new AndroidJavaClass(AndroidClassName);
+            if (notificationManager != null)
             {
-                up.CallStatic("CancelNotification", id);
+                notificationManager.CallStatic("CancelNotification", id);
             }
         }
 
         private void CancelAllAndroidNotifications()
         {
-            AndroidJavaObject up = new AndroidJavaObject(AndroidClassName);
-            if (up != null)
+            AndroidJavaObject notificationManager = new AndroidJavaObject(AndroidClassName);
+            if (notificationManager != null)
             {
-                up.CallStatic("CancelAll");
+                notificationManager.CallStatic("CancelAll");
             }
         }
 
@@ -177,9 +177,9 @@ namespace Modules.App.Services.LocalNotifications
         private int GetSDKLevel()
         {
             int sdkLevel = 0;
-            IntPtr intClass = AndroidJNI.FindClass("android.os.Build$VERSION");
-            IntPtr sdkIntFieldID = AndroidJNI.GetStaticFieldID(intClass, "SDK_INT", "I");
-            sdkLevel = AndroidJNI.GetStaticIntField(intClass, sdkIntFieldID);
+            IntPtr versionClass = AndroidJNI.FindClass("android.os.Build$VERSION");
+            IntPtr sdkIntFieldID = AndroidJNI.GetStaticFieldID(versionClass, "SDK_INT", "I");
+            sdkLevel = AndroidJNI.GetStaticIntField(versionClass, sdkIntFieldID);
             return sdkLevel;
         }
 #endregion

@@ -209,13 +209,13 @@ namespace Modules.App.View.Mediators.Popups
 
                             // Only required ELEMENT goals are shown. Optional ones are filtered
                             // out.
-                            List<TrSetting> ratings = settings.FindAll(setting => setting.type == TypeTrSetting.ELEMENT && !setting.optional);
-                            int ratingsCount = ratings.Count;
-                            for (int i = 0; i < ratingsCount; i++)
+                            List<TrSetting> elementGoals = settings.FindAll(setting => setting.type == TypeTrSetting.ELEMENT && !setting.optional);
+                            int elementGoalCount = elementGoals.Count;
+                            for (int i = 0; i < elementGoalCount; i++)
                             {
-                                TrSetting rating = ratings[i];
-                                GoalElementType elementType = rating.component.GetGoalElementType();
-                                _levelTargetPopup.SetupGoalElement(elementType, rating.leftOfCollected, rating.complete);
+                                TrSetting elementGoal = elementGoals[i];
+                                GoalElementType elementType = elementGoal.component.GetGoalElementType();
+                                _levelTargetPopup.SetupGoalElement(elementType, elementGoal.leftOfCollected, elementGoal.complete);
                             }
                             break;
                         case TypeTarget.HIGHT_SCORE:
@@ -272,8 +272,8 @@ namespace Modules.App.View.Mediators.Popups
                     // both pass false.
                     _levelTargetPopup.SetStarsActive(levelTarget.getStarsCount(), isWin);
 
-                    TrSetting starsSetting = levelTarget.findSetting(TypeTrSetting.USER_SCORE);
-                    _levelTargetPopup.SetResultScoreValue(starsSetting.collected);
+                    TrSetting userScoreSetting = levelTarget.findSetting(TypeTrSetting.USER_SCORE);
+                    _levelTargetPopup.SetResultScoreValue(userScoreSetting.collected);
 
                     _levelTargetPopup.SetCharacterActive(_levelTargetPopup.LevelTargetPopupType);
                     break;

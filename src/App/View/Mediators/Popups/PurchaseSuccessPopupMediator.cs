@@ -11,7 +11,7 @@ namespace Modules.App.View.Mediators.Popups
 	{
 		#region Fields
 
-		private PurchaseSuccessPopup _powerupPurchaseConfirmPopup;
+		private PurchaseSuccessPopup _purchaseSuccessPopup;
 
 		#endregion
 
@@ -20,20 +20,20 @@ namespace Modules.App.View.Mediators.Popups
 
 		protected override void Activation()
 		{
-			_powerupPurchaseConfirmPopup = (PurchaseSuccessPopup)_view;
+			_purchaseSuccessPopup = (PurchaseSuccessPopup)_view;
 
-			_powerupPurchaseConfirmPopup.Showing += PowerupPurchaseConfirmPopup_Showing;
-			_powerupPurchaseConfirmPopup.Hiding += PowerupPurchaseConfirmPopup_Hiding;
-			_powerupPurchaseConfirmPopup.ContinueButtonClicked += PowerupPurchaseConfirmPopup_ContinueClicked;
+			_purchaseSuccessPopup.Showing += PurchaseSuccessPopup_Showing;
+			_purchaseSuccessPopup.Hiding += PurchaseSuccessPopup_Hiding;
+			_purchaseSuccessPopup.ContinueButtonClicked += PurchaseSuccessPopup_ContinueClicked;
 		}
 
 		protected override void Deactivation()
 		{
-			_powerupPurchaseConfirmPopup.Showing -= PowerupPurchaseConfirmPopup_Showing;
-			_powerupPurchaseConfirmPopup.Hiding -= PowerupPurchaseConfirmPopup_Hiding;
-			_powerupPurchaseConfirmPopup.ContinueButtonClicked -= PowerupPurchaseConfirmPopup_ContinueClicked;
+			_purchaseSuccessPopup.Showing -= PurchaseSuccessPopup_Showing;
+			_purchaseSuccessPopup.Hiding -= PurchaseSuccessPopup_Hiding;
+			_purchaseSuccessPopup.ContinueButtonClicked -= PurchaseSuccessPopup_ContinueClicked;
 
-			_powerupPurchaseConfirmPopup = null;
+			_purchaseSuccessPopup = null;
 		}
 
 		#endregion
@@ -43,7 +43,7 @@ namespace Modules.App.View.Mediators.Popups
 
 		private bool _isNeedUITutorial;
 
-		private void PowerupPurchaseConfirmPopup_Showing()
+		private void PurchaseSuccessPopup_Showing()
 		{
 			_appInject.SoundService.PlayOpenPopupSfx();
 
@@ -53,13 +53,13 @@ namespace Modules.App.View.Mediators.Popups
 
 			if (_isNeedUITutorial)
 			{
-				_appInject.UITutorialPositioningArrowSignal.Dispatch(_powerupPurchaseConfirmPopup.GetOpenClipLength(),
+				_appInject.UITutorialPositioningArrowSignal.Dispatch(_purchaseSuccessPopup.GetOpenClipLength(),
 					UI.Panels.PopupsPanels.Tutorial.ArrowPositioningType.OnTheBottom,
-					_powerupPurchaseConfirmPopup.ContinueButtonRect, 25.0f);
+					_purchaseSuccessPopup.ContinueButtonRect, 25.0f);
 			}
 		}
 
-		private void PowerupPurchaseConfirmPopup_Hiding()
+		private void PurchaseSuccessPopup_Hiding()
 		{
 			_appInject.SoundService.PlayClosePopupSfx();
 
@@ -75,7 +75,7 @@ namespace Modules.App.View.Mediators.Popups
 			_appInject.StoreModel.CurrentPurchase = null;
 		}
 
-		private void PowerupPurchaseConfirmPopup_ContinueClicked()
+		private void PurchaseSuccessPopup_ContinueClicked()
 		{
 			_appInject.SoundService.PlayClickSfx();
 
@@ -84,7 +84,7 @@ namespace Modules.App.View.Mediators.Popups
 				_appInject.UITutorialEndedSignal.Dispatch();
 			}
 
-			_appInject.UIService.Hide(_powerupPurchaseConfirmPopup);
+			_appInject.UIService.Hide(_purchaseSuccessPopup);
 		}
 
 		#endregion
@@ -96,10 +96,10 @@ namespace Modules.App.View.Mediators.Popups
 		{
 			var purchase = _appInject.StoreModel.CurrentPurchase;
 
-			_powerupPurchaseConfirmPopup.ResetAllItems();
+			_purchaseSuccessPopup.ResetAllItems();
 			// Requires CurrentPurchase to be set before showing; a null purchase throws here. The
 			// item is added with amount 0.
-			_powerupPurchaseConfirmPopup.AddResourcePanelItem(purchase.Product.Id, _appInject.SpriteProvider.Get(purchase.Product.Tag), 0);
+			_purchaseSuccessPopup.AddResourcePanelItem(purchase.Product.Id, _appInject.SpriteProvider.Get(purchase.Product.Tag), 0);
 		}
 
 		#endregion

@@ -23,18 +23,18 @@ namespace Modules.App.View.Mediators.Popups
 		{
 			_quitGamePopup = (QuitGamePopup)_view;
 
-			_quitGamePopup.Showing += QuitLevelPopup_Showing;
-			_quitGamePopup.Hiding += QuitLevelPopup_Hiding;
-			_quitGamePopup.PlayOnButtonClicked += QuitLevelPopup_PlayOnClicked;
-			_quitGamePopup.QuitGameButtonClicked += QuitLevelPopup_QuitLevelClicked;
+			_quitGamePopup.Showing += QuitGamePopup_Showing;
+			_quitGamePopup.Hiding += QuitGamePopup_Hiding;
+			_quitGamePopup.PlayOnButtonClicked += QuitGamePopup_PlayOnClicked;
+			_quitGamePopup.QuitGameButtonClicked += QuitGamePopup_QuitGameClicked;
 		}
 
 		protected override void Deactivation()
 		{
-			_quitGamePopup.Showing -= QuitLevelPopup_Showing;
-			_quitGamePopup.Hiding -= QuitLevelPopup_Hiding;
-			_quitGamePopup.PlayOnButtonClicked -= QuitLevelPopup_PlayOnClicked;
-			_quitGamePopup.QuitGameButtonClicked -= QuitLevelPopup_QuitLevelClicked;
+			_quitGamePopup.Showing -= QuitGamePopup_Showing;
+			_quitGamePopup.Hiding -= QuitGamePopup_Hiding;
+			_quitGamePopup.PlayOnButtonClicked -= QuitGamePopup_PlayOnClicked;
+			_quitGamePopup.QuitGameButtonClicked -= QuitGamePopup_QuitGameClicked;
 
 			_quitGamePopup = null;
 		}
@@ -44,24 +44,24 @@ namespace Modules.App.View.Mediators.Popups
 
 		#region Event handlers
 
-		private void QuitLevelPopup_Showing()
+		private void QuitGamePopup_Showing()
 		{
 			_appInject.SoundService.PlayOpenPopupSfx();
 		}
 
-		private void QuitLevelPopup_Hiding()
+		private void QuitGamePopup_Hiding()
 		{
 			_appInject.SoundService.PlayClosePopupSfx();
 		}
 
-		private void QuitLevelPopup_PlayOnClicked()
+		private void QuitGamePopup_PlayOnClicked()
 		{
 			_appInject.SoundService.PlayCloseClickSfx();
 			// Play On only closes the popup and changes no game state.
 			_appInject.UIService.Hide(_quitGamePopup);
 		}
 
-		private void QuitLevelPopup_QuitLevelClicked()
+		private void QuitGamePopup_QuitGameClicked()
 		{
 			_appInject.SoundService.PlayClickSfx();
 			// Application.Quit has no effect in the editor, and some platforms ignore it.

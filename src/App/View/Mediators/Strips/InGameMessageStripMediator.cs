@@ -45,19 +45,19 @@ namespace Modules.App.View.Mediators.Strips
 			// Types with no case below leave both texts empty, so Setup always gets non-null
 			// strings.
 			var title	  = string.Empty;
-			var contentKey = string.Empty;
+			var message = string.Empty;
 
 			switch (messageStripType)
 			{
 				case InGameMessageStripType.NoPossibleMoves:
 
 					title = _appInject.LocalizationService.Get(App.Services.Const.AppTexts.NoPossibleMoves_Title);
-					contentKey = _appInject.LocalizationService.Get(App.Services.Const.AppTexts.NoPossibleMoves_Message);
+					message = _appInject.LocalizationService.Get(App.Services.Const.AppTexts.NoPossibleMoves_Message);
 
 					break;
 			}
 
-			_inGameMessageStrip.Setup(title, contentKey);
+			_inGameMessageStrip.Setup(title, message);
 		}
 
 		private void InGameMessageStrip_Hiding()

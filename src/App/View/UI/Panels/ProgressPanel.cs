@@ -105,24 +105,24 @@ namespace Modules.App.View.UI.Panels
             if(totalScore.ToString() == _scoreText.text)
                 return;
             
-            var str = scoreStr;
-            var str2 = totalScore.ToString();
+            var currentScoreText = scoreStr;
+            var totalScoreText = totalScore.ToString();
 
-            _digitsTotal = new int[str2.Length];
-            _digitsCurrent = new int[str2.Length];
+            _digitsTotal = new int[totalScoreText.Length];
+            _digitsCurrent = new int[totalScoreText.Length];
 
             // Left-pads the current digits with zeros to the target length, e.g. "95" against
             // "1200" becomes "0095".
-            for(int i = 0, trueSize = str2.Length - str.Length; i < trueSize; i++ )
+            for(int i = 0, trueSize = totalScoreText.Length - currentScoreText.Length; i < trueSize; i++ )
             {
-                str = "0" + str;
+                currentScoreText = "0" + currentScoreText;
             }
 
-            for(int i = str2.Length-1; i>=0; i--)
-            _digitsTotal[i] = int.Parse(str2[i].ToString());
+            for(int i = totalScoreText.Length-1; i>=0; i--)
+            _digitsTotal[i] = int.Parse(totalScoreText[i].ToString());
 
-            for(int i = str.Length-1; i>=0; i-- )
-                _digitsCurrent[i] = int.Parse(str[i].ToString());
+            for(int i = currentScoreText.Length-1; i>=0; i-- )
+                _digitsCurrent[i] = int.Parse(currentScoreText[i].ToString());
 
             // Works from the rightmost digit leftwards, raising each until it matches the target
             // digit.

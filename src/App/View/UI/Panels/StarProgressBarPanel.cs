@@ -142,13 +142,13 @@ namespace Modules.App.View.UI.Panels
 
             #region IZMENY
             
-            float __value = _starProgressBarSlider.value;
+            float sliderValue = _starProgressBarSlider.value;
 
             foreach(var x in _progressVfx)
                 if(!x.isPlaying)
                     x.Play();
 
-            while (__value <= totalValue)
+            while (sliderValue <= totalValue)
             {
                 if(delay < .01f) 
                 { 
@@ -157,8 +157,8 @@ namespace Modules.App.View.UI.Panels
                 }
                 delay = 0;
 
-                __value += stepProgress;
-                _starProgressBarSlider.value = __value;
+                sliderValue += stepProgress;
+                _starProgressBarSlider.value = sliderValue;
             }
             #endregion
         }

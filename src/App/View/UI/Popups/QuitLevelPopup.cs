@@ -71,7 +71,7 @@ namespace Modules.App.View.UI.Popups
         /// </summary>
         public void OnQuitGameButtonClicked()
         {
-            OnQuitGametClicked();
+            OnQuitLevelClicked();
         }
 
         #endregion
@@ -93,7 +93,7 @@ namespace Modules.App.View.UI.Popups
             }
         }
 
-        private void OnQuitGametClicked()
+        private void OnQuitLevelClicked()
         {
             // Guarded raise, since no listener may be subscribed.
             if (QuitLevelButtonClicked != null)

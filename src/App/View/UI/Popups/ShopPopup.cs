@@ -110,23 +110,23 @@ namespace Modules.App.View.UI.Popups
             this._shopItemsPanel.SetupShopItem (productID, iconSprite, coinsAmount, freeCoinsAmount, price, currency);
         }
 
-        public void SetShopItemIcon (string shopItemType, Sprite sprite)
+        public void SetShopItemIcon (string productID, Sprite sprite)
         {
-            this._shopItemsPanel.SetShopItemIcon (shopItemType, sprite);
+            this._shopItemsPanel.SetShopItemIcon (productID, sprite);
         }
-        public void SetShopItemCoinsAmount (string shopItemType, int amount)
+        public void SetShopItemCoinsAmount (string productID, int amount)
         {
-            this._shopItemsPanel.SetShopItemCoinsAmount (shopItemType, amount);
-        }
-
-        public void SetShopItemFreeCoinsAmount (string shopItemType, int amount)
-        {
-            this._shopItemsPanel.SetShopItemFreeCoinsAmount (shopItemType, amount);
+            this._shopItemsPanel.SetShopItemCoinsAmount (productID, amount);
         }
 
-        public void SetShopItemPrice (string shopItemType, float price, string currency)
+        public void SetShopItemFreeCoinsAmount (string productID, int amount)
         {
-            _shopItemsPanel.SetShopItemPrice (shopItemType, price, currency);
+            this._shopItemsPanel.SetShopItemFreeCoinsAmount (productID, amount);
+        }
+
+        public void SetShopItemPrice (string productID, float price, string currency)
+        {
+            _shopItemsPanel.SetShopItemPrice (productID, price, currency);
         }
 
         /// <summary>
@@ -161,10 +161,10 @@ namespace Modules.App.View.UI.Popups
         /// The string passed in is the product ID given to AddShopItem, forwarded to subscribers
         /// unchanged.
         /// </summary>
-        private void OnBuyItemClicked (string shopItemType)
+        private void OnBuyItemClicked (string productID)
         {
             if (this.BuyItemButtonClicked != null) {
-                this.BuyItemButtonClicked (shopItemType);
+                this.BuyItemButtonClicked (productID);
             }
         }
     }

@@ -127,28 +127,28 @@ namespace Modules.App.View.UI.Panels.PopupsPanels.Inbox
 
         public void SetItemAcceptButtonInteractable(string giftID, bool isInteractable)
         {
-            var curretANT = GetPanelItem(giftID);
-            if (curretANT != null)
+            var panelItem = GetPanelItem(giftID);
+            if (panelItem != null)
             {
-                curretANT.SetAcceptButtonInteractable(isInteractable);
+                panelItem.SetAcceptButtonInteractable(isInteractable);
             }
         }
 
         public void SetItemAvatar(string giftID, Sprite avatarIcon)
         {
-            var curretANT = GetPanelItem(giftID);
-            if (curretANT != null)
+            var panelItem = GetPanelItem(giftID);
+            if (panelItem != null)
             {
-                curretANT.SetAvatar(avatarIcon);
+                panelItem.SetAvatar(avatarIcon);
             }
         }
         
         public void SetItemName(string giftID, string nameString)
         {
-            var curretANT = GetPanelItem(giftID);
-            if (curretANT != null)
+            var panelItem = GetPanelItem(giftID);
+            if (panelItem != null)
             {
-                curretANT.SetName(nameString);
+                panelItem.SetName(nameString);
             }
         }
 
