@@ -158,7 +158,7 @@ namespace Modules.App.Models
             {
                 var enumerator = _leaderboards.Keys.GetEnumerator();
                 enumerator.MoveNext();
-                var currentKey = (int) enumerator.Current;
+                var currentKey = enumerator.Current;
                 _leaderboards.Remove(currentKey);
             }
            

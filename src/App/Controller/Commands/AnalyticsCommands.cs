@@ -56,7 +56,7 @@ namespace Modules.App.Controller.Commands
             
             // The new-player event depends on the analytics service's own check of the original
             // id, independent of isNewUser above.
-            if (_appInject.AnalyticsService.CheckNewUser(originalId.ToString()))
+            if (_appInject.AnalyticsService.CheckNewUser(originalId))
             {
                 _appInject.AnalyticsService.LogDDNANewPlayerEvent();
             }

@@ -56,9 +56,7 @@ namespace Modules.App.Controller.Commands
             TestingConfiguration configuration    = environment.TestingConfiguration;
             Player player                         = _appInject.PlayerModel.CurrentPlayer;
             
-            bool cheats = configuration.IsCheatsEnabled && player != null && player.isTester;
-            
-            return cheats;
+            return configuration.IsCheatsEnabled && player != null && player.isTester;
         }
 
         #region Lifes

@@ -264,8 +264,7 @@ namespace Modules.App.Controller.Commands {
 			ResetPowerUps();
 
 			// Reset gifts, rewards, friends
-			var newGifts = new List<Gift>();
-			_appInject.GiftsModel.IncomingGifts = newGifts;
+			_appInject.GiftsModel.IncomingGifts = new List<Gift>();
 			_appInject.RewardModel.PlayerRewardsList = new List<Reward>();
 			_appInject.FriendModel.Friends = new Dictionary<string, Friend>();
 		}

@@ -143,13 +143,7 @@ namespace Modules.App.Controller.Commands {
 		/// </summary>
 		public bool TransferFreeToPermanentPowerUp(PowerUpType power)
 		{
-			var result = _appInject.PowerUpModel.TransferFreeToPermanentPowerUp(power);
-			if(result)
-			{
-				return true;
-			}
-
-			return false;
+			return _appInject.PowerUpModel.TransferFreeToPermanentPowerUp(power);
 		}
 	}
 }

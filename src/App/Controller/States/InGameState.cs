@@ -618,7 +618,7 @@ namespace Modules.App.Controller.States
             {
                 // With FIREWORK, the moves left over are saved and the quit button is disabled
                 // while the bonus effect plays. COMPLETE turns the button back on.
-                _appInject.InGameModel.RemainingMoves = (int) target.limitation.currentValue;
+                _appInject.InGameModel.RemainingMoves = target.limitation.currentValue;
                 _inGameWindow.SettingsPanel.SetCloseButtonInteractale(false);
                 ShowFireworks();
             }

@@ -93,8 +93,7 @@ namespace Modules.App.Services.Lanmeza
 
         public void Connection()
         {
-            string androidKEY = string.Empty;
-            androidKEY = _lanmezaConfiguration.AndroidKey;
+            string androidKEY = _lanmezaConfiguration.AndroidKey;
             // The format string receives app id, requested permissions and Android key in that
             // order; changing the placeholder order in LanmezaRequest.LanmezaConnect needs a matching
             // change here.

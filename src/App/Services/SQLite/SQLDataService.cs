@@ -25,9 +25,7 @@ namespace Modules.App.Services.SQLite
                 System.IO.File.WriteAllBytes(filepath, loadDb.bytes);
             }
 
-            var dbUri = filepath;
-
-            _connection = new SQLiteConnection(dbUri, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
+            _connection = new SQLiteConnection(filepath, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false);
         }
 
         #region Crud

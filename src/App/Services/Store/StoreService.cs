@@ -263,8 +263,7 @@ namespace Modules.App.Services.Store
 
         private PowerUpType ConvertPowerUpType(VirtualResourceType type)
         {
-            VirtualResourceType virtualEnumType = type;
-            switch (virtualEnumType)
+            switch (type)
             {
                 case VirtualResourceType.PowerupShuffle:
                     return PowerUpType.Shuffle;

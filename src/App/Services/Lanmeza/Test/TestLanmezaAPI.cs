@@ -354,7 +354,7 @@ namespace Modules.App.Services.Lanmeza.Test
 				{
 					foreach (var f in friends.AppAddressBook)
 					{
-						GameObject cloned = Instantiate(prefabFriend, Vector3.zero, Quaternion.identity) as GameObject;
+						GameObject cloned = Instantiate(prefabFriend, Vector3.zero, Quaternion.identity);
 						cloned.SetActive(true);
 						TestFriend friend = cloned.GetComponent<TestFriend>();
 						// The row is parented after it is created at the origin.

@@ -43,11 +43,8 @@ namespace Modules.App.View.Mediators.Strips
 		{
 			ITarget target = _appInject.GameController.CoreConfigurator.core.target;
 
-			string goalReinforcementTitleText = string.Empty;
+			string goalReinforcementTitleText = _appInject.LocalizationService.Get(AppTexts.GoalReinforcement_Title);
 			string goalReinforcementMessageText = string.Empty;
-
-			string levelTargetGoalText = _appInject.LocalizationService.Get(AppTexts.GoalReinforcement_Title);
-			goalReinforcementTitleText = levelTargetGoalText;
 
 			List<TrSetting> configuration = target.configuration;
 			TypeTarget typeTarget = target.type;

@@ -60,7 +60,7 @@ namespace Modules.App.View.UI.Panels
                 _targets[i] = Vector2.zero;
                 _starts[i] = Vector2.zero;
 
-                _trails[i] = Instantiate(_goalTrailPrefub, Vector3.zero, Quaternion.identity) as GameObject;
+                _trails[i] = Instantiate(_goalTrailPrefub, Vector3.zero, Quaternion.identity);
                 _trails[i].SetActive(false);
 
                 _trails[i].transform.SetParent(transform);
