@@ -46,7 +46,7 @@ namespace Modules.App.Context.Scope
 			RewardModel = new RewardModel();
 			PowerUpModel = new PowerUpModel();
 			// Of all the models here, only LevelModel takes a constructor argument, 120.
-			LevelModel = new LevelModel(120);
+			LevelModel = new LevelModel(LevelModel.DefaultNumberLevels);
 			AssetModel = new AssetModel();
 			JourneyModel = new JourneyModel();
 			MessageModel = new MessageModel();

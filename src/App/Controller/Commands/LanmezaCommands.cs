@@ -264,13 +264,13 @@ namespace Modules.App.Controller.Commands
         {
             switch (status)
             {
-                case 1:
-                case 2:
-                case 3:
-                case 4:
-                case 5:
-                case 6:
-                case 10:
+                case LanmezaResponseStatus.InternalFailure:
+                case LanmezaResponseStatus.BadAppid:
+                case LanmezaResponseStatus.NotPermitted:
+                case LanmezaResponseStatus.NotRegistered:
+                case LanmezaResponseStatus.NotAuthenticated:
+                case LanmezaResponseStatus.ReceiverNotReg:
+                case LanmezaResponseStatus.NoSuitableDevice:
                 return false;
             }
             return true;

@@ -179,7 +179,7 @@ namespace Modules.App.Controller.Commands
 					// Error 101 is treated as a client version mismatch and fails outright. Any
 					// other greeting error is treated as stale static config and triggers a full
 					// static download.
-					if (errorCode == 101)
+					if (errorCode == ResponseStatus.ClientVersionIsNotCorrect)
 					{
 						DebugLog("ClientVersionIsNotCorrect");
 						if (onFail != null)
@@ -833,7 +833,7 @@ namespace Modules.App.Controller.Commands
 			if (friend == null)
 			{
 				if(onFail!=null)
-					onFail(201);
+					onFail(ResponseStatus.CantFindUserWithSuchId);
 				return;
 			}
 
@@ -868,7 +868,7 @@ namespace Modules.App.Controller.Commands
 			if (friend == null)
 			{
 				if(onFail!=null)
-					onFail(201);
+					onFail(ResponseStatus.CantFindUserWithSuchId);
 				return;
 			}
 

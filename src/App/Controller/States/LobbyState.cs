@@ -297,7 +297,7 @@ namespace Modules.App.Controller.States
 		private void SelectLevel(int levelIdx)
 		{
 			// Node indexes 120 and above are never opened.
-			if (levelIdx >= 120)
+			if (levelIdx >= Models.LevelModel.DefaultNumberLevels)
 			{
 				return;
 			}

@@ -90,7 +90,7 @@ namespace Modules.App.Services.Client
         public bool IsTutorialLevels()
         {
             // Levels 1 to 5 count as tutorial.
-            return _currentPlayer.LastUnlockedLevel <= 5;
+            return _currentPlayer.LastUnlockedLevel <= Player.NumberTutorialsLevels;
         }
 
         private void SaveStaticData(string config)

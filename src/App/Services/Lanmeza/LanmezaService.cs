@@ -213,7 +213,7 @@ namespace Modules.App.Services.Lanmeza
 
                                 // A 200 reply can still carry an API status; any nonzero status
                                 // goes to onFail just like a transport error code.
-                                if (profileResponse.status != 0)
+                                if (profileResponse.status != LanmezaResponseStatus.Success)
                                 {
                                     if (onFail != null) onFail(profileResponse.status);
                                     return;
@@ -321,11 +321,11 @@ namespace Modules.App.Services.Lanmeza
             SendLanmezaMessage(message
                             , (MessageResponse response) =>
                             {
-                                if (response.status == 0 && onSuccess != null)
+                                if (response.status == LanmezaResponseStatus.Success && onSuccess != null)
                                 {
                                     onSuccess(friend);
                                 }
-                                else if (response.status != 0 && onFail != null)
+                                else if (response.status != LanmezaResponseStatus.Success && onFail != null)
                                 {
                                     onFail(response.status);
                                 }
@@ -357,11 +357,11 @@ namespace Modules.App.Services.Lanmeza
             SendLanmezaMessage(message
                             , response =>
                             {
-                                if (response.status == 0 && onSuccess != null)
+                                if (response.status == LanmezaResponseStatus.Success && onSuccess != null)
                                 {
                                     onSuccess(friend);
                                 }
-                                else if (response.status != 0 && onFail != null)
+                                else if (response.status != LanmezaResponseStatus.Success && onFail != null)
                                 {
                                     onFail(response.status);
                                 }
@@ -397,11 +397,11 @@ namespace Modules.App.Services.Lanmeza
             SendLanmezaMessage(message
                             , response =>
                             {
-                                if (response.status == 0 && onSuccess != null)
+                                if (response.status == LanmezaResponseStatus.Success && onSuccess != null)
                                 {
                                     onSuccess(friend);
                                 }
-                                else if (response.status != 0 && onFail != null)
+                                else if (response.status != LanmezaResponseStatus.Success && onFail != null)
                                 {
                                     onFail(response.status);
                                 }
@@ -433,11 +433,11 @@ namespace Modules.App.Services.Lanmeza
             SendLanmezaMessage(message
                             , response =>
                             {
-                                if (response.status == 0 && onSuccess != null)
+                                if (response.status == LanmezaResponseStatus.Success && onSuccess != null)
                                 {
                                     onSuccess();
                                 }
-                                else if (response.status != 0 && onFail != null)
+                                else if (response.status != LanmezaResponseStatus.Success && onFail != null)
                                 {
                                     onFail(response.status);
                                 }
@@ -526,7 +526,7 @@ namespace Modules.App.Services.Lanmeza
         {
             if (!NetworkService.IsConnect())
             {
-                if (onFail != null) onFail(-1);
+                if (onFail != null) onFail(LanmezaResponseStatus.NotInsterConnection);
                 yield break;
             }
 
@@ -535,12 +535,12 @@ namespace Modules.App.Services.Lanmeza
             if (request.exception != null)
             {
                 DebugLog("exception : " + request.exception + string.Empty);
-                if (onFail != null) onFail(-2);
+                if (onFail != null) onFail(LanmezaResponseStatus.Exception);
                 yield break;
             }
 
             HTTP.Response response = request.response;
-            if (response.status != 200)
+            if (response.status != LanmezaResponseStatus.RequestSuccesful)
             {
                 DebugLog("ERROR : " + response.status + " " + LanmezaResponseStatus.GetErrorNameByCode(response.status));
                 if (onFail != null) onFail(response.status);

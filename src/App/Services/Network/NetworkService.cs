@@ -73,7 +73,7 @@ namespace Modules.App.Services.Network {
 			// Ticks are 100 ns units, so dividing by 10000 gives milliseconds. For example,
 			// 637000000000000000 ticks becomes 63700000000000 ms. A new value on each call makes
 			// the URL unique, so no cache returns an older static.json.
-			Int64 time = System.DateTime.Now.Ticks / 10000;
+			Int64 time = System.DateTime.Now.Ticks / TimeSpan.TicksPerMillisecond;
 			string url = _serverConfiguration.RequestURL + "/bin/static.json?current_timestamp=" + time;
 			DebugLog("Download Static " + url + "\n");
 			StartCoroutine(DownloadStatisProcessing(url, (config) => {
@@ -823,7 +823,7 @@ namespace Modules.App.Services.Network {
 
 			if( www.error!=null )
 			{
-				if (onFail!=null) onFail(1);
+				if (onFail!=null) onFail(ResponseStatus.ResponseException);
 				yield break;
 			}
 
@@ -843,7 +843,7 @@ namespace Modules.App.Services.Network {
 			DebugLog("Request data: " + MaskKeys(form.GetStringData()));
 			if( !IsConnect() )
 			{
-				if (onFail!=null) onFail(0);
+				if (onFail!=null) onFail(ResponseStatus.NotConnection);
 				yield break;
 			}
 			WWW www = new WWW(_serverConfiguration.RequestURL, form);
@@ -857,7 +857,7 @@ namespace Modules.App.Services.Network {
 			if( www.error!=null )
 			{
 				DebugLog(" ERROR : " + www.error);
-				if (onFail!=null) onFail(1);
+				if (onFail!=null) onFail(ResponseStatus.ResponseException);
 				yield break;
 			}
 

@@ -227,7 +227,7 @@ namespace Modules.App.View.Mediators.Popups
 						_socialActivityPopup.SetInvitePanelItemButtonEnable(userID, true);
 						// Error code 220 gets its own invite dialog; every other code falls back
 						// to the generic error dialog.
-						if (errorCode == 220)
+						if (errorCode == Services.Network.ResponseStatus.CantSendMoreInvites)
 						{
 							_appInject.UIService.ShowInviteErrorDialog();
 						}
