@@ -140,7 +140,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Runs one frame of the player loop.</summary>
         static readonly List<System.Threading.Tasks.Task> _io = new List<System.Threading.Tasks.Task>();
 
         /// <summary>Outside work (a network request) the game waits for: while it runs, frames keep to real time.</summary>
@@ -149,6 +148,7 @@ namespace UnityEngine
             lock (_io) _io.Add(io);
         }
 
+        /// <summary>Runs one frame of the player loop.</summary>
         public static void Frame()
         {
             bool waiting;
