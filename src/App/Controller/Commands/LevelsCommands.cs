@@ -109,8 +109,6 @@ namespace Modules.App.Controller.Commands
             level.Result = level.Result ?? new LevelResult();
             if (level.Scores < highScore)
             {
-                level.Result = (level.Result ?? new LevelResult());
-
                 level.Result.Scores = highScore;
                 level.Result.AmountStars = amountStars;
                 level.Result.IsNewRecord = true;
