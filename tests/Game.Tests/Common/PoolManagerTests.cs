@@ -41,6 +41,24 @@ namespace Game.Tests.Common
         }
 
         [Fact]
+        public void PoolsAddedWhilePreloadingRunsArePreloadedToo()
+        {
+            Runtime.Reset();
+            var manager = new GameObject("Pools").AddComponent<PoolManager>();
+            bool finished = false;
+            manager.SetOnPreloadingFinished(() => finished = true);
+            manager.AddPool(new GameObjectPool(new GameObject("Gem").transform) { Name = "Gem", PreloadCount = 1 });
+            manager.Preload();
+            for (int i = 0; i < 32; i++)
+            {
+                manager.AddPool(new GameObjectPool(new GameObject("Gem" + i).transform) { Name = "Gem" + i, PreloadCount = 1 });
+            }
+
+            Assert.True(Runtime.RunUntil(() => finished, 10));
+            Assert.NotNull(manager.Spawn("Gem31", null, true));
+        }
+
+        [Fact]
         public void AtItsLimitAPoolRecyclesGrowsOrThrowsByItsStrategy()
         {
             var (recycling, _) = Preloaded(PoolLimitStrategy.Recycle);

@@ -164,11 +164,11 @@ public class PoolManager : MonoBehaviour
         _isPreloading = true;
         _preloadingStartTime = Time.time;
         OnPreloadingStarted();
-        GameObjectPool[] buffer = _pools.buffer;
         int preloadedPoolsCount = 0;
         // Runs once per frame until every pool reports finished.
         while (_isPreloading)
         {
+            GameObjectPool[] buffer = _pools.buffer;
             float preloadingCurrentTime = Time.time;
             for (int i = 0, imax = _pools.size; i < imax; i++)
             {
